@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+namespace BrameRo.Utilities
+{
+    public static class ThreadUtility
+    {
+        /// <summary>
+        /// Posts the delegate to the control's UI thread without waiting when the caller is on
+        /// another thread; otherwise, including when control is null, it runs the delegate at once
+        /// on the calling thread.
+        /// </summary>
+        public static void SyncBeginInvoke(Control control, MethodInvoker del) 
+        {
+            if (control != null && control.InvokeRequired)
+                control.BeginInvoke(del);
+            else
+                del();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace BrameRo.RadarDecoding.ShapeFileFormatters
+{
+    public static class LinqExtensors
+    {
+        /// <summary>
+        /// This folds the sequence from left to right, starting at seed. An empty sequence returns
+        /// seed.
+        /// </summary>
+        public static R Agreggate<T,R>(IEnumerable<T> e,R seed, Func<R,T,R> acc) 
+        {
+            R val = seed;
+            foreach(T t in e) 
+            {
+                val = acc(val, t);
+            }
+            return val;
+        }
+    }
+}
