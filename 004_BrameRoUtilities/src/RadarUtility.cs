@@ -55,7 +55,7 @@ namespace BrameRo.Utilities
                 using (FileStream fs = new FileStream(filename, FileMode.Open))
                 {
                     RadarProduct.Information info = RadarDecoder.DecodeInformation(fs);
-                    if ((info.Type == ProductType.Level3Reflectivity) || (info.Type == ProductType.Level3CorrectedReflectivity))
+                    if ((info.Type == ProductType.P19) || (info.Type == ProductType.P94))
                         return true;
                     else
                         return false;
@@ -135,7 +135,7 @@ namespace BrameRo.Utilities
             {
                 // 230 is passed to the decoder as is. The shapefile and CSV paths use the same
                 // value.
-                product = RadarDecoder.DecodeAndSave(fs, this._inputFile, OutputType.Shapefile, 230);
+                product = RadarDecoder.DecodeAndSave(fs, this._inputFile, OutputType.ShapeFile, 230);
             }
 
             this.LoadHeader(product.Info);
@@ -164,7 +164,7 @@ namespace BrameRo.Utilities
 
             using (FileStream fs = new FileStream(this._inputFile, FileMode.Open))
             {
-                product = RadarDecoder.DecodeAndSave(fs, this._inputFile, OutputType.CSVFile, 230);
+                product = RadarDecoder.DecodeAndSave(fs, this._inputFile, OutputType.Csv, 230);
             }
 
             this.LoadHeader(product.Info);

@@ -1,0 +1,8 @@
+namespace BrameRo.RadarDecoding.Shapes
+{
+    public struct Point
+    {
+        public float X;
+        public float Y;
+    }
+}
