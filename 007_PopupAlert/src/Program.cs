@@ -44,10 +44,9 @@ namespace Popup_Alert
 
                 foreach (string a in args)
                 {
-                    // Each argument splits on every colon, so values that contain colons (times,
-                    // fields) come back in several pieces; only the first piece after the switch
-                    // name is read, except for /time.
-                    string[] parameter = a.Split(':');
+                    // Each argument splits at its first colon only, so values that contain
+                    // colons (times, fields) stay whole.
+                    string[] parameter = a.Split(new char[] { ':' }, 2);
 
                     // Arguments without a colon, and unknown switch names, are ignored, and each
                     // variable keeps its default.
@@ -56,11 +55,7 @@ namespace Popup_Alert
                         switch (parameter[0])
                         {
                             case "/time":
-                                // The value was split on every colon, so a time like 12:30:45
-                                // arrives as three pieces; joining parameter[1..3] restores it. A
-                                // time with fewer than two colons throws IndexOutOfRangeException,
-                                // and any text after a fourth colon is dropped.
-                                time = DateTime.Parse(parameter[1] + ":" + parameter[2] + ":" + parameter[3]);
+                                time = DateTime.Parse(parameter[1]);
                                 break;
                             case "/perimeter":
                                 perimeter = parameter[1];
