@@ -10,7 +10,6 @@ using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
 using System.Media;
 using BrameRo.Utilities;
-using GeoFramework;
 using GeoFramework.Gps;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
