@@ -398,7 +398,7 @@ namespace BrameRo
         private void Main_Load(object sender, EventArgs e)
         {
             // The title is a format string; {0} is filled in later by whoever formats it.
-            if (USER_LICENSE == Main.LicenseType.Commercial) BRAMERO_TITLE = "<font face=\"Gill Sans MT\" size=\"10\">" + "WEATHER <b>DEFENDER</b> - COMMERCIAL EDITION " + "{0}" + "</font>";
+            if (USER_LICENSE == LicenseType.Commercial) BRAMERO_TITLE = "<font face=\"Gill Sans MT\" size=\"10\">" + "WEATHER <b>DEFENDER</b> - COMMERCIAL EDITION " + "{0}" + "</font>";
             else BRAMERO_TITLE = "<font face=\"Gill Sans MT\" size=\"10\">" + "WEATHER <b>DEFENDER</b>" + "{0}" + "</font>";
 
             try

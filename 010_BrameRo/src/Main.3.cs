@@ -297,9 +297,9 @@ namespace BrameRo
                 }
             }
 
-            if (ee != null)
+            if (ClientAreaSizeChanged != null)
             {
-                ee();
+                ClientAreaSizeChanged();
             }
         }
 
@@ -395,8 +395,8 @@ namespace BrameRo
 
         private void chatDialogForm_MoveToPosition(Position p)
         {
-            if (dl != null)
-                dl(p);
+            if (MoveToPosition != null)
+                MoveToPosition(p);
         }
         private void chatDialogForm_Reconnect()
         {
@@ -421,20 +421,20 @@ namespace BrameRo
 
         private void chatDialogForm_MoveUser(string s)
         {
-            if (dm != null)
-                dm(s);
+            if (CenterOnUser != null)
+                CenterOnUser(s);
         }
 
         private void chatDialogForm_MoveExtent(object sender, EventArgs e)
         {
-            if (dk != null)
-                dk(sender, e);
+            if (MoveToExtent != null)
+                MoveToExtent(sender, e);
         }
 
         private void chatDialogForm_ChatEvent(BrameRo.Classes.ChatMessage chatMsg)
         {
-            if (dj != null)
-                dj(chatMsg);
+            if (ChatEvent != null)
+                ChatEvent(chatMsg);
         }
 
         private void layerDialogForm_VisibleChanged(object sender, EventArgs e)
@@ -655,7 +655,7 @@ namespace BrameRo
                 _jabberRoom.PublicMessage(sb.ToString());
             }
 
-            ed(m);
+            MarkerPositionAdded(m);
         }
 
         private void Map_HomePositionSet(Position p)
@@ -665,7 +665,7 @@ namespace BrameRo
             Settings.Default.HomeLongitude = (double)p.Longitude;
             BroadcastPosition();
 
-            di(p);
+            HomePositionChanged(p);
         }
 
         private void Map_MapViewChanged(ToolBarItems items)

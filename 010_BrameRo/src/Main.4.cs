@@ -507,7 +507,7 @@ namespace BrameRo
 
             // The new tab is the last item, so selecting Count - 1 shows it. From the second map
             // on, the tab strip is always displayed and the client area moves down 25 pixels for
-            // it; ResizeLayout subscribers then redo the layout.
+            // it; ClientAreaSizeChanged subscribers then redo the layout.
             ProjectMDI.Items.Add( dc );
             ProjectMDI.RecalcLayout();
             ProjectMDI.SelectedDockTab = ProjectMDI.Items.Count - 1;
@@ -516,9 +516,9 @@ namespace BrameRo
             {
                 ProjectMDI.AlwaysDisplayDockTab = true;
                 _clientTopMargin = 25;
-                if ( ResizeLayout != null )
+                if ( ClientAreaSizeChanged != null )
                 {
-                    ResizeLayout();
+                    ClientAreaSizeChanged();
                 }
             }
 
@@ -812,9 +812,9 @@ namespace BrameRo
 
         private void mapViewsLastButton_Click(object sender, EventArgs e)
         {
-            if (ViewPrevBack != null)
+            if (MapViewLast != null)
             {
-                ViewPrevBack();
+                MapViewLast();
             }
         }
 
@@ -823,9 +823,9 @@ namespace BrameRo
 
         private void mapViewsNextButton_Click(object sender, EventArgs e)
         {
-            if (ViewPrevForward != null)
+            if (MapViewNext != null)
             {
-                ViewPrevForward();
+                MapViewNext();
             }
         }
 
@@ -867,9 +867,9 @@ namespace BrameRo
             XGIS_Point nPos = new XGIS_PointClass();
             nPos.Y = latitude;
             nPos.X = longitude;
-            if (PerimeterPositionSet != null)
+            if (AddPerimeterByCoordinate != null)
             {
-                PerimeterPositionSet(nPos);
+                AddPerimeterByCoordinate(nPos);
             }
         }
 
@@ -880,9 +880,9 @@ namespace BrameRo
 
         private void mapToolsForecastButton_Click(object sender, EventArgs e)
         {
-            if (WorldForecast != null)
+            if (ForecastMode != null)
             {
-                WorldForecast();
+                ForecastMode();
             }
         }
 
@@ -891,9 +891,9 @@ namespace BrameRo
 
         private void mapToolsAlertButton_Click(object sender, EventArgs e)
         {
-            if (WeatherAlert != null)
+            if (AlertPerimeterMode != null)
             {
-                WeatherAlert();
+                AlertPerimeterMode();
             }
         }
 
@@ -915,9 +915,9 @@ namespace BrameRo
 
         private void mapToolsMeasureButton_Click(object sender, EventArgs e)
         {
-            if (MeasureButtonPressed != null)
+            if (MeasureMode != null)
             {
-                MeasureButtonPressed();
+                MeasureMode();
             }
         }
 
@@ -928,9 +928,9 @@ namespace BrameRo
 
         private void mapToolsAddPointButton_Click(object sender, EventArgs e)
         {
-            if (drawPoint != null)
+            if (AddPointMode != null)
             {
-                drawPoint();
+                AddPointMode();
             }
         }
 
@@ -939,9 +939,9 @@ namespace BrameRo
 
         private void mapToolsDrawLine_Click(object sender, EventArgs e)
         {
-            if (drawLine != null)
+            if (DrawLineMode != null)
             {
-                drawLine();
+                DrawLineMode();
             }
         }
 
@@ -950,9 +950,9 @@ namespace BrameRo
 
         private void mapDrawingEraseButton_Click(object sender, EventArgs e)
         {
-            if (DrawingErase != null)
+            if (EraseDrawingMode != null)
             {
-                DrawingErase();
+                EraseDrawingMode();
             }
         }
 
@@ -962,9 +962,9 @@ namespace BrameRo
 
         private void mapToolsDrawClearButton_Click(object sender, EventArgs e)
         {
-            if (DrawingClear != null)
+            if (ClearDrawings != null)
             {
-                DrawingClear();
+                ClearDrawings();
             }
         }
 
@@ -979,12 +979,12 @@ namespace BrameRo
         /// </summary>
         private void mapToolsDrawExportButton_Click(object sender, EventArgs e)
         {
-            if ((LayerExportedFeature != null) && (ActiveMap != null))
+            if ((ExportLayer != null) && (ActiveMap != null))
             {
                 BrameRo.Utilities.Classes.Layers.LayerBase layer = ActiveMap.Layers.GetLayer("_Drawings");
                 if (layer != null)
                 {
-                    LayerExportedFeature(layer);
+                    ExportLayer(layer);
                 }
             }
         }
@@ -1073,9 +1073,9 @@ namespace BrameRo
             XGIS_Point nPos = new XGIS_PointClass();
             nPos.Y = latitude;
             nPos.X = longitude;
-            if (DrawingPoint != null)
+            if (AddPointByCoordinate != null)
             {
-                DrawingPoint(nPos);
+                AddPointByCoordinate(nPos);
             }
         }
 

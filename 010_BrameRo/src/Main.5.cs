@@ -185,14 +185,14 @@ namespace BrameRo
             asf.ShowDialog(this);
 
             // Listeners get the saved interval whatever way the dialog was closed.
-            if (RaiseAnimationSettingsUpdated != null)
-                RaiseAnimationSettingsUpdated(Settings.Default.CaptureAnimInterval);
+            if (AnimationTimerChanged != null)
+                AnimationTimerChanged(Settings.Default.CaptureAnimInterval);
         }
 
         private void mapCaptureAnimationResetButton_Click(object sender, EventArgs e)
         {
-            if (RaiseResetAnimation != null)
-                RaiseResetAnimation();
+            if (AnimationReset != null)
+                AnimationReset();
         }
 
         private void mapCaptureAnimationDisableButton_CheckedChanged(object sender, EventArgs e)
@@ -201,8 +201,8 @@ namespace BrameRo
             Settings.Default.AnimationsEnabled = !this.mapCaptureAnimationDisableButton.Checked;
             Settings.Default.Save();
 
-            if (RaiseResetAnimation != null)
-                RaiseResetAnimation();
+            if (AnimationReset != null)
+                AnimationReset();
         }
 
         void layerBrowserForm_AddLayerFromDefinition(LayerDefinition layerDef)
@@ -423,8 +423,8 @@ namespace BrameRo
         {
             ChatMessage m = new ChatMessage(msg);
 
-            if (RaiseNewChatMessageReceived != null)
-                RaiseNewChatMessageReceived(m);
+            if (ChatEvent != null)
+                ChatEvent(m);
         }
 
         private void StartChat()
@@ -642,8 +642,8 @@ namespace BrameRo
 
             SetMenus();
 
-            if (RaiseChatExited != null)
-                RaiseChatExited();
+            if (RemoveTeamLayers != null)
+                RemoveTeamLayers();
         }
 
         private void teamCollaborateLogoutButton_Click(object sender, EventArgs e)
@@ -668,8 +668,8 @@ namespace BrameRo
 
         private void mapToolsHomeButton_Click(object sender, EventArgs e)
         {
-            if (RaiseCenterMapOnHome != null)
-                RaiseCenterMapOnHome();
+            if (SetHomeMode != null)
+                SetHomeMode();
         }
 
         private void teamCollaborateShareMarkerButton_Click(object sender, EventArgs e)
@@ -680,8 +680,8 @@ namespace BrameRo
                 return;
             }
 
-            if (RaiseShareMarker != null)
-                RaiseShareMarker();
+            if (AddMarkerMode != null)
+                AddMarkerMode();
         }
 
         private void _jabberClient_OnDisconnect(object sender)
@@ -739,8 +739,8 @@ namespace BrameRo
             _gpsPosition.Speed = gpsDevice.Speed.Value;
             _gpsPosition.Signal = gpsDevice.Satellites.FixedSatellites.Count;
 
-            if (RaiseGPSPositionReceived != null)
-                RaiseGPSPositionReceived(_gpsPosition);
+            if (GPSPositionChanged != null)
+                GPSPositionChanged(_gpsPosition);
         }
 
         private void gpsDevice_PositionChanged(object sender, PositionEventArgs e)
@@ -801,8 +801,8 @@ namespace BrameRo
                 this.communityProfileStatusTextBox.WatermarkText = this.UserProfile.Status;
                 this.communityProfileStatusTextBox.ControlText = "";
 
-                if (RaiseProfileUpdated != null)
-                    RaiseProfileUpdated(new BrameRo.Utilities.Classes.Position(Settings.Default.HomeLatitude, Settings.Default.HomeLongitude));
+                if (HomePositionChanged != null)
+                    HomePositionChanged(new BrameRo.Utilities.Classes.Position(Settings.Default.HomeLatitude, Settings.Default.HomeLongitude));
             }
         }
 

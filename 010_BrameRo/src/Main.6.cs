@@ -37,9 +37,9 @@ namespace BrameRo
                 interfaceEffectsAnimatedIconsButton.Image = Properties.Resources.Video_Frames;
             }
 
-            if (eg != null)
+            if (RefreshMap != null)
             {
-                eg();
+                RefreshMap();
             }
         }
 
@@ -321,9 +321,9 @@ namespace BrameRo
         private void ribbonControl_BeforeRibbonPanelPopup(object sender, System.ComponentModel.CancelEventArgs e)
         {
             _clientTopMargin = 95;
-            if (ee != null)
+            if (ClientAreaSizeChanged != null)
             {
-                ee();
+                ClientAreaSizeChanged();
             }
         }
 
@@ -341,9 +341,9 @@ namespace BrameRo
             {
                 _clientTopMargin += 25;
             }
-            if (ee != null)
+            if (ClientAreaSizeChanged != null)
             {
-                ee();
+                ClientAreaSizeChanged();
             }
 
             if (ActiveMap != null)

@@ -566,4 +566,14 @@ namespace BrameRo
 
         private BrameRo.Forms.LayerBrowserForm layerBrowserForm;
     }
+
+    /// <summary>
+    /// The licence level of USER_LICENSE.
+    /// </summary>
+    public enum LicenseType
+    {
+        Personal,
+        Commercial,
+        ClientLimited
+    }
 }

@@ -113,8 +113,8 @@ namespace BrameRo.Controls
                 DLM.GisCenterLatitude = GIS.Center.Y;
                 DLM.GisCenterLongitude = GIS.Center.X;
 
-                if (ar != null) ar(Layers);
-                if (ao != null) ao(_layers);
+                if (RefreshLayers != null) RefreshLayers(Layers);
+                if (ProjectOpened != null) ProjectOpened(_layers);
 
                 //Animation Definitions...
                 _animCaptureFile = System.IO.Path.Combine(IOUtility.GetAnimationFolderRoot(), _mapTitle + System.DateTime.Now.ToString(" - dddd, MMM dd, hmm tt") + ".avi");
@@ -203,7 +203,7 @@ namespace BrameRo.Controls
             }
 
 
-            if (ar != null) ar(Layers);
+            if (RefreshLayers != null) RefreshLayers(Layers);
             // This must be set before SaveProject, which writes to this path.
             _layers.SaveAsFileName = filename;  //This represents what becomes the MAP FILE path
             //_locked simply is a status thing now only
@@ -228,8 +228,8 @@ namespace BrameRo.Controls
         public void SetGisMode(XGIS_ViewerMode mode)
         {
             GIS.Mode = mode;
-            // bb is called after the mode is set, so it sees the new mode.
-            if (bb != null) bb(GIS); //Important Events
+            // GisModeChanged is raised after the mode is set, so it sees the new mode.
+            if (GisModeChanged != null) GisModeChanged(GIS); //Important Events
         }
 
         private void BubbleMessage(ChatMessage chatMsg)
@@ -330,11 +330,11 @@ namespace BrameRo.Controls
         {
             AddMarkerForm amf = sender as AddMarkerForm;
             // The provisional shape is removed on every close, saved or not. A saved marker is
-            // handed to au.
+            // handed to MarkerAdded.
             RemoveMarkerPosition(amf.oldShapeUid);
             if (amf.SaveMarker)
             {
-                if (au != null) au(amf.marker);
+                if (MarkerAdded != null) MarkerAdded(amf.marker);
             }
         }
 
@@ -371,7 +371,7 @@ namespace BrameRo.Controls
                 }
                 systemGroup.Add(lyrStatic);
 
-                if (ar != null) ar(Layers);
+                if (RefreshLayers != null) RefreshLayers(Layers);
             }
 
             
@@ -650,7 +650,7 @@ namespace BrameRo.Controls
                 _layers.Insert(0, systemGroup);
             }
             systemGroup.Add(lyrStatic);
-            if (ar != null) ar(Layers);
+            if (RefreshLayers != null) RefreshLayers(Layers);
             
             
             //Start it up...
@@ -670,7 +670,7 @@ namespace BrameRo.Controls
             _GISModeAlertPerimeter = true;
             GIS.CursorForUserDefined = 2053; //gisUserDefined
             GIS.Mode = XGIS_ViewerMode.gisUserDefined;
-            if (bb != null) bb(GIS); //Important Events
+            if (GisModeChanged != null) GisModeChanged(GIS); //Important Events
         }
 
         //A bunch of work to create a polygon from a radius
@@ -735,7 +735,7 @@ namespace BrameRo.Controls
             double distance = ptgX.X - ptgCenter.X;
 
             //Check Client Perimeter Limits...
-            if (_mainForm.USER_LICENSE == LicenseTypes.ClientLimited && GetPerimeterCount() >= 3)
+            if (_mainForm.USER_LICENSE == LicenseType.ClientLimited && GetPerimeterCount() >= 3)
             {
                 // The limit applies only to ClientLimited licenses. The count is taken before
                 // adding, so 3 existing perimeters block a fourth.

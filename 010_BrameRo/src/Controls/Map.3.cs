@@ -213,14 +213,14 @@ namespace BrameRo.Controls {
 			Forms.PerimeterSettingsForm psf = (Forms.PerimeterSettingsForm)sender;
 
 			// Missing layers are added from their definition; existing but inactive ones are
-			// passed by name to bc.
+			// passed by name to ActivateLayer.
 			foreach (Utilities.Classes.Layers.LayerDefinition ld in psf.RequiredLayers) {
 				Utilities.Classes.Layers.LayerBase layer = _layers.GetLayer(ld.Layer.Name);
 				if (layer == null) {
 					AddLayerFromLayerDefinition(ld);
 				} else {
 					if (!layer.Active) {
-						if (bc != null) bc.Invoke(layer.Name);
+						if (ActivateLayer != null) ActivateLayer.Invoke(layer.Name);
 					}
 				}
 			}
@@ -254,7 +254,7 @@ namespace BrameRo.Controls {
 					}
 				}
 
-				if (be != null) be.Invoke();
+				if (PerimetersChanged != null) PerimetersChanged.Invoke();
 			}
 		}
 
@@ -397,7 +397,7 @@ namespace BrameRo.Controls {
 
 						layerP.SaveAll();
 
-						if (be != null) be.Invoke();
+						if (PerimetersChanged != null) PerimetersChanged.Invoke();
 					} catch (Exception ex) {
 						BrameRo.Utilities.ErrorUtility.LogError(new Exception("Error while saving Perimeter settings:", ex));
 						MessageBox.Show("Error saving Perimeter settings:\r\n" + ex.Message + "\r\nPlease check your settings and try again.");
@@ -423,7 +423,7 @@ namespace BrameRo.Controls {
 				{
 					Layer.Delete(i);
 					Layer.SaveAll();
-					if (be != null) be.Invoke();
+					if (PerimetersChanged != null) PerimetersChanged.Invoke();
 				}
 			}
 		}
@@ -462,8 +462,8 @@ namespace BrameRo.Controls {
 				}
 				lgroup.Add(gpl);
 
-				if (ar != null)
-					ar.Invoke(_layers);
+				if (RefreshLayers != null)
+					RefreshLayers.Invoke(_layers);
 			}
 
 			gpLayer.AddField("User", TatukGIS_DK.XGIS_FieldType.String, 50, 0);
@@ -636,8 +636,8 @@ namespace BrameRo.Controls {
 			if (_GISModeAddPosition) {
 				_GISModeAddPosition = false;
 				GIS.Mode = TatukGIS_DK.XGIS_ViewerMode.Drag;
-				if (this.bb != null)
-					bb(GIS);
+				if (this.GisModeChanged != null)
+					GisModeChanged(GIS);
 			}
 
 			// Look, if Position of the User already exist
@@ -697,8 +697,8 @@ namespace BrameRo.Controls {
 				}
 				lgroup.Add(hl);
 
-				if (ar != null)
-					ar.Invoke(_layers);
+				if (RefreshLayers != null)
+					RefreshLayers.Invoke(_layers);
 			} else {
 				shpHome.SetPosition(p.GISPoint, homeLayer, 0);
 				shpHome.SetField("Name", p.Name);
@@ -724,8 +724,8 @@ namespace BrameRo.Controls {
 			Utilities.Classes.Position pos = new BrameRo.Utilities.Classes.Position(p.Y, p.X);
 			pos.Name = "";
 
-			if (at != null)
-				at.Invoke(pos);
+			if (HomePositionSet != null)
+				HomePositionSet.Invoke(pos);
 		}
 	}
 }

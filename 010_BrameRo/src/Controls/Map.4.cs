@@ -124,9 +124,9 @@ namespace BrameRo.Controls
 				_layers.Get("System Layers").Add(staticLayer);
 
 				// call LayerAdded
-				if (ar != null)
+				if (RefreshLayers != null)
 				{
-					ar.Invoke(_layers);
+					RefreshLayers.Invoke(_layers);
 				}
 				
 			}
@@ -261,9 +261,9 @@ namespace BrameRo.Controls
 				_layers.Get("System Layers").Add(staticLayer);
 
 				//call LayerAdded
-				if (ar != null)
+				if (RefreshLayers != null)
 				{
-					ar.Invoke(_layers);
+					RefreshLayers.Invoke(_layers);
 				}
 				gisLayer.Active = true;
 
@@ -443,17 +443,17 @@ namespace BrameRo.Controls
 		private void _mainForm_EraseDrawingMode()
 		{
 			IXGIS_LayerGML drawingLayer = GetDrawingLayer();
-			if (drawingLayer != null && bc != null)
+			if (drawingLayer != null && ActivateLayer != null)
 			{
-				bc.Invoke(drawingLayer.Name);
+				ActivateLayer.Invoke(drawingLayer.Name);
 			}
 
 			this.GIS.CursorForUserDefined = 2058;
 			this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 
 			this._GISModeEraser = true;
@@ -499,17 +499,17 @@ namespace BrameRo.Controls
 		private void _mainForm_AddPointMode()
 		{
 			IXGIS_LayerGML drawingLayer = GetDrawingLayer();
-			if (drawingLayer != null && bc != null)
+			if (drawingLayer != null && ActivateLayer != null)
 			{
-				bc.Invoke(drawingLayer.Name);
+				ActivateLayer.Invoke(drawingLayer.Name);
 			}
 
 			this.GIS.CursorForUserDefined = 2055;
 			this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 
 			this._GISModeAddPoint = true;
@@ -518,17 +518,17 @@ namespace BrameRo.Controls
 		private void _mainForm_DrawLineMode()
 		{
 			IXGIS_LayerGML drawingLayer = GetDrawingLayer();
-			if (drawingLayer != null && bc != null)
+			if (drawingLayer != null && ActivateLayer != null)
 			{
-				bc.Invoke(drawingLayer.Name);
+				ActivateLayer.Invoke(drawingLayer.Name);
 			}
 
 			this.GIS.CursorForUserDefined = 2056;
 			this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 
 			this._GISModeDrawLine = true;
@@ -539,9 +539,9 @@ namespace BrameRo.Controls
 			this.GIS.CursorForUserDefined = 2054;
 			this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 
 			this._GISModeMeasure = true;
@@ -563,9 +563,9 @@ namespace BrameRo.Controls
 				this.GIS.Delete("_TeamMarkers");
 			}
 			
-			if (ar != null)
+			if (RefreshLayers != null)
 			{
-				ar.Invoke(_layers);
+				RefreshLayers.Invoke(_layers);
 			}
 			GIS.InvalidateExtent(GIS.VisibleExtent);
 		}
@@ -586,9 +586,9 @@ namespace BrameRo.Controls
 			this.GIS.CursorForUserDefined = 2051;
             this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 		}
 
@@ -598,9 +598,9 @@ namespace BrameRo.Controls
             this.GIS.CursorForUserDefined = 2050;
             this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 		}
 
@@ -610,9 +610,9 @@ namespace BrameRo.Controls
             this.GIS.CursorForUserDefined = 2052;
             this.GIS.Mode = XGIS_ViewerMode.gisMode_UserDefined;
 
-			if (bb != null)
+			if (GisModeChanged != null)
 			{
-				bb.Invoke(this.GIS);
+				GisModeChanged.Invoke(this.GIS);
 			}
 		}
 

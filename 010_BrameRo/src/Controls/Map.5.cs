@@ -229,7 +229,7 @@ namespace BrameRo.Controls
             {
                 _GISModeAddPosition = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
             }
 
             //plot marker
@@ -237,7 +237,7 @@ namespace BrameRo.Controls
             {
                 _GISModeAddMarker = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
             }
 
             //set forecast
@@ -245,7 +245,7 @@ namespace BrameRo.Controls
             {
                 _GISModeForecast = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
             }
 
             //set alert perimeter
@@ -253,7 +253,7 @@ namespace BrameRo.Controls
             {
                 _GISModeAlertPerimeter = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
             }
 
             //measure distance
@@ -263,7 +263,7 @@ namespace BrameRo.Controls
                 // fields. Invalidate repaints the map without the overlay line.
                 GISModeMeasure = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
                 GIS.Invalidate();
             }
 
@@ -272,7 +272,7 @@ namespace BrameRo.Controls
             {
                 GISModeDrawLine = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
                 GIS.Invalidate();
             }
 
@@ -281,7 +281,7 @@ namespace BrameRo.Controls
             {
                 _GISModeAddPoint = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
             }
 
             //erase
@@ -289,7 +289,7 @@ namespace BrameRo.Controls
             {
                 _GISModeEraser = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
             }
 
             //zoom in
@@ -420,7 +420,7 @@ namespace BrameRo.Controls
                 // left release only reaches these while the viewer is not in drag mode.
                 _GISModeAddPosition = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
 
                 //update home position
                 SetHomePosition(e);
@@ -431,7 +431,7 @@ namespace BrameRo.Controls
             {
                 _GISModeAddMarker = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
 
                 //display marker element
                 AddMarker(e);
@@ -442,7 +442,7 @@ namespace BrameRo.Controls
             {
                 _GISModeForecast = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
 
                 //get lat/lon for the forecast
                 GetForecast(e);
@@ -454,7 +454,7 @@ namespace BrameRo.Controls
                 _GISModeAlertPerimeter = false;
                 _perimeterSettingsOption = false;
                 GIS.Mode = XGIS_ViewerMode.gisDrag;
-                if (bb != null) bb(GIS);
+                if (GisModeChanged != null) GisModeChanged(GIS);
 
                 //add the alert perimeter
                 AddAlertPerimeter(e);
@@ -589,7 +589,7 @@ namespace BrameRo.Controls
             _drawRangeRings = false;
 
             //event for info window update
-            if (aw != null) aw(GIS.Zoom);
+            if (ZoomLevelChanged != null) ZoomLevelChanged(GIS.Zoom);
         }
 
         private void GIS_OnDblClick(object sender, IXGIS_ViewerWndEvents_OnDblClickEvent e)
@@ -824,12 +824,12 @@ namespace BrameRo.Controls
 
             GIS.Unlock();
 
-            // The archive's own entry is dropped from _layers once its files are attached. ar is
+            // The archive's own entry is dropped from _layers once its files are attached. RefreshLayers is
             // then handed the updated collection through SyncBeginInvoke on this control.
             _layers.RemoveLayer(resource.Name);
             ThreadUtility.SyncBeginInvoke(this, new MethodInvoker(delegate()
             {
-                if (ar != null) ar(_layers);
+                if (RefreshLayers != null) RefreshLayers(_layers);
             }));
         }
     }

@@ -63,11 +63,11 @@ namespace BrameRo.Controls
                     // add resource._layer to _layers here
                     _layers.ReplaceLayer(lb, resource._layer);
 
-                    if (this.ap != null)
-                        this.ap(resource._layer);
+                    if (this.LayerStateChanged != null)
+                        this.LayerStateChanged(resource._layer);
 
-                    if (ar != null)
-                        this.ar(_layers);
+                    if (RefreshLayers != null)
+                        this.RefreshLayers(_layers);
                 });
 
             if (lb is LayerDynamic)
@@ -210,10 +210,10 @@ namespace BrameRo.Controls
         public void Layers_LayerConverted(LayerBase oldLayer, LayerBase newLayer)
         {
             _layers.ReplaceLayer(oldLayer, newLayer);
-            this.ap(newLayer);
+            this.LayerStateChanged(newLayer);
 
-            if (ar != null)
-                this.ar(_layers);
+            if (RefreshLayers != null)
+                this.RefreshLayers(_layers);
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace BrameRo.Controls
             }
 
             // needed to fire layer state change to parent (i.e. save to project)
-            ap(layer);
+            LayerStateChanged(layer);
         }
 
         /// <summary>
@@ -257,9 +257,9 @@ namespace BrameRo.Controls
 
             _layers.RemoveLayer(layer.Name);
 
-            if (ar != null)
-                this.ar(_layers);
-            aq(layer);
+            if (RefreshLayers != null)
+                this.RefreshLayers(_layers);
+            LayerDeleted(layer);
         }
 
         /// <summary>
@@ -452,8 +452,8 @@ namespace BrameRo.Controls
                 GIS.Unlock();
                 GIS.Update();
 
-                if (ar != null)
-                    this.ar(_layers);
+                if (RefreshLayers != null)
+                    this.RefreshLayers(_layers);
                 return;
             }
             else
@@ -478,8 +478,8 @@ namespace BrameRo.Controls
                 GIS.Unlock();
                 GIS.Update();
 
-                if (ar != null)
-                    this.ar(_layers);
+                if (RefreshLayers != null)
+                    this.RefreshLayers(_layers);
             }
         }
 
@@ -511,8 +511,8 @@ namespace BrameRo.Controls
             GIS.Unlock();
             GIS.Update();
 
-            if (ar != null)
-                this.ar(_layers);
+            if (RefreshLayers != null)
+                this.RefreshLayers(_layers);
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace BrameRo.Controls
         }
 
         /// <summary>
-        /// Each member is deleted from GIS before the group is removed from _layers. aq is called
+        /// Each member is deleted from GIS before the group is removed from _layers. LayerDeleted is raised
         /// for every member, whether or not it was in GIS.
         /// </summary>
         public void Layers_RemoveGroup(LayerGroup layerGroup)
@@ -553,14 +553,14 @@ namespace BrameRo.Controls
                     GIS.InvalidateExtent(gl.Extent);
                 }
 
-                aq(layer);
+                LayerDeleted(layer);
             }
 
             GIS.Unlock();
 
             _layers.Remove(layerGroup);
-            if (ar != null)
-                this.ar(_layers);
+            if (RefreshLayers != null)
+                this.RefreshLayers(_layers);
         }
 
         /// <summary>
@@ -745,8 +745,8 @@ namespace BrameRo.Controls
 
             ErrorUtility.LogMessage("Settings applied to layer '" + layer.Name + "'.");
 
-            if (ap != null)
-                this.ap(settings.Layer);
+            if (LayerStateChanged != null)
+                this.LayerStateChanged(settings.Layer);
         }
 
         /// <summary>

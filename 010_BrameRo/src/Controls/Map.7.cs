@@ -469,9 +469,9 @@ namespace BrameRo.Controls
                     layer.Active = false;
                 }
                 _layers.AddLayer(layer, group);
-                if (AddLayerDef != null)
+                if (LayerAddedToMap != null)
                 {
-                    AddLayerDef(new LayerDefinition(layer, group));
+                    LayerAddedToMap(new LayerDefinition(layer, group));
                 }
                 return 1;
             }
@@ -527,9 +527,9 @@ namespace BrameRo.Controls
             GIS.Unlock();
             this._layers.AddLayer(lr, group);
 
-            if (AddLayerDef != null)
+            if (LayerAddedToMap != null)
             {
-                AddLayerDef(new LayerDefinition(lr, group));
+                LayerAddedToMap(new LayerDefinition(lr, group));
             }
 
             return 1;
@@ -688,10 +688,10 @@ namespace BrameRo.Controls
                 throw (new Exception("Error adding Layer: Invalid Layer Definition (must contain Download Urls or Filepath)"));
             }
 
-            LayerAdded(layerDef.Layer);
-            if (AddLayerDef != null)
+            if (LayerStateChanged != null) LayerStateChanged(layerDef.Layer);
+            if (LayerAddedToMap != null)
             {
-                AddLayerDef(layerDef);
+                LayerAddedToMap(layerDef);
             }
 
             RaiseRefreshLayers();
@@ -723,10 +723,10 @@ namespace BrameRo.Controls
             lb.SourceDownloadRequested = true;
             lb.Active = true;
             _layers.AddLayer(lb, "Ungrouped");
-            LayerAdded(lb);
-            if (AddLayerDef != null)
+            if (LayerStateChanged != null) LayerStateChanged(lb);
+            if (LayerAddedToMap != null)
             {
-                AddLayerDef(new LayerDefinition(lb, ""));
+                LayerAddedToMap(new LayerDefinition(lb, ""));
             }
             RaiseRefreshLayers();
         }

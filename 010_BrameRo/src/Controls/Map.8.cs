@@ -78,20 +78,20 @@ namespace BrameRo.Controls
             // 10, indexes 1 to 7 enable both, 8 or more enable only Last, and 0 enables only Next.
             if (_viewHistoryIndex > 0 && _viewHistoryIndex < (_viewHistory.Length - 2))
             {
-                am(ToolBarItems.btn_MapViewNextLast_Enable);
+                MapViewChanged(ToolBarItems.btn_MapViewNextLast_Enable);
             }
             else if (_viewHistoryIndex > 0)
             {
-                am(ToolBarItems.btn_MapViewLast_Enable);
+                MapViewChanged(ToolBarItems.btn_MapViewLast_Enable);
             }
             else if (_viewHistoryIndex < (_viewHistory.Length - 2))
             {
-                am(ToolBarItems.btn_MapViewNext_Enable);
+                MapViewChanged(ToolBarItems.btn_MapViewNext_Enable);
             }
-            else if (am != null)
+            else if (MapViewChanged != null)
             {
                 // Reached only at index 0 with a history length of 2 or less.
-                am(ToolBarItems.btn_MapViewLast_Disable);
+                MapViewChanged(ToolBarItems.btn_MapViewLast_Disable);
             }
         }
 
@@ -306,9 +306,9 @@ namespace BrameRo.Controls
                             // Range rings stay hidden while a pan, zoom or identify drag is in
                             // progress.
                             _drawRangeRings = false;
-                            if (bd != null)
+                            if (MapDragging != null)
                             {
-                                bd();
+                                MapDragging();
                             }
                         }
                     }
@@ -330,7 +330,7 @@ namespace BrameRo.Controls
         /// <param name="e"></param>
         private void timerCoordinates_Tick(object sender, EventArgs e)
         {
-            if (av != null)
+            if (DisplayCoordinates != null)
             {
                 var p = new XPointClass();
                 p.Y = mouseY;
@@ -339,7 +339,7 @@ namespace BrameRo.Controls
                 try
                 {
                     XGIS_Point point = GIS.ScreenToMap(p);
-                    av(point);
+                    DisplayCoordinates(point);
                 }
                 catch (Exception err)
                 {

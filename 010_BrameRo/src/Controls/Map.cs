@@ -103,6 +103,7 @@ namespace BrameRo.Controls
         public event StringEventHandler ActivateLayer;
         public event EmptyEventHandler MapDragging;
         public event EmptyEventHandler PerimetersChanged;
+        public event StringEventHandler LayerAlreadyExists;
 
         public bool Locked
         {
