@@ -13,7 +13,6 @@ using BrameRo.Controls;
 using BrameRo.Utilities;
 using BrameRo.Net;
 using BrameRo.Utilities.Classes.Layers;
-using TatukGIS.NDK;
 using System.Web;
 using BrameRo.TagParser;
 using System.ComponentModel;
