@@ -55,10 +55,10 @@ namespace BrameRo.Net
 			_urls = new List<DownloadUrl>(urls);
 			_updateInterval = updateInterval;
 			_lastUpdate = lastUpdate;
-			// The path is split at the last backslash. The folder keeps its trailing separator,
+			// The path is split at the last directory separator. The folder keeps its trailing separator,
 			// and a path without one leaves the folder empty.
-			_outputFolder = outputFolder.Substring(0, outputFolder.LastIndexOf('\\') + 1);
-			_outputFile = outputFolder.Substring(outputFolder.LastIndexOf('\\') + 1);
+			_outputFolder = outputFolder.Substring(0, outputFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+			_outputFile = outputFolder.Substring(outputFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			_isMultipleLayerArchive = false;
 			_isLayerDefinition = false;
 			_archiveName = "";
@@ -420,7 +420,7 @@ namespace BrameRo.Net
 			// skip a download wrongly.
 			if (outputFolderFile.ToUpper().EndsWith(".ZIP"))
 			{
-				string archivePath = outputFolderFile.ToUpper().Replace(".ZIP", "_ZIP");
+				string archivePath = outputFolderFile.Remove(outputFolderFile.Length - 4) + "_ZIP";
 				this._outputFolder = archivePath;
 				if (Directory.Exists(archivePath))
 				{

@@ -1,12 +1,6 @@
 namespace BrameRo.Utilities
 {
     using System;
-    using jabber;
-    using jabber.client;
-    using jabber.protocol;
-    using jabber.protocol.client;
-    using jabber.connection;
-    using jabber.protocol.iq;
 
     public static class ChatUtility
     {

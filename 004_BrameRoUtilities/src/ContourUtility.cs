@@ -6,8 +6,6 @@ using BrameRo.Utilities.Classes;
 
 namespace BrameRo.Utilities
 {
-    public delegate void ContourProgressEventHandler(object sender, float percentComplete);
-
     public class ContourUtility
     {
         #region constants

@@ -14,6 +14,12 @@ namespace BrameRo.Utilities {
         /// An event to the raised when an application-wide status message (such as general progress on a task) is sent.
         /// </summary>
         public static event StringEventHandler StatusMessage;
+
+        /// <summary>
+        /// Downloads log from pool threads while the interface logs too; one writer at a time, as
+        /// a second one could not open the file and its line would be lost.
+        /// </summary>
+        private static readonly object DiagnosticsLock = new object();
         #endregion
         #region Notification
         /// <summary>
@@ -44,6 +50,7 @@ namespace BrameRo.Utilities {
         public static void LogMessage(string msg, bool updateStatus) {
             // Any failure here, including a failing StatusMessage handler, is swallowed so logging
             // can never throw back into the caller.
+            lock (DiagnosticsLock)
             try {
                 StreamWriter file = new StreamWriter(IOUtility.GetDiagnosticsFile(), true);
                 // Each entry is one line: local time with two-digit year and 12-hour clock, then "
@@ -93,6 +100,7 @@ namespace BrameRo.Utilities {
         /// <param name="ex">An exception most likely caught in a try/catch somewhere in the application that now needs loging.</param>
         public static void LogError(Exception ex) {
             // Uses the same swallow-everything rule as LogMessage, and never raises StatusMessage.
+            lock (DiagnosticsLock)
             try {
                 StreamWriter file = new StreamWriter(IOUtility.GetDiagnosticsFile(), true);
                 file.WriteLine(">>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>");

@@ -192,7 +192,7 @@ namespace BrameRo.Utilities
 			if (cornerType == CornerAdjust.All ||
 				cornerType == CornerAdjust.Top ||
 				cornerType == CornerAdjust.TopLeft ||
-				cornerType == CornerAdjust.Left)
+				cornerType == CornerAdjust.Left || cornerType == CornerAdjust.LeftAndBottom)
 			{
 				path.AddArc(rect.X, rect.Y, cornerRadius * 2, cornerRadius * 2, 180, 90);
 			}
@@ -207,7 +207,7 @@ namespace BrameRo.Utilities
 			if (cornerType == CornerAdjust.All ||
 				cornerType == CornerAdjust.Top ||
 				cornerType == CornerAdjust.TopRight ||
-				cornerType == CornerAdjust.Right)
+				cornerType == CornerAdjust.Right || cornerType == CornerAdjust.RightAndBottom)
 			{
 				path.AddArc(rect.X + rect.Width - (cornerRadius * 2), rect.Y, cornerRadius * 2, cornerRadius * 2, 270, 90);
 			}
@@ -222,7 +222,7 @@ namespace BrameRo.Utilities
 			if (cornerType == CornerAdjust.All ||
 				cornerType == CornerAdjust.Bottom ||
 				cornerType == CornerAdjust.BottomRight ||
-				cornerType == CornerAdjust.Right)
+				cornerType == CornerAdjust.Right || cornerType == CornerAdjust.LeftAndBottom || cornerType == CornerAdjust.RightAndBottom)
 			{
 				path.AddArc(rect.X + rect.Width - (cornerRadius * 2), rect.Y + rect.Height - (cornerRadius * 2), cornerRadius * 2, cornerRadius * 2, 0, 90);
 			}
@@ -237,7 +237,7 @@ namespace BrameRo.Utilities
 			if (cornerType == CornerAdjust.All ||
 				cornerType == CornerAdjust.Bottom ||
 				cornerType == CornerAdjust.BottomLeft ||
-				cornerType == CornerAdjust.Left)
+				cornerType == CornerAdjust.Left || cornerType == CornerAdjust.LeftAndBottom || cornerType == CornerAdjust.RightAndBottom)
 			{
 				path.AddArc(rect.X, rect.Bottom - (cornerRadius * 2), cornerRadius * 2, cornerRadius * 2, 90, 90);
 			}
@@ -530,7 +530,7 @@ namespace BrameRo.Utilities
 			outlinePen.Dispose();
 		}
 
-		public static void DrawNormalString(Graphics g, Font f, RectangleF rect, string text, Color foreColor)
+		public static void DrawNormalString(this Graphics g, Font f, RectangleF rect, string text, Color foreColor)
 		{
 			SolidBrush shadowBrush = new SolidBrush(foreColor);
 			StringFormat sf = new StringFormat();
@@ -574,7 +574,7 @@ namespace BrameRo.Utilities
 			textBrush.Dispose();
 		}
 
-		public static void DrawShadowedString(Graphics g, Font f, RectangleF rect, string text, Color backColor, Color foreColor)
+		public static void DrawShadowedString(this Graphics g, Font f, RectangleF rect, string text, Color backColor, Color foreColor)
 		{
 			DrawShadowedString(g, f, rect, text, backColor, foreColor, StringAlignment.Near);
 		}

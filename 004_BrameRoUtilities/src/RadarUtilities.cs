@@ -8,7 +8,9 @@ namespace BrameRo.Utilities
         Medium,
         MediumHigh,
         High,
-        Custom
+        Custom,
+        Solid,
+        Lightning
     }
 
     /// <summary>

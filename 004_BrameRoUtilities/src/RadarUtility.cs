@@ -144,7 +144,7 @@ namespace BrameRo.Utilities
             string outputFile = this._inputFile + ".shp";
 
             // name for output file
-            this.OutputFile = this._inputFile.Substring(this._inputFile.LastIndexOf('\\') + 1) + ".shp";
+            this.OutputFile = Path.GetFileName(this._inputFile) + ".shp";
 
             // notify gis application about this product
             if (this.RadarProcessed != null)

@@ -9,7 +9,7 @@ namespace BrameRo.Utilities
         /// another thread; otherwise, including when control is null, it runs the delegate at once
         /// on the calling thread.
         /// </summary>
-        public static void SyncBeginInvoke(Control control, MethodInvoker del) 
+        public static void SyncBeginInvoke(this Control control, MethodInvoker del) 
         {
             if (control != null && control.InvokeRequired)
                 control.BeginInvoke(del);

@@ -10,7 +10,8 @@ namespace BrameRo.Utilities
         Low,
         Medium,
         MediumHigh,
-        High
+        High,
+        kHigh = High
     }
 
     public enum ShapefileType
@@ -21,7 +22,9 @@ namespace BrameRo.Utilities
         Polygon = 1,
         PolygonOutlines = 2,
         Polyline = 3,
-        Point = 4
+        Point = 4,
+        PolyLine = Polyline,
+        MultiPoint = Point
     }
 
     public enum CornerAdjust
@@ -41,7 +44,9 @@ namespace BrameRo.Utilities
         /// for them.
         /// </summary>
         TopNoBottom,
-        BottomNoTop
+        BottomNoTop,
+        LeftAndBottom,
+        RightAndBottom
     }
 
     public enum AnimationEvent
@@ -59,7 +64,13 @@ namespace BrameRo.Utilities
         Shrink,
         Grow,
         CloseFade,
-        ShowFade
+        ShowFade,
+        ControlBoxFadeIn,
+        ControlBoxFadeOut,
+        DialogFadeIn = FadeIn,
+        DialogFadeOut = FadeOut,
+        kButtonClick = MouseClick,
+        kNone = None
     }
 
     public enum ToolBarItems
@@ -71,7 +82,15 @@ namespace BrameRo.Utilities
         Second,
         Third,
         Fourth,
-        Fifth
+        Fifth,
+        Back,
+        Forward,
+        Both = EnableAll,
+        None = DisableAll,
+        btn_MapViewNextLast_Enable = Both,
+        btn_MapViewLast_Enable = Back,
+        btn_MapViewNext_Enable = Forward,
+        btn_MapViewLast_Disable = None
     }
 
     public delegate void BooleanEventHandler(bool show);
@@ -121,7 +140,8 @@ namespace BrameRo.Utilities.Classes
         /// condition.
         /// </summary>
         And,
-        Or
+        Or,
+        Nothing = None
     }
 
     public enum ConditionOperator
@@ -131,7 +151,11 @@ namespace BrameRo.Utilities.Classes
         GreaterThan,
         LessThan,
         GreaterThanOrEqualTo,
-        LessThanOrEqualTo
+        LessThanOrEqualTo,
+        Equal = Equals,
+        NotEqual = NotEqualTo,
+        GreaterThanOrEqual = GreaterThanOrEqualTo,
+        LessThanOrEqual = LessThanOrEqualTo
     }
 
     public enum SymbolType
@@ -146,7 +170,9 @@ namespace BrameRo.Utilities.Classes
         TriangleLeft,
         TriangleRight,
         CGM,
-        Font
+        Font,
+        cgm = CGM,
+        font = Font
     }
 }
 
@@ -157,7 +183,14 @@ namespace BrameRo.Utilities.Classes.Layers
         Normal,
         Collapsed,
         Shrunk,
-        Closed
+        Closed,
+        Hidden,
+        ExpandedNormal = Normal,
+        Expanded = Normal,
+        Full = Normal,
+        CheckState_On = Normal,
+        Shrunken = Shrunk,
+        Invisible = Hidden
     }
 
     public enum GroupBehavior
@@ -167,7 +200,8 @@ namespace BrameRo.Utilities.Classes.Layers
         /// </summary>
         SingleSelect = 1,
         MultiSelect,
-        AllNoneSelect
+        AllNoneSelect,
+        AllNone = AllNoneSelect
     }
 
     public enum LayerQuestion
@@ -206,7 +240,10 @@ namespace BrameRo.Utilities.Classes.Layers
         Left,
         Right,
         Top,
-        Bottom
+        Bottom,
+        None,
+        Up = Top,
+        Down = Bottom
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace BrameRo.Utilities
             }
 
             // First, create a unique folder for this kmz file.
-            string extractionDir = System.Text.RegularExpressions.Regex.Replace(tempFile.ToLower(), @"\.zip", "_zip").Replace(".anim", "_anim").Replace(".kmz", "_kmz") + "\\";
+            string extractionDir = System.Text.RegularExpressions.Regex.Replace(tempFile.ToLower(), @"\.zip", "_zip").Replace(".anim", "_anim").Replace(".kmz", "_kmz") + Path.DirectorySeparatorChar;
             // The first line of the report is the extraction folder itself, followed by one line
             // per accepted entry.
             StringBuilder report = new StringBuilder(extractionDir);
@@ -56,9 +56,9 @@ namespace BrameRo.Utilities
                             String[] temp = theEntry.Name.Split('/');
                             for (int i = 0; i < temp.Length - 1; i++)
                             {
-                                if (!Directory.Exists(extractionDir + "\\" + temp[i]))
+                                if (!Directory.Exists(extractionDir + temp[i]))
                                 {
-                                    Directory.CreateDirectory(extractionDir + "\\" + temp[i]);
+                                    Directory.CreateDirectory(extractionDir + temp[i]);
                                 }
                             }
                         }

@@ -992,7 +992,7 @@ namespace BrameRo.Utilities.Classes.Layers {
                     PalettePath = palettePath;
                     ContourPalette cp = new ContourPalette(palettePath);
                     _palette = cp;
-                    BrameRo.Utilities.Classes.GisUtility.GenerateContouredIni(cp, EffectSettings.ShapefileType, contour.ContourValues, path);
+                    BrameRo.Utilities.GisUtility.GenerateContouredIni(cp, EffectSettings.ShapefileType, contour.ContourValues, path);
                 } else {
                     // Without a palette, any stale .ini left at the output path is deleted so an
                     // old colour mapping is not shipped with new contours.

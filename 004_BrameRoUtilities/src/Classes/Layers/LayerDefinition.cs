@@ -763,6 +763,8 @@ namespace BrameRo.Utilities.Classes.Layers
             catch (Exception ex)
             {
                 ErrorUtility.LogError(new Exception("Error loading layer definition.", ex));
+                // A half-read layer (e.g. one whose restrictions cannot be read) is not handed on.
+                this._layer = null;
             }
         }
     }
