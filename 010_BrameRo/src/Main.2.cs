@@ -13,31 +13,21 @@ using DevComponents.Editors;
 using DevComponents.DotNetBar.Controls;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
-using BrameRo.Utilities.Classes.Tables;
 using BrameRo.Net;
 using BrameRo.Controls;
 using BrameRo.Forms;
-using BrameRo.Classes.Tables;
 using BrameRo.Classes;
-using BrameRo.Utilities.Extensions;
 using BrameRo.Utilities.Classes.Layers;
-using BrameRo.Utilities.Extensions.ArcGISEnvironment;
-using BrameRo.Utilities.ArcObjectsLite;
 using System.Net.Sockets;
-using BrameRo.Utilities.Extensions.ArcMapUI;
-using BrameRo.Utilities.Classes.GlobalPositioningSystem;
 using jabber;
 using jabber.connection;
 using jabber.protocol.iq;
 using jabber.protocol.client;
-using BrameRo.Utilities.Geocoders;
 using System.Timers;
 using BrameRo.Properties;
 using GeoFramework.Gps;
 
 using TatukGIS = TatukGIS_DK;
-using TatukGISCnst = BrameRo.Controls.TatukGISConstants;
-using AviFile;
 
 namespace BrameRo
 {

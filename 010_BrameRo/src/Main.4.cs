@@ -7,13 +7,10 @@ using TatukGIS_DK;
 using DevComponents.DotNetBar;
 using System.IO;
 
-using BrameRo.Data;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
 using BrameRo.Utilities.Classes.Layers;
-using BrameRo.Presenter;
 using TatukGIS_DK.Projections;
-using ChatClient;
 using BrameRo.Forms;
 using BrameRo.Controls;
 using System.Web;

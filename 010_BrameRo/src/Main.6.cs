@@ -14,7 +14,6 @@ using BrameRo.Utilities;
 using BrameRo.Net;
 using BrameRo.Utilities.Classes.Layers;
 using System.Web;
-using BrameRo.TagParser;
 using System.ComponentModel;
 
 namespace BrameRo

@@ -13,8 +13,6 @@ using BrameRo.Utilities;
 using GeoFramework.Gps;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
-using BrameRo.Utilities.Classes.Converters;
-using BrameRo.Utilities.Classes.IO;
 using BrameRo.Utilities.Classes.Layers;
 using BrameRo.Controls;
 using BrameRo.Forms;
@@ -25,7 +23,6 @@ using Application = System.Windows.Forms.Application;
 
 
 using GeoFramework.Gps.Nmea;
-using AviEncoder;
 
 namespace BrameRo
 {
@@ -470,7 +467,6 @@ namespace BrameRo
                     /// the chat dialog directly.
                     /// </summary>
                     public BrameRo.Forms.ChatDialogForm chatDialogForm;
-                    private BrameRo.Forms.DataDialogForm dataDialogForm;
                     private BrameRo.Forms.GpsDialogForm gpsDialogForm;
                     private BrameRo.Forms.LegendDialogForm legendDialogForm;
 

@@ -8,7 +8,6 @@ using TatukGIS_DK;
 using BrameRo.Controls;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
-using BrameRo.Units;
 using BrameRo.Utilities.Classes.Layers;
 using BrameRo.Forms;
 using BrameRo.Classes;
@@ -17,12 +16,9 @@ using System.Threading;
 using System.IO;
 using System.Reflection;
 using System.Web;
-using BrameRo.Classes.TatukPlugins;
 using BrameRo.Net;
 using System.Media;
 using DevComponents.DotNetBar;
-using BrameRo.Forms.Wizards;
-using ContextItem = BrameRo.Forms.Wizards.ContextItem;
 
 namespace BrameRo.Controls
 {

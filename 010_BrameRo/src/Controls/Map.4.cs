@@ -10,7 +10,6 @@ using GeoFramework.Gps;
 using GeoFramework;
 using BrameRo;
 using BrameRo.Classes;
-using BrameRo.Classes.Layers;
 using BrameRo.Properties;
 using BrameRo.Utilities;
 using BrameRo.Forms;

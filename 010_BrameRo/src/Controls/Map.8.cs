@@ -8,7 +8,6 @@ using System.Web;
 using System.Windows.Forms;
 using TatukGIS_DK;
 using BrameRo.Classes;
-using BrameRo.Dialogs;
 using BrameRo.Net;
 using BrameRo.Properties;
 using BrameRo.Utilities;
