@@ -102,9 +102,22 @@ namespace BrameRo.Utilities
             return Folder(GetApplicationDataFolderRoot(), "Icons");
         }
 
+        /// <summary>
+        /// The palettes folder; while it holds no palette, the sample palettes shipped in the
+        /// program's Data folder are copied into it.
+        /// </summary>
         public static string GetPalettesFolderRoot()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Palettes");
+            string folder = Folder(GetApplicationDataFolderRoot(), "Palettes");
+            string data = Path.Combine(GetApplicationRoot(), "Data");
+            if (Directory.GetFiles(folder, "*.pal").Length == 0 && Directory.Exists(data))
+            {
+                foreach (string sample in Directory.GetFiles(data, "*.pal"))
+                {
+                    File.Copy(sample, folder + Path.GetFileName(sample));
+                }
+            }
+            return folder;
         }
 
         public static string GetGISFolderRoot()

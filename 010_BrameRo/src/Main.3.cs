@@ -213,6 +213,8 @@ namespace BrameRo
             layerDialogForm.SetOwner(this);
             layerDialogForm.VisibleChanged += new EventHandler(layerDialogForm_VisibleChanged);
             layerDialogForm.MapLockClicked += new EmptyEventHandler(layerDialogForm_MapLockClicked);
+            layerDialogForm.AddLayerClicked += new EmptyEventHandler(layerDialogForm_AddLayerClicked);
+            layerDialogForm.AddGroupClicked += new EmptyEventHandler(layerDialogForm_AddGroupClicked);
             layerDialogForm.CloseFade();
 
             chatDialogForm = new ChatDialogForm();

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BrameRo.Net;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
-using BrameRo.Utilities.Plugins;
 using BrameRo.Utilities.Classes.Layers;
 
 namespace BrameRo.Forms

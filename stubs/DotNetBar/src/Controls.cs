@@ -175,19 +175,25 @@ namespace DevComponents.DotNetBar
             }
         }
 
+        private ColorPalette palette;
+
         protected override void OnClick(EventArgs e)
         {
             base.OnClick(e);
-            ColorPalette palette = new ColorPalette();
-            palette.Preview += delegate(Color color)
+            // One drop-down per button, kept: Mono still holds a closed drop-down as the strip
+            // with keyboard capture, so disposing it would break the next click.
+            if (palette == null)
             {
-                if (ColorPreview != null)
+                palette = new ColorPalette();
+                palette.Preview += delegate(Color color)
                 {
-                    ColorPreview(this, new ColorPreviewEventArgs(color));
-                }
-            };
-            palette.Picked += delegate(Color color) { SelectedColor = color; };
-            palette.Closed += delegate { palette.BeginInvoke((MethodInvoker)palette.Dispose); };
+                    if (ColorPreview != null)
+                    {
+                        ColorPreview(this, new ColorPreviewEventArgs(color));
+                    }
+                };
+                palette.Picked += delegate(Color color) { SelectedColor = color; };
+            }
             if (PopupOpen != null)
             {
                 PopupOpen(this, EventArgs.Empty);

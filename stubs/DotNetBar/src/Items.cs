@@ -1120,14 +1120,4 @@ namespace DevComponents.DotNetBar
     public class CheckBoxChangeEventArgs : EventArgs
     {
     }
-
-    public class PanelEventArgs : EventArgs
-    {
-        public PanelEventArgs(int resizeHeight)
-        {
-            ResizeHeight = resizeHeight;
-        }
-
-        public int ResizeHeight { get; private set; }
-    }
 }

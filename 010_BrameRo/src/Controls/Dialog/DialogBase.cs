@@ -1283,7 +1283,9 @@ namespace BrameRo.Controls.Dialog
         
         protected virtual void ResizeChildControls()
         {
-                
+            foreach (Control c in this.Controls)
+                if (c is DialogChildBase)
+                    (c as DialogChildBase).ResizeChildControls(this._state, this.Direction);
         }
 
         public void ShowFade()
