@@ -82,24 +82,43 @@ namespace BrameRo.Utilities
             return Folder(GetApplicationDataFolderRoot(), "Settings");
         }
 
+        /// <summary>
+        /// The program's sounds, symbols and cursors are shipped beside it.
+        /// </summary>
         public static string GetSoundsFolderRoot()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Sounds");
+            return Folder(GetApplicationRoot(), "Sounds");
         }
 
         public static string GetResourcesFolderRoot()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Resources");
+            return Folder(GetApplicationRoot(), "Resources");
         }
 
         public static string GetCursorsFolderRoot()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Cursors");
+            return Folder(GetApplicationRoot(), "Cursors");
         }
 
+        /// <summary>
+        /// The icons folder; the layer icons shipped in the program's Data/Icons folder are copied
+        /// into it when missing.
+        /// </summary>
         public static string GetIconsFolderRoot()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Icons");
+            string folder = Folder(GetApplicationDataFolderRoot(), "Icons");
+            string data = Path.Combine(GetApplicationRoot(), "Data", "Icons");
+            if (Directory.Exists(data))
+            {
+                foreach (string icon in Directory.GetFiles(data))
+                {
+                    if (!File.Exists(folder + Path.GetFileName(icon)))
+                    {
+                        File.Copy(icon, folder + Path.GetFileName(icon));
+                    }
+                }
+            }
+            return folder;
         }
 
         /// <summary>
@@ -240,7 +259,12 @@ namespace BrameRo.Utilities
 
         public static string GetWindowLayoutSettingsFile()
         {
-            return GetSettingsFolderRoot() + "WindowLayout.xml";
+            string path = GetSettingsFolderRoot() + "WindowLayout.xml";
+            if (!File.Exists(path))
+            {
+                ResetWindowDialogs(path);
+            }
+            return path;
         }
 
         public static string GetAlertPresetsFile()
@@ -314,6 +338,11 @@ namespace BrameRo.Utilities
         /// </summary>
         public static void ResetWindowDialogs()
         {
+            ResetWindowDialogs(GetWindowLayoutSettingsFile());
+        }
+
+        private static void ResetWindowDialogs(string path)
+        {
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateElement("windows"));
             AddWindow(doc, "Main", true, 40, 40, 1024, 720, false);
@@ -321,7 +350,7 @@ namespace BrameRo.Utilities
             AddWindow(doc, "ChatDialogForm", false, 60, 200, 260, 360, true);
             AddWindow(doc, "GPSDialogForm", false, 60, 200, 240, 300, true);
             AddWindow(doc, "LegendDialogForm", true, 800, 200, 200, 320, true);
-            doc.Save(GetWindowLayoutSettingsFile());
+            doc.Save(path);
         }
 
         private static void AddWindow(XmlDocument doc, string name, bool active, int left, int top, int width, int height, bool dialog)
