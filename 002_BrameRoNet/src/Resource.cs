@@ -864,6 +864,9 @@ namespace BrameRo.Net
 					}
 					else if (this._layer is LayerRadar)
 					{
+						// A radar scan arrives as the CSV of its bins, which is contoured here.
+						this._layer.FilePath = this.OutputFolderFile;
+						this._layer.ProcessContourEffectWithDataFile(this.OutputFolderFile);
 						_outputFile = Path.GetFileName(this._layer.ProcessContourOutputFile);
 						this._layer.FilePath = this.OutputFolderFile;
 					}

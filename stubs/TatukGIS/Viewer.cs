@@ -601,9 +601,10 @@ namespace AxTatukGIS_DK
         {
             using (Bitmap bitmap = new Bitmap(Math.Max(1, width), Math.Max(1, height)))
             {
+                MapView view = MapView.Fit(extent ?? _view.Extent, bitmap.Width, bitmap.Height);
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
-                    Render(g, MapView.Fit(extent ?? _view.Extent, bitmap.Width, bitmap.Height));
+                    Render(g, view);
                 }
                 if (dpi > 0)
                 {
@@ -614,6 +615,15 @@ namespace AxTatukGIS_DK
                     : extension == ".bmp" ? ImageFormat.Bmp : extension == ".gif" ? ImageFormat.Gif
                     : extension == ".tif" || extension == ".tiff" ? ImageFormat.Tiff : ImageFormat.Png;
                 bitmap.Save(path, format);
+
+                // The world file beside it: "x.PNG" gets "x.PGW" (first and last letter, then W).
+                string ext = System.IO.Path.GetExtension(path).ToUpperInvariant();
+                if (ext.Length > 2)
+                {
+                    double pixel = 1 / view.Scale;
+                    System.IO.File.WriteAllLines(System.IO.Path.ChangeExtension(path, ext.Substring(1, 1) + ext.Substring(ext.Length - 1) + "W"),
+                        Array.ConvertAll(new[] { pixel, 0, 0, -pixel, view.Left + pixel / 2, view.Top - pixel / 2 }, v => v.ToString("R", System.Globalization.CultureInfo.InvariantCulture)));
+                }
             }
         }
 

@@ -95,15 +95,20 @@ namespace BrameRo.Classes
 			}
 
 			// Get rid of the file extension, if needed		
-			if (filename.EndsWith("." + format))
-				filename = filename.Replace("." + format, "");
+			// (in any case, which it keeps).
+			string extension = "." + format;
+			if (filename.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
+			{
+				extension = filename.Substring(filename.Length - extension.Length);
+				filename = filename.Remove(filename.Length - extension.Length);
+			}
 
 			// Affix timestamp, if desired
 			if (affixTimestamp)
 				filename += DateTime.Now.ToString("_yyyyMMdd-HHmmss");
 
 			// Finally, add the extension
-			filename += "." + format;
+			filename += extension;
 			
 			int drawOptions = 1;					// all draw options
 			// The export and any world file it writes share the base "<temp>.tmp", which the later

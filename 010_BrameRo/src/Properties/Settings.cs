@@ -440,6 +440,13 @@ namespace BrameRo.Properties
             set { this["ForumsUrl"] = value; }
         }
 
+        [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/geocode?address={0}")]
+        public string GeocodeUrl
+        {
+            get { return (string)this["GeocodeUrl"]; }
+            set { this["GeocodeUrl"] = value; }
+        }
+
         [UserScopedSetting, DefaultSettingValue("High")]
         public BrameRo.Utilities.GraphicsQuality GraphicsQuality
         {
@@ -510,6 +517,13 @@ namespace BrameRo.Properties
             set { this["LayerButtonStatusFontColor"] = value; }
         }
 
+        [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/layers.xml")]
+        public string LayerCatalogUrl
+        {
+            get { return (string)this["LayerCatalogUrl"]; }
+            set { this["LayerCatalogUrl"] = value; }
+        }
+
         [UserScopedSetting, DefaultSettingValue("")]
         public string Password
         {
@@ -550,6 +564,27 @@ namespace BrameRo.Properties
         {
             get { return (string)this["SubscriptionExpiredUrl"]; }
             set { this["SubscriptionExpiredUrl"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("support@localhost")]
+        public string SupportEmailAddress
+        {
+            get { return (string)this["SupportEmailAddress"]; }
+            set { this["SupportEmailAddress"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("25")]
+        public int SupportSmtpPort
+        {
+            get { return (int)this["SupportSmtpPort"]; }
+            set { this["SupportSmtpPort"] = value; }
+        }
+
+        [UserScopedSetting, DefaultSettingValue("127.0.0.1")]
+        public string SupportSmtpServer
+        {
+            get { return (string)this["SupportSmtpServer"]; }
+            set { this["SupportSmtpServer"] = value; }
         }
 
         [UserScopedSetting, DefaultSettingValue("Black")]
