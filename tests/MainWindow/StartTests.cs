@@ -1,0 +1,23 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace BrameRo.Tests.MainWindow
+{
+    public class StartTests
+    {
+        [Fact]
+        public void MainWindowOpensWithItsPanelsAndAMap()
+        {
+            MainRunner.Run(null,
+                main => main.ActiveMap != null,
+                main =>
+                {
+                    Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "LayerDialogForm" && f.Visible);
+                    Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "LegendDialogForm" && f.Visible);
+                    Assert.NotEmpty(main.ActiveMap.MapTitle);
+                    return true;
+                });
+        }
+    }
+}
