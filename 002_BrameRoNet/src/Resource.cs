@@ -530,8 +530,9 @@ namespace BrameRo.Net
 					_status = "Checking Source Date";
 					// If Last-Modified is not newer than the local copy, nothing is downloaded.
 					// With no local copy, lastModifiedDate stays at DateTime.MinValue, so any real
-					// server date triggers a download.
-					if (resp.LastModified <= lastModifiedDate)
+					// server date triggers a download. So does a layer with no file yet (one just
+					// added), which is built from the download as a first one.
+					if (resp.LastModified <= lastModifiedDate && _layer.FilePath.Length > 0)
 					{
 						// no update, so lets close out connections and go home...
 						_lastSourceDate = resp.LastModified;

@@ -149,14 +149,20 @@ namespace BrameRo.Utilities
             return Folder(GetApplicationDataFolderRoot(), "Maps");
         }
 
+        /// <summary>The drawings folder, with the display template new drawing layers copy.</summary>
         public static string GetDrawingsPath()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Drawings");
+            string folder = Folder(GetApplicationDataFolderRoot(), "Drawings");
+            Shipped(folder, "Drawings.ini");
+            return folder;
         }
 
+        /// <summary>The perimeters folder, with the display template new perimeter layers copy.</summary>
         public static string GetAlerPerimetersPath()
         {
-            return Folder(GetApplicationDataFolderRoot(), "Perimeters");
+            string folder = Folder(GetApplicationDataFolderRoot(), "Perimeters");
+            Shipped(folder, "Perimeters.ini");
+            return folder;
         }
 
         public static string GetAnimationFolderRoot()

@@ -137,6 +137,12 @@ namespace BrameRo
             browser.DocumentElement.AppendChild(GetWindowLayout(chatDialogForm, browser));
             browser.DocumentElement.AppendChild(GetWindowLayout(gpsDialogForm, browser));
             browser.DocumentElement.AppendChild(GetWindowLayout(legendDialogForm, browser));
+            // With no map open, the map's dialogs are hidden: they are saved as the next map shows them.
+            if (ActiveMap == null)
+            {
+                ((XmlElement)browser.DocumentElement.ChildNodes[1]).SetAttribute("active", _showLayerDialogOnOpen.ToString());
+                ((XmlElement)browser.DocumentElement.ChildNodes[4]).SetAttribute("active", _showLegendDialogOnOpen.ToString());
+            }
 
             browser.Save(IOUtility.GetWindowLayoutSettingsFile());
         }

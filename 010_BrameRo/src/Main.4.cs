@@ -590,7 +590,7 @@ namespace BrameRo
                 if (MessageBox.Show("Save changes to this map?", "Please Confirm...", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     saveSaveMapProjectsDialog.InitialDirectory = BrameRo.Utilities.IOUtility.GetProjectFolderRoot();
-                    saveSaveMapProjectsDialog.Filter = "Map Project (*.Map)|*.Map|Other type (*.*)|*.*";
+                    saveSaveMapProjectsDialog.Filter = "Map Project (*.map)|*.map|Other type (*.*)|*.*";
                     if (saveSaveMapProjectsDialog.ShowDialog() == DialogResult.OK)
                     {
                         map.SaveProject(saveSaveMapProjectsDialog.FileName);
@@ -637,7 +637,7 @@ namespace BrameRo
         private void startSaveAsButton_Click(object sender, EventArgs e)
         {
             saveSaveMapProjectsDialog.InitialDirectory = BrameRo.Utilities.IOUtility.GetProjectFolderRoot();
-            saveSaveMapProjectsDialog.Filter = "Map Project (*.Map)|*.Map|Other type (*.*)|*.*";
+            saveSaveMapProjectsDialog.Filter = "Map Project (*.map)|*.map|Other type (*.*)|*.*";
             saveSaveMapProjectsDialog.FileName = ActiveMap.MapTitle;
             if (saveSaveMapProjectsDialog.ShowDialog() == DialogResult.OK)
             {

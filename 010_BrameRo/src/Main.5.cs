@@ -519,6 +519,8 @@ namespace BrameRo
                 form.JabberClient = _jabberClient;
                 form.JabberRoom = _jabberRoom;
                 form.ShowDialog(this);
+                // A closed dialog is only hidden; disposing it stops its room-list timer.
+                form.Dispose();
             }
             else
                 SwitchRooms(Settings.Default.LastChatRoom);
@@ -898,11 +900,11 @@ namespace BrameRo
             Settings.Default.DialogTransparencyMin = this.interfaceDialogTransparencyMinSlider.Value / 100f;
 
             // The minimum may not exceed the maximum. Moving min to 95 while max is 90 sets both
-            // the setting and the slider back to 90.
+            // the setting and the slider back to 90 (rounded: a float 0.7 is 69.99999 percent).
             if (Settings.Default.DialogTransparencyMin > Settings.Default.DialogTransparencyMax)
             {
                 Settings.Default.DialogTransparencyMin = Settings.Default.DialogTransparencyMax;
-                this.interfaceDialogTransparencyMinSlider.Value = (int)(Settings.Default.DialogTransparencyMax * 100.0);
+                this.interfaceDialogTransparencyMinSlider.Value = (int)Math.Round(Settings.Default.DialogTransparencyMax * 100.0);
             }
 
             this.interfaceDialogTransparencyMinSlider.Text = this.interfaceDialogTransparencyMinSlider.Value + "%";
@@ -920,7 +922,7 @@ namespace BrameRo
             if (Settings.Default.DialogTransparencyMax < Settings.Default.DialogTransparencyMin)
             {
                 Settings.Default.DialogTransparencyMax = Settings.Default.DialogTransparencyMin;
-                this.interfaceDialogTransparencyMaxSlider.Value = (int)(Settings.Default.DialogTransparencyMin * 100.0);
+                this.interfaceDialogTransparencyMaxSlider.Value = (int)Math.Round(Settings.Default.DialogTransparencyMin * 100.0);
             }
 
             this.interfaceDialogTransparencyMaxSlider.Text = this.interfaceDialogTransparencyMaxSlider.Value + "%";

@@ -147,6 +147,9 @@ namespace BrameRo
 
         private void helpRestoreMapButton_Click(object sender, EventArgs e)
         {
+            // With no map open there is no last map to open again.
+            if (!File.Exists(Properties.Settings.Default.LastOpenedMap))
+                return;
             resettingGisEngine = true;
             ProjectMDI.CloseDockTab(ProjectMDI.SelectedDockContainerItem, eEventSource.Code);
             OpenProject(Properties.Settings.Default.LastOpenedMap);

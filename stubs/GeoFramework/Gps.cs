@@ -68,7 +68,7 @@ namespace GeoFramework.Gps.Nmea
 {
     /// <summary>
     /// Start() raises Connecting, then a background thread opens the source and reads it line by
-    /// line. When Start() runs on a thread with a SynchronizationContext (the UI thread), every
+    /// line. When Start() runs on a thread with a message loop (the UI thread), every
     /// sentence is parsed and every event raised on that thread. The end of the stream raises
     /// Disconnected; a source that cannot be opened raises ExceptionOccurred. Values keep the last
     /// ones read, also after Stop().
@@ -84,7 +84,7 @@ namespace GeoFramework.Gps.Nmea
 
         private readonly object _lock = new object();
         private volatile int _session;
-        private SynchronizationContext _context;
+        private System.Windows.Forms.Control _invoker;
         private Stream _stream;
         private bool _connected;
 
@@ -98,6 +98,7 @@ namespace GeoFramework.Gps.Nmea
         private readonly Dictionary<string, List<Satellite>> _inView = new Dictionary<string, List<Satellite>>();
         private readonly Dictionary<string, List<Satellite>> _gsvParts = new Dictionary<string, List<Satellite>>();
         private readonly List<int> _fixedPrns = new List<int>();
+        private readonly Queue<Action> _pending = new Queue<Action>();
         private string _lastType;
 
         public event CancelableEventHandler Connecting;
@@ -131,7 +132,12 @@ namespace GeoFramework.Gps.Nmea
             if (args.Cancel)
                 return;
 
-            _context = SynchronizationContext.Current;
+            // Mono's WindowsFormsSynchronizationContext posts to the first UI thread only.
+            if (_invoker == null && System.Windows.Forms.Application.MessageLoop)
+            {
+                _invoker = new System.Windows.Forms.Control();
+                _invoker.CreateControl();
+            }
             int session = _session;
             string path = Environment.GetEnvironmentVariable(SourceVariable);
             if (String.IsNullOrEmpty(path) || !File.Exists(path))
@@ -238,18 +244,39 @@ namespace GeoFramework.Gps.Nmea
             });
         }
 
+        /// <summary>
+        /// Runs the action on Start()'s thread, in the order dispatched: Mono does not keep the
+        /// order of posts, so each post runs the oldest action queued. Posts after the window's
+        /// thread has gone are dropped.
+        /// </summary>
         private void Dispatch(int session, Action action)
         {
-            SendOrPostCallback run = delegate
+            Action run = delegate
             {
                 if (session == _session)
                     action();
             };
 
-            if (_context != null)
-                _context.Post(run, null);
-            else
-                run(null);
+            if (_invoker == null)
+            {
+                run();
+                return;
+            }
+            lock (_pending)
+                _pending.Enqueue(run);
+            try
+            {
+                _invoker.BeginInvoke((Action)delegate
+                {
+                    Action next;
+                    lock (_pending)
+                        next = _pending.Dequeue();
+                    next();
+                });
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void OnExceptionOccurred(Exception ex)

@@ -295,6 +295,10 @@ namespace jabber.connection
         {
             if (pres != null && (pres.From.Resource != JID.Resource || (!_joining && !IsParticipating)))
                 return;
+            // While joining, an unavailable presence is the answer to an earlier Leave (a refused
+            // join is an error presence).
+            if (pres != null && _joining && pres.Type == PresenceType.unavailable)
+                return;
             if (pres == null || pres.Type == PresenceType.unavailable || pres.Type == PresenceType.error)
             {
                 XmlElement error = pres == null ? null : pres["error", Packet.ClientNS];

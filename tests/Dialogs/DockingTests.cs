@@ -16,8 +16,8 @@ namespace BrameRo.Tests.Dialogs
                 main => main.ActiveMap != null,
                 main =>
                 {
-                    var layers = (DialogForm)Application.OpenForms.Cast<Form>().First(f => f.Name == "LayerDialogForm");
-                    var legend = (DialogForm)Application.OpenForms.Cast<Form>().First(f => f.Name == "LegendDialogForm");
+                    var layers = (DialogForm)Application.OpenForms.Cast<Form>().First(f => f.Name == "LayerDialogForm" && f.Owner == main);
+                    var legend = (DialogForm)Application.OpenForms.Cast<Form>().First(f => f.Name == "LegendDialogForm" && f.Owner == main);
 
                     layers.Dock = DockPosition.Left | DockPosition.Top | DockPosition.Bottom;
                     Assert.Equal(new Point(main.ClientLeft + 4, main.ClientTop + 4), layers.Location);

@@ -14,13 +14,18 @@ namespace BrameRo.Tests.MainWindow
         public static void Run(string argument, params Func<BrameRo.Main, bool>[] steps)
         {
             Exception error = null;
+            int step = 0;
             var thread = new Thread(() =>
             {
                 var main = argument == null ? new BrameRo.Main() : new BrameRo.Main(argument);
-                int step = 0;
+                SynchronizationContext.SetSynchronizationContext(new WindowContext(main));
+                bool busy = false;
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += delegate
                 {
+                    // A step that opens a modal dialog keeps running while the timer ticks again.
+                    if (busy) return;
+                    busy = true;
                     try
                     {
                         while (step < steps.Length && steps[step](main)) step++;
@@ -30,17 +35,45 @@ namespace BrameRo.Tests.MainWindow
                     {
                         error = e;
                     }
+                    finally
+                    {
+                        busy = false;
+                    }
                     timer.Stop();
-                    main.Close();
+                    if (!main.IsDisposed) main.Close();
                 };
                 timer.Start();
                 Application.Run(main);
             });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
+            bool autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             thread.Start();
-            Assert.True(thread.Join(120000), "the main window did not get through its steps");
+            bool done = thread.Join(120000);
+            WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
+            Assert.True(done, "the main window did not get through step " + step);
             if (error != null) throw new Exception(error.Message, error);
+        }
+
+        /// <summary>
+        /// Mono's Windows Forms context posts to a control made on the first thread that used it,
+        /// which is gone once an earlier test's window has closed; here a window's thread posts
+        /// to its window, as in the program, which has the one window thread.
+        /// </summary>
+        sealed class WindowContext : SynchronizationContext
+        {
+            private readonly Control _window;
+
+            public WindowContext(Control window)
+            {
+                _window = window;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                if (!_window.IsDisposed) _window.BeginInvoke(d, state);
+            }
         }
     }
 }

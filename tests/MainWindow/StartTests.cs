@@ -13,8 +13,8 @@ namespace BrameRo.Tests.MainWindow
                 main => main.ActiveMap != null,
                 main =>
                 {
-                    Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "LayerDialogForm" && f.Visible);
-                    Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "LegendDialogForm" && f.Visible);
+                    Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "LayerDialogForm" && f.Owner == main && f.Visible);
+                    Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "LegendDialogForm" && f.Owner == main && f.Visible);
                     Assert.NotEmpty(main.ActiveMap.MapTitle);
                     return true;
                 });

@@ -15,7 +15,8 @@ namespace BrameRo.Tests.Utilities
         public void MapLayersAndGroupsAreSavedInTheProjectAndReadBack()
         {
             string project = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ttkgp");
-            File.Copy(IOUtility.GetStarterMapFileName(), project);
+            // The shipped starter map: the user's copy holds what was saved into it.
+            File.Copy(Path.Combine(IOUtility.GetApplicationRoot(), "Data", "Starter.map"), project);
             AxXGIS_ViewerWnd gis = new AxXGIS_ViewerWnd();
             gis.Open(project);
 

@@ -406,9 +406,9 @@ namespace BrameRo.Utilities.Classes
                 double distance = GisUtility.Distance(_centerPoint, alertPt);
                 double bearing = GisUtility.Bearing(_centerPoint, alertPt);
 
-                // The fields argument has no closing quote and no X or Y entries, unlike a real
-                // breach.
-                ProcessStartInfo psi = new ProcessStartInfo(act.Path, act.Arguments + string.Format(" \"/time:{0}\" \"/perimeter:{1}\" \"/center:{2},{3}\" \"/layer:TEST ALERT\" \"/threat:{4},{5}\" \"/distance:{6}\" \"/bearing:{7}\" \"/fields:abc=123&xyz=987&", DateTime.UtcNow, _name == null ? null : _name.Replace("\"", "''"), _centerPoint.X, _centerPoint.Y, alertPt.X, alertPt.Y, distance, bearing));
+                // The fields argument has no X or Y entries, unlike a real breach; its quote is
+                // closed, since Mono refuses a command line with an open quote.
+                ProcessStartInfo psi = new ProcessStartInfo(act.Path, act.Arguments + string.Format(" \"/time:{0}\" \"/perimeter:{1}\" \"/center:{2},{3}\" \"/layer:TEST ALERT\" \"/threat:{4},{5}\" \"/distance:{6}\" \"/bearing:{7}\" \"/fields:abc=123&xyz=987&\"", DateTime.UtcNow, _name == null ? null : _name.Replace("\"", "''"), _centerPoint.X, _centerPoint.Y, alertPt.X, alertPt.Y, distance, bearing));
                 #endregion
                 psi.WorkingDirectory = Path.GetDirectoryName(act.Path);
                 System.Diagnostics.Process.Start(psi);

@@ -28,5 +28,20 @@ namespace BrameRo.Utilities.Controls
         protected override void OnPaintBackground(PaintEventArgs e)
         {
         }
+
+        /// <summary>
+        /// Mono's child windows are never see-through and take the mouse, so there the control
+        /// goes behind the control it covers and paints at the end of each paint of that control.
+        /// </summary>
+        protected override void OnHandleCreated(System.EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            int below = Parent == null ? -1 : Parent.Controls.GetChildIndex(this) + 1;
+            if (System.Type.GetType("Mono.Runtime") != null && below > 0 && below < Parent.Controls.Count)
+            {
+                Parent.Controls[below].Paint += delegate(object sender, PaintEventArgs p) { OnPaint(p); };
+                SendToBack();
+            }
+        }
     }
 }

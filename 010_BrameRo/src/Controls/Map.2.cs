@@ -79,6 +79,9 @@ namespace BrameRo.Controls
                 //Load the Layers...
                 ErrorUtility.LogMessage("Creating layers...", false);
                 _layers = new LayerList(GIS, projectPath);
+                // Saves go on to the .map opened (its copy is what the engine writes), so it
+                // opens again as saved.
+                _layers.SaveAsFileName = _filePath;
 
                 //With the layers defined... we need to apply project level change settings to the GIS Layer...
                 ErrorUtility.LogMessage("Setting layer properties...", false);

@@ -249,9 +249,9 @@ namespace BrameRo.Forms
 
         void ChatRoomCreateForm_ChatRoomCreated(string[] s)
         {
-            // The created room is passed on only while a room is set, but the form closes either
-            // way.
-            if (ev != null && _jabberRoom != null)
+            // The created room is joined at once, also at the first login when no room is set yet
+            // (on a server without rooms that is the only way in).
+            if (ev != null)
             {
                 ev(s);
             }

@@ -178,6 +178,23 @@ namespace BrameRo.Forms
 
         private void LayerBrowserForm_Load(object sender, EventArgs e)
         {
+            // Mono's WebBrowser has no engine and shows nothing; there the page is drawn by the
+            // InfoDialog renderer in its place.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                BrameRo.Controls.InfoDialog page = new BrameRo.Controls.InfoDialog();
+                page.Dock = DockStyle.Fill;
+                page.TitleText = this.Text;
+                page.CBCloseEnabled = false;
+                page.HoverOpacityMax = page.HoverOpacityMin = 255;
+                page.HTML = _url;
+                Controls.Remove(webBrowser1);
+                Controls.Add(page);
+                page.BringToFront();
+                page.RenderHTML();
+                page.FadeIn();
+                return;
+            }
             webBrowser1.Navigate(_url);
         }
 

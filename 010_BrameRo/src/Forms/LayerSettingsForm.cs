@@ -141,14 +141,15 @@ namespace BrameRo.Forms
                     UpdatesIntervalNumericUpDown.Value = ld.UpdateInterval;
                 }
                 UpdatesRefreshOnRepositionCheckBox.Checked = ld.RefreshOnReposition;
+                // One value per column (URL, user name, password): Mono's grid refuses extra ones.
                 foreach (DownloadUrl du in ld.UpdateUrls)
                 {
-                    string[] rowvals = { du.Uri.ToString(), du.UserName, du.Password, du.DownloadOnce.ToString() };
+                    string[] rowvals = { du.Uri.ToString(), du.UserName, du.Password };
                     UpdateUrlsDataGridView.Rows.Add(rowvals);
                 }
                 foreach (DownloadUrl du in ld.SourceUrls)
                 {
-                    string[] rowvals = { du.Uri.ToString(), du.UserName, du.Password, du.DownloadOnce.ToString() };
+                    string[] rowvals = { du.Uri.ToString(), du.UserName, du.Password };
                     SourceUrlsDataGridView.Rows.Add(rowvals);
                 }
             }

@@ -270,6 +270,19 @@ namespace DevComponents.DotNetBar
             }
             return base.ProcessDialogKey(keyData);
         }
+
+        /// <summary>
+        /// Mono keeps sending keys to a menu that code closed or disposed, which then fails;
+        /// Escape lets the keyboard go first.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed)
+            {
+                ProcessDialogKey(Keys.Escape);
+            }
+            base.Dispose(disposing);
+        }
     }
 
     public class SubItemsCollection : CollectionBase

@@ -729,6 +729,16 @@ namespace DevComponents.DotNetBar
             Margin = Padding.Empty;
         }
 
+        /// <summary>The row of a menu still open lets the keyboard go first, as ItemDropDown does.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed)
+            {
+                ProcessDialogKey(Keys.Escape);
+            }
+            base.Dispose(disposing);
+        }
+
         internal bool HasItems
         {
             get

@@ -294,6 +294,13 @@ namespace BrameRo.Utilities.Classes.Layers
             {
                 foreach (LayerBase layer in group)
                 {
+                    // A layer the GIS holds only in memory (home, GPS and team positions) is made
+                    // again when the map opens.
+                    TatukGIS_DK.IXGIS_LayerAbstract held = _gis.Get(layer.Name);
+                    if (held != null && String.IsNullOrEmpty(held.Path))
+                    {
+                        continue;
+                    }
                     string section;
                     if (!sections.TryGetValue(layer.Name, out section))
                     {
