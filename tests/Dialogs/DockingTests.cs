@@ -12,7 +12,7 @@ namespace BrameRo.Tests.Dialogs
         [Fact]
         public void DockedPanelsSitAgainstTheClientEdgesAndFollowTheWindow()
         {
-            MainRunner.Run(null,
+            MainRunner.Run(BrameRo.Utilities.IOUtility.GetStarterMapFileName(),
                 main => main.ActiveMap != null,
                 main =>
                 {

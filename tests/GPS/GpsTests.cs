@@ -73,7 +73,7 @@ namespace BrameRo.Tests.GPS
         [Fact]
         public void StartedGpsPutsItsFixOnTheMapAndFollowsIt()
         {
-            MainRunner.Run(null,
+            MainRunner.Run(BrameRo.Utilities.IOUtility.GetStarterMapFileName(),
                 main => main.ActiveMap != null,
                 main =>
                 {
@@ -109,7 +109,7 @@ namespace BrameRo.Tests.GPS
         public void MissingReceiverFileShowsTheConnectionError()
         {
             Environment.SetEnvironmentVariable("BRAMERO_GPS_NMEA", Path.Combine(Dir, "missing.nmea"));
-            MainRunner.Run(null,
+            MainRunner.Run(BrameRo.Utilities.IOUtility.GetStarterMapFileName(),
                 main => main.ActiveMap != null,
                 main =>
                 {

@@ -52,7 +52,8 @@ namespace BrameRo.Tests.MainWindow
             thread.Start();
             bool done = thread.Join(120000);
             WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
-            Assert.True(done, "the main window did not get through step " + step);
+            Assert.True(done, "the main window did not get through step " + step + "; open: " +
+                string.Join(", ", System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<Form>(Application.OpenForms), f => f.GetType().Name + " '" + f.Text + "'")));
             if (error != null) throw new Exception(error.Message, error);
         }
 

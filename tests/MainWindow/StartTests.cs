@@ -9,6 +9,8 @@ namespace BrameRo.Tests.MainWindow
         [Fact]
         public void MainWindowOpensWithItsPanelsAndAMap()
         {
+            // A first run: the starter map opens.
+            BrameRo.Properties.Settings.Default.CreateFirstRunMap = true;
             MainRunner.Run(null,
                 main => main.ActiveMap != null,
                 main =>
