@@ -29,6 +29,9 @@ namespace BrameRo.Utilities
             return path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
         }
 
+        /// <summary>Held while a shipped file is checked for and copied, as two threads may want it at once.</summary>
+        private static readonly object _copying = new object();
+
         /// <summary>
         /// The file in folder, first copied there from the program's Data folder when missing.
         /// </summary>
@@ -36,9 +39,12 @@ namespace BrameRo.Utilities
         {
             string path = Path.Combine(folder, name);
             string source = Path.Combine(Path.Combine(GetApplicationRoot(), "Data"), name);
-            if (!File.Exists(path) && File.Exists(source))
+            lock (_copying)
             {
-                File.Copy(source, path);
+                if (!File.Exists(path) && File.Exists(source))
+                {
+                    File.Copy(source, path);
+                }
             }
             return path;
         }
@@ -108,13 +114,16 @@ namespace BrameRo.Utilities
         {
             string folder = Folder(GetApplicationDataFolderRoot(), "Icons");
             string data = Path.Combine(GetApplicationRoot(), "Data", "Icons");
-            if (Directory.Exists(data))
+            lock (_copying)
             {
-                foreach (string icon in Directory.GetFiles(data))
+                if (Directory.Exists(data))
                 {
-                    if (!File.Exists(folder + Path.GetFileName(icon)))
+                    foreach (string icon in Directory.GetFiles(data))
                     {
-                        File.Copy(icon, folder + Path.GetFileName(icon));
+                        if (!File.Exists(folder + Path.GetFileName(icon)))
+                        {
+                            File.Copy(icon, folder + Path.GetFileName(icon));
+                        }
                     }
                 }
             }
@@ -129,11 +138,14 @@ namespace BrameRo.Utilities
         {
             string folder = Folder(GetApplicationDataFolderRoot(), "Palettes");
             string data = Path.Combine(GetApplicationRoot(), "Data");
-            if (Directory.GetFiles(folder, "*.pal").Length == 0 && Directory.Exists(data))
+            lock (_copying)
             {
-                foreach (string sample in Directory.GetFiles(data, "*.pal"))
+                if (Directory.GetFiles(folder, "*.pal").Length == 0 && Directory.Exists(data))
                 {
-                    File.Copy(sample, folder + Path.GetFileName(sample));
+                    foreach (string sample in Directory.GetFiles(data, "*.pal"))
+                    {
+                        File.Copy(sample, folder + Path.GetFileName(sample));
+                    }
                 }
             }
             return folder;
@@ -289,8 +301,8 @@ namespace BrameRo.Utilities
         }
 
         /// <summary>
-        /// The actions a perimeter alert can start; the shipped file names PopupAlert and
-        /// EmailAlert.
+        /// The actions a perimeter alert can start; the shipped file names "Popup Alert" and
+        /// "Email Alert".
         /// </summary>
         public static string GetPerimeterActionsSettingsFile()
         {

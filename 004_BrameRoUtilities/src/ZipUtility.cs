@@ -156,12 +156,12 @@ namespace BrameRo.Utilities
         {
             try
             {
-                // Only opens the file and builds the stream; entries are not read, so any file
-                // that opens returns true and only an open failure returns false.
+                // A zip's first entry is read; any other file has none or fails to read.
                 ZipInputStream s = new ZipInputStream(File.OpenRead(saveto));
+                bool isZip = s.GetNextEntry() != null;
                 s.Close();
                 s.Dispose();
-                return true;
+                return isZip;
             }
             catch
             {

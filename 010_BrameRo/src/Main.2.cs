@@ -213,6 +213,17 @@ namespace BrameRo
             // Recent layers start empty each session; nothing here loads them from disk.
             _recentLayers = new LayerDefinitionCollection();
 
+            // The saved copy of the common layers fills the Add Layer menu at once; the list from
+            // the web service replaces it when it arrives.
+            _commonLayers = new LayerDefinitionCollection(Properties.Settings.Default.CommonLayersUrl);
+            if (System.IO.File.Exists(IOUtility.GetCommonLayersSettingsFile()))
+            {
+                _commonLayers.LoadLayersFromDisk(IOUtility.GetCommonLayersSettingsFile());
+                PopulateCommonLayers();
+            }
+            _commonLayers.LayersUpdated += new EventHandler(CommonLayers_LayersUpdated);
+            ThreadPool.QueueUserWorkItem(new WaitCallback(_commonLayers.LoadLayers));
+
             // BuildMenus runs before SetMenus, which adjusts the items it creates.
             BuildMenus();
             SetTheme(Properties.Settings.Default.Theme);
@@ -292,7 +303,8 @@ namespace BrameRo
 
         void CommonLayers_LayersUpdated(object sender, EventArgs e)
         {
-            PopulateCommonLayers();
+            // Raised on the pool thread that loaded the list.
+            ThreadUtility.SyncBeginInvoke(this, new MethodInvoker(PopulateCommonLayers));
             // Saved after repopulating, so the menu and the settings file reflect the same list.
             _commonLayers.SaveLayers(IOUtility.GetCommonLayersSettingsFile());
         }

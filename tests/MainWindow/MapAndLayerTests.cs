@@ -53,6 +53,10 @@ namespace BrameRo.Tests.MainWindow
                 Directory.Delete(IOUtility.GetGISFolderFromUrl(new Uri(_web.Url)), true);
         }
 
+        static readonly byte[] Reports = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><gml:FeatureCollection xmlns:gml=\"http://www.opengis.net/gml\">" +
+            "<gml:featureMember><Report><TYPE>Hail</TYPE><gml:pointProperty><gml:Point><gml:coordinates>-97.5,35.2</gml:coordinates>" +
+            "</gml:Point></gml:pointProperty></Report></gml:featureMember></gml:FeatureCollection>");
+
         [Fact]
         public void MapsAreSavedClosedOpenedReloadedResetAndSavedAs()
         {
@@ -116,9 +120,7 @@ namespace BrameRo.Tests.MainWindow
         public void LayersComeFromALayerFileAUrlAndTheRecentListAndRadarIsRedrawnWhenNewer()
         {
             _web.Files["/radar/p19r0"] = RadarDecoderTests.Product(19, 2, false, Radials(0x35));
-            _web.Files["/reports.gml"] = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><gml:FeatureCollection xmlns:gml=\"http://www.opengis.net/gml\">" +
-                "<gml:featureMember><Report><TYPE>Hail</TYPE><gml:pointProperty><gml:Point><gml:coordinates>-97.5,35.2</gml:coordinates>" +
-                "</gml:Point></gml:pointProperty></Report></gml:featureMember></gml:FeatureCollection>");
+            _web.Files["/reports.gml"] = Reports;
             string layerFile = Path.Combine(_folder, "radar.layer");
             File.WriteAllText(layerFile, "<layer><name>KTLX</name><group>Radar</group><download refreshInterval=\"5\"><url>" +
                 _web.Url + "radar/p19r0</url></download></layer>");
@@ -177,6 +179,40 @@ namespace BrameRo.Tests.MainWindow
                     return true;
                 },
                 m => Gis(m, "reports.gml") != null);
+        }
+
+        [Fact]
+        public void CommonLayersFillTheAddLayerMenuAndTheSavedCopyStandsInWhenTheirListIsUnreachable()
+        {
+            _web.Files["/reports.gml"] = Reports;
+            _web.Files["/common.xml"] = Encoding.UTF8.GetBytes("<layers><layer separator=\"true\"><name>Storm_Data</name></layer>" +
+                "<layer><name>Reports</name><caption>Storm Reports</caption><download><url>" + _web.Url + "reports.gml</url></download></layer></layers>");
+            string saved = IOUtility.GetCommonLayersSettingsFile(), url = Settings.Default.CommonLayersUrl;
+            File.Delete(saved);
+            Func<Main, BaseItem[]> menu = m => Field<ButtonItem>(m, "mapLayersAddLayerButton").SubItems.Cast<BaseItem>().ToArray();
+            try
+            {
+                foreach (string list in new[] { "common.xml", "missing.xml" })
+                {
+                    Settings.Default.CommonLayersUrl = _web.Url + list;
+                    MainRunner.Run(MapCopy(),
+                        m => m.ActiveMap != null && menu(m).Length > 4,
+                        m =>
+                        {
+                            Assert.Equal(new[] { "Recently Added", "Storm Data", "Storm Reports", "Browse All Layers...", "Import GIS from Disk...", "Import GIS from URL" }, menu(m).Select(i => i.Text));
+                            Assert.IsType<LabelItem>(menu(m)[1]);
+                            Call(m, "CommonLayer_Click", menu(m)[2], EventArgs.Empty);
+                            return true;
+                        },
+                        m => Gis(m, "Reports") != null);
+                    Assert.Contains("<name>Storm_Data</name>", File.ReadAllText(saved));
+                }
+            }
+            finally
+            {
+                Settings.Default.CommonLayersUrl = url;
+                File.Delete(saved);
+            }
         }
 
         [Fact]

@@ -470,7 +470,7 @@ namespace BrameRo.Tests.MainWindow
         }
 
         [Fact]
-        public void PerimeterDrawnSetUpAndTriggeredByARadarUpdateStartsItsAction()
+        public void PerimeterDrawnSetUpAndTriggeredByARadarUpdateStartsItsActionButNoEmailForATrialMember()
         {
             var pages = new Dictionary<string, object> { { "/radar/ktlx/p19r0", BrameRo.Tests.Utilities.RadarLayerTests.Product() } };
             string url = Serve("trial", pages);
@@ -484,7 +484,7 @@ namespace BrameRo.Tests.MainWindow
             File.WriteAllText(script, "#!/bin/sh\nprintf '%s\\n' \"$@\" > " + runs + "/run.$$\n");
             System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
             string actions = IOUtility.GetPerimeterActionsSettingsFile(), kept = File.ReadAllText(actions);
-            File.WriteAllText(actions, "<actions><action><name>Recorder</name><path>" + script + "</path><arguments></arguments></action></actions>");
+            File.WriteAllText(actions, kept.Replace("</actions>", "<action><name>Recorder</name><path>" + script + "</path><arguments></arguments></action></actions>"));
             PerimeterSettingsForm settings = null;
             IXGIS_Shape shape = null;
             try
@@ -506,6 +506,11 @@ namespace BrameRo.Tests.MainWindow
                     {
                         ((TextBox)Get(settings, "NameTextBox")).Text = "Radar site";
                         var list = (ListBox)Get(settings, "ActionListBox");
+                        var said = new List<string>();
+                        AnswerMessageBox("OK", said);
+                        list.SelectedItem = list.Items.Cast<object>().First(a => a.ToString() == "Email Alert");
+                        Assert.Equal(-1, list.SelectedIndex);
+                        Assert.Equal(new[] { "Your license does not permit E-mail Alerts." }, said);
                         list.SelectedItem = list.Items.Cast<object>().First(a => a.ToString() == "Recorder");
                         Click(settings, "ActionSettingsButton");
                         Click(settings, "ActionPreviewButton");

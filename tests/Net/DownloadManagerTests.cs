@@ -63,6 +63,14 @@ namespace BrameRo.Tests.Net
                         body = Encoding.UTF8.GetBytes("<warnings><warning type=\"Tornado\"/></warnings>");
                         context.Response.ContentType = "text/xml";
                         break;
+                    case "/data/towns.csv":
+                        body = Encoding.UTF8.GetBytes("NAME,X,Y\nNorman,-97.44,35.22\n");
+                        context.Response.ContentType = "text/csv";
+                        break;
+                    case "/data/towns.zip":
+                        body = Zipped("towns.shp", "towns.shx", "towns.dbf");
+                        context.Response.ContentType = "application/zip";
+                        break;
                 }
                 if (body == null)
                 {
@@ -84,6 +92,20 @@ namespace BrameRo.Tests.Net
             _listener.Close();
             // The downloads are filed under a folder named after this server's port.
             Directory.Delete(IOUtility.GetGISFolderFromUrl(new Uri(_url)), true);
+        }
+
+        static byte[] Zipped(params string[] names)
+        {
+            MemoryStream bytes = new MemoryStream();
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(bytes))
+            {
+                foreach (string name in names)
+                {
+                    zip.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+                    zip.Write(Encoding.UTF8.GetBytes(name), 0, name.Length);
+                }
+            }
+            return bytes.ToArray();
         }
 
         string Next()
@@ -114,19 +136,32 @@ namespace BrameRo.Tests.Net
             Assert.Equal("Not updated", Next());
         }
 
-        [Fact]
-        public void XmlIsFiledByItsContentType()
+        Resource Download(string path)
         {
-            LayerStatic layer = new LayerStatic("Warnings", "");
-            layer.SourceUrls.Add(new DownloadUrl(_url + "data/warnings"));
+            LayerStatic layer = new LayerStatic(path, "");
+            layer.SourceUrls.Add(new DownloadUrl(_url + path));
             Resource resource = new Resource(layer);
             _dlm.AddResource(resource);
             _dlm.Start();
-
             Assert.Equal("complete", Next());
+            return resource;
+        }
+
+        [Fact]
+        public void XmlAndCsvAreFiledByTheirContentTypeAndAZippedShapefileIsUnpacked()
+        {
+            Resource resource = Download("data/warnings");
             Assert.EndsWith("warnings.xml", resource.OutputFolderFile);
             Assert.Contains("Tornado", File.ReadAllText(resource.OutputFolderFile));
             Assert.True(FormatUtility.IsXmlFormat(resource.OutputFolderFile));
+
+            resource = Download("data/towns.csv");
+            Assert.EndsWith("towns.csv", resource.OutputFolderFile);
+            Assert.Contains("Norman", File.ReadAllText(resource.OutputFolderFile));
+
+            resource = Download("data/towns.zip");
+            Assert.EndsWith("towns.shp", resource.OutputFolderFile);
+            Assert.Equal("towns.dbf", File.ReadAllText(Path.ChangeExtension(resource.OutputFolderFile, ".dbf")));
         }
 
         [Fact]

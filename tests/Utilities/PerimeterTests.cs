@@ -46,14 +46,14 @@ namespace BrameRo.Tests.Utilities
             IXGIS_Shape home = Square(perimeters, -97.5, 35.5, 0.25);
             home.SetField("Name", "Home");
             home.SetField("Conditions", "NEXRAD:VALUE >= 40 OR Warnings:TYPE = \"Tornado Warning\"");
-            home.SetField("Action", "PopupAlert");
+            home.SetField("Action", "Popup Alert");
             home.SetField("MinDelay", "15");
             home.SetField("Highlight", "False");
 
             Perimeter perimeter = new Perimeter(home);
 
             Assert.Equal("Home", perimeter.Name);
-            Assert.Equal("PopupAlert", perimeter.Action);
+            Assert.Equal("Popup Alert", perimeter.Action);
             Assert.Equal(15, perimeter.MinDelay);
             Assert.False(perimeter.Highlight);
             Assert.Equal(0, perimeter.Range);

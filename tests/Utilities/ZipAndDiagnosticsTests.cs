@@ -99,7 +99,7 @@ namespace BrameRo.Tests.Utilities
             Assert.EndsWith(Path.DirectorySeparatorChar.ToString(), IOUtility.GetPalettesFolderRoot());
             Assert.True(Directory.Exists(IOUtility.GetSettingsFolderRoot()));
 
-            Assert.Contains("<name>PopupAlert</name>", File.ReadAllText(IOUtility.GetPerimeterActionsSettingsFile()));
+            Assert.Contains("<name>Popup Alert</name>", File.ReadAllText(IOUtility.GetPerimeterActionsSettingsFile()));
             Assert.StartsWith("[TatukGIS]", File.ReadAllText(IOUtility.GetStarterMapFileName()));
             Assert.True(File.Exists(IOUtility.GetBlankMapFileName()));
             Assert.Equal("ktlx", GisUtility.GetNearestRadarStation(35.4, -97.5));

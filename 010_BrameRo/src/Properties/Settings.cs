@@ -279,6 +279,13 @@ namespace BrameRo.Properties
             set { this["ChatServer"] = value; }
         }
 
+        [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/commonlayers.xml")]
+        public string CommonLayersUrl
+        {
+            get { return (string)this["CommonLayersUrl"]; }
+            set { this["CommonLayersUrl"] = value; }
+        }
+
         [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8765/account/edit?user={0}&password={1}")]
         public string CommunityEditProfileUrl
         {
