@@ -80,7 +80,7 @@ namespace BrameRo.Utilities
         public static string GetDesktopFolder()
         {
             string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-            return desktop.Length > 0 ? desktop : Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            return Directory.Exists(desktop) ? desktop : Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         }
 
         public static string GetSettingsFolderRoot()

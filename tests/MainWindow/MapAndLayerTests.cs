@@ -39,6 +39,8 @@ namespace BrameRo.Tests.MainWindow
         public MapAndLayerTests()
         {
             Directory.CreateDirectory(_folder);
+            // The map given is opened, not the first run's starter map.
+            Settings.Default.CreateFirstRunMap = false;
         }
 
         public void Dispose()
@@ -213,6 +215,37 @@ namespace BrameRo.Tests.MainWindow
                 Settings.Default.CommonLayersUrl = url;
                 File.Delete(saved);
             }
+        }
+
+        [Fact]
+        public void ImportedLayersAreListedDrawnSavedAndOpenedAgainInOneOrder()
+        {
+            string map = MapCopy();
+            Func<Main, string[]> listed = m => Layers(m).Select(l => l.Name).ToArray();
+            Func<Main, string[]> drawn = m => Layers(m).Where(l => Gis(m, l.Name) != null).OrderBy(l => Gis(m, l.Name).ZOrder).Select(l => l.Name).ToArray();
+            string[] order = null;
+            MainRunner.Run(map,
+                m => m.ActiveMap != null,
+                m =>
+                {
+                    foreach (string name in new[] { "low", "high", "top" })
+                    {
+                        Answer("Open", Scan(name, 0x35));
+                        Call(m, "mapLayersAddFromDiskButton_Click");
+                    }
+                    order = listed(m);
+                    Assert.Equal(order, drawn(m));
+                    Call(m, "startSaveProjectButton_Click");
+                    return true;
+                });
+            MainRunner.Run(map,
+                m => m.ActiveMap != null,
+                m =>
+                {
+                    Assert.Equal(order, listed(m));
+                    Assert.Equal(order, drawn(m));
+                    return true;
+                });
         }
 
         [Fact]

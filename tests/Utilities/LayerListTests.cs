@@ -25,6 +25,8 @@ namespace BrameRo.Tests.Utilities
             warnings.Caption = "Storm warnings";
             warnings.UpdateUrls.Add(new DownloadUrl("http://127.0.0.1:8765/warnings/current.zip"));
             warnings.UpdateInterval = 7;
+            // A group whose name was left empty does not hide the groups after it.
+            layers.Add(new LayerGroup(""));
             layers.AddLayer(warnings, "Alerts");
             LayerGroup system = new LayerGroup("System Layers");
             system.GroupState = BaseState.Hidden;
@@ -35,9 +37,9 @@ namespace BrameRo.Tests.Utilities
             LayerList read = new LayerList(gis, project);
 
             // The hidden system group is kept but not enumerated for the dialogs.
-            Assert.Equal(3, read.Count);
-            Assert.Equal(new[] { "Radar", "Alerts" }, read.Cast<LayerGroup>().Select(g => g.Name));
-            Assert.Equal(2, read.GroupCount);
+            Assert.Equal(4, read.Count);
+            Assert.Equal(new[] { "Radar", "", "Alerts" }, read.Cast<LayerGroup>().Select(g => g.Name));
+            Assert.Equal(3, read.GroupCount);
             LayerDynamic layer = Assert.IsType<LayerDynamic>(read.GetLayer("warnings"));
             Assert.Equal("Storm warnings", layer.Caption);
             Assert.Equal(7, layer.UpdateInterval);

@@ -32,7 +32,7 @@ namespace BrameRo.Utilities.Classes.Layers
 
             IniReader project = new IniReader(projectPath);
             project.Section = ProjectSection;
-            for (int i = 1; project.ReadString("_Group" + i, "") != ""; i++)
+            for (int i = 1; HasGroup(project, i); i++)
             {
                 LayerGroup group = new LayerGroup(project.ReadString("_Group" + i, ""));
                 group.GroupState = (BaseState)Enum.Parse(typeof(BaseState), project.ReadString("_Group" + i + ".State", "Normal"), true);
@@ -40,7 +40,10 @@ namespace BrameRo.Utilities.Classes.Layers
                 _groups.Add(group);
             }
 
-            foreach (string section in LayerSections(project))
+            // The GIS writes its layers bottom first; the list starts at the top of the map.
+            List<string> sections = LayerSections(project);
+            sections.Reverse();
+            foreach (string section in sections)
             {
                 project.Section = section;
                 try
@@ -54,6 +57,15 @@ namespace BrameRo.Utilities.Classes.Layers
                 }
             }
             ReorderLayers();
+        }
+
+        /// <summary>
+        /// Whether the project names an i-th group: a group whose name was left empty still has
+        /// its state, a group slot cleared by a save has neither.
+        /// </summary>
+        private static bool HasGroup(IniReader project, int i)
+        {
+            return project.ReadString("_Group" + i, "") != "" || project.ReadString("_Group" + i + ".State", "") != "";
         }
 
         private static List<string> LayerSections(IniReader project)
@@ -237,7 +249,8 @@ namespace BrameRo.Utilities.Classes.Layers
         }
 
         /// <summary>
-        /// Numbers the layers in list order, first group's first layer 0: the top of the map.
+        /// Numbers the layers in list order, first group's first layer 0: the top of the map, and
+        /// has the GIS draw the layers it holds in that order.
         /// </summary>
         public void ReorderLayers()
         {
@@ -247,6 +260,11 @@ namespace BrameRo.Utilities.Classes.Layers
                 foreach (LayerBase layer in group)
                 {
                     layer.ZOrder = zOrder++;
+                    TatukGIS_DK.IXGIS_LayerAbstract held = _gis == null ? null : _gis.Get(layer.Name);
+                    if (held != null)
+                    {
+                        held.ZOrder = layer.ZOrder;
+                    }
                 }
             }
         }
@@ -274,7 +292,7 @@ namespace BrameRo.Utilities.Classes.Layers
             IniReader project = new IniReader(_projectPath);
             project.Section = ProjectSection;
             project.WriteString("_Locked", locked.ToString());
-            for (int i = 1; i <= Math.Max(_groups.Count, 1) || project.ReadString("_Group" + i, "") != ""; i++)
+            for (int i = 1; i <= Math.Max(_groups.Count, 1) || HasGroup(project, i); i++)
             {
                 LayerGroup group = i <= _groups.Count ? _groups[i - 1] : null;
                 project.WriteString("_Group" + i, group == null ? "" : group.Name);
