@@ -77,6 +77,20 @@ namespace BrameRo.Tests.PaletteEditor
             return true;
         }
 
+        /// <summary>Posts a message to a control, to come through its window's message loop as input does.</summary>
+        static bool Post(Control c, int msg, int wParam, int lParam)
+        {
+            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI"), id = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            return (bool)xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), id, typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(null, new object[] { c.Handle, Enum.ToObject(id, msg), (IntPtr)wParam, (IntPtr)lParam });
+        }
+
+        /// <summary>Presses and releases the left mouse button at a point of a control.</summary>
+        static bool Click(Control c, int x = 5, int y = 5)
+        {
+            return Post(c, 0x201, 1, y << 16 | x) && Post(c, 0x202, 0, y << 16 | x);
+        }
+
         static Color LegendAt(Editor f, double value)
         {
             Control legend = Get<Control>(f, "colorLegend1");
@@ -207,6 +221,38 @@ namespace BrameRo.Tests.PaletteEditor
                 Assert.Equal(new object[] { 4.0, 60, 3, Color.Blue.ToArgb(), true, Color.Yellow.ToArgb(), Color.Navy.ToArgb(), "mm", 2, "follow" },
                     new object[] { saved.Filter, saved.Transparency, saved.OutlineWidth, saved.OutlineColor.ToArgb(), saved.ShowLabels, saved.LabelColor.ToArgb(),
                         saved.LabelBackgroundColor.ToArgb(), saved.LabelUnits, saved.LabelDecimal, saved.LabelPosition });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void KeysTypedAfterALabelColourIsPickedAreSavedWithIt()
+        {
+            string path = Write(Folder, "Picked " + Id, "0,#0000FF", "50,#FF0000");
+            Form form = null;
+            ToolStripDropDown palette = null;
+            try
+            {
+                Run(new[] { path },
+                    f => Later(f, "LabelSettingsLink_LinkClicked"),
+                    f => (form = Application.OpenForms.OfType<BrameRo.PaletteEditor.LabelSettingsForm>().FirstOrDefault()) != null && form.Visible
+                        && Click(Get<Control>(form, "FontColorColorPickerButton")),
+                    f => (palette = Get<ToolStripDropDown>(Get<Control>(form, "FontColorColorPickerButton"), "palette")) != null && palette.Visible
+                        && Click(((ToolStripControlHost)palette.Items[0]).Control, 10, 64),
+                    // The units box lies under the closed drop-down: clicked, typed into (as WM_CHAR), then OK.
+                    f => !palette.Visible && Click(Get<Control>(form, "UnitsTextBox")) && "mph".All(c => Post(Get<Control>(form, "UnitsTextBox"), 0x102, c, 1))
+                        && Click(Get<Control>(form, "OKButton")),
+                    f =>
+                    {
+                        if (f.Tag != null) return false;
+                        Call(f, "SaveChangesButton_Click");
+                        return true;
+                    });
+                ContourPalette saved = new ContourPalette(path);
+                Assert.Equal(new object[] { Color.FromArgb(235, 19, 19).ToArgb(), "mph" }, new object[] { saved.LabelColor.ToArgb(), saved.LabelUnits });
             }
             finally
             {

@@ -352,6 +352,9 @@ namespace DevComponents.DotNetBar
                 if (index >= 0)
                 {
                     _palette.Pick(ColorAt(index));
+                    // A pick is a click on the grid's item: under Mono that hands the keyboard back to the form,
+                    // which Close alone leaves with the closed drop-down, dropping the keys typed next.
+                    _palette.OnItemClicked(new ToolStripItemClickedEventArgs(_palette.Items[0]));
                     _palette.Close();
                 }
             }
