@@ -305,7 +305,7 @@ namespace BrameRo
         {
             // Raised on the pool thread that loaded the list.
             ThreadUtility.SyncBeginInvoke(this, new MethodInvoker(PopulateCommonLayers));
-            // Saved after repopulating, so the menu and the settings file reflect the same list.
+            // The settings file keeps the list the menu shows, for the next start.
             _commonLayers.SaveLayers(IOUtility.GetCommonLayersSettingsFile());
         }
 
