@@ -445,8 +445,9 @@ namespace BrameRo.Controls
 
                 _layers.ReorderLayers();
 
-                // ReorderLayers runs first, so the ZOrders copied are the new ones.
-                SetGisZOrders();
+                // ReorderLayers runs first, so sourceLayer.ZOrder already holds its new value when
+                // it is copied.
+                lyrSource.ZOrder = sourceLayer.ZOrder;
 
                 GIS.Unlock();
                 GIS.Update();
@@ -472,30 +473,13 @@ namespace BrameRo.Controls
                     _layers.MoveLayer(sourceLayer, dragBeforeLayer, true);
                 }
 
-                SetGisZOrders();
+                lyrSource.ZOrder = sourceLayer.ZOrder;
 
                 GIS.Unlock();
                 GIS.Update();
 
                 if (RefreshLayers != null)
                     this.RefreshLayers(_layers);
-            }
-        }
-
-        /// <summary>
-        /// Copies every layer's ZOrder to GIS, so the map draws them in the list's order: GIS puts
-        /// each layer it is given on top, wherever the list holds it.
-        /// </summary>
-        private void SetGisZOrders()
-        {
-            foreach (LayerGroup lg in _layers)
-            {
-                foreach (LayerBase l in lg)
-                {
-                    TatukGIS_DK.IXGIS_LayerAbstract gl = GIS.Get(l.Name);
-                    if (gl != null)
-                        gl.ZOrder = l.ZOrder;
-                }
             }
         }
 
@@ -512,8 +496,18 @@ namespace BrameRo.Controls
             else
                 _layers.MoveGroup(node.Group, node.DragBeforeGroup, true);
 
+            // adjust GIS Z-orders
+
             GIS.Lock();
-            SetGisZOrders();
+            foreach (LayerGroup lg in _layers)
+            {
+                foreach (LayerBase l in lg)
+                {
+                    TatukGIS_DK.IXGIS_LayerAbstract gl = GIS.Get(l.Name);
+                    if (gl != null)
+                        gl.ZOrder = l.ZOrder;
+                }
+            }
             GIS.Unlock();
             GIS.Update();
 
