@@ -11,8 +11,17 @@ namespace BrameRo.Tests.MainWindow
     /// </summary>
     internal static class MainRunner
     {
+        /// <summary>
+        /// Whether the next run plays interface sounds; runs are quiet otherwise. Mono's
+        /// SoundPlayer, stopping a sound that is still opening its device, can abort the whole
+        /// test process in ALSA.
+        /// </summary>
+        public static bool Sounds;
+
         public static void Run(string argument, params Func<BrameRo.Main, bool>[] steps)
         {
+            BrameRo.Properties.Settings.Default.SoundEffects = Sounds;
+            Sounds = false;
             Exception error = null;
             int step = 0;
             var thread = new Thread(() =>

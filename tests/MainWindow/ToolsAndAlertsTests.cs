@@ -149,6 +149,7 @@ namespace BrameRo.Tests.MainWindow
             settings["LastOpenedMap"] = map;
             var old = settings.Keys.ToDictionary(k => k, k => Settings[k]);
             foreach (var pair in settings) Settings[pair.Key] = pair.Value;
+            MainRunner.Sounds = settings.TryGetValue("SoundEffects", out object sound) && (bool)sound;
             try
             {
                 MainRunner.Run(map, steps);
