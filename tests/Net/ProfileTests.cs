@@ -32,6 +32,7 @@ namespace BrameRo.Tests.Net
                 {
                     HttpListenerContext context = listener.GetContext();
                     byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/profile" ? profile : "picture");
+                    context.Response.KeepAlive = false;
                     context.Response.ContentLength64 = body.Length;
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
