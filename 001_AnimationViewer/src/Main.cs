@@ -316,7 +316,7 @@ namespace AnimationViewer
             // The label holds the 1-based number of the shown frame, which is the 0-based index of
             // the next one; at the last frame the index is pulled back so it stays on that frame.
             int frameNum = int.Parse(CurrentFrameLabel.Text);
-            if (frameNum == vid.CountFrames)
+            if (vid != null && frameNum == vid.CountFrames)
             {
                 frameNum = frameNum - 1;
             }
