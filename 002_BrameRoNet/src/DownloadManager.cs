@@ -130,6 +130,7 @@ namespace BrameRo.Net
         {
             // if the resource exists in the list already, 
             // remove the current one
+            lock (resources)
             foreach (Resource res in resources)
             {
                 // Replaces an existing resource with the same name. The break is required because
@@ -152,12 +153,14 @@ namespace BrameRo.Net
             resource.Username = _username;
             resource.Password = _password;
             resource.Version = _version;
-            resources.Add(resource);
+            lock (resources)
+                resources.Add(resource);
         }
 
         public void RemoveResource(Resource resource)
         {
             // if the resource exists in the list
+            lock (resources)
             if (resources.Contains(resource))
             {
                 // is it being downloaded currently?
@@ -171,6 +174,7 @@ namespace BrameRo.Net
         public void RemoveResource(string resourceName)
         {
             // if the resource exists in the list
+            lock (resources)
             foreach (Resource res in resources)
             {
                 if (res.Name == resourceName)
@@ -189,6 +193,7 @@ namespace BrameRo.Net
 
         public void RefreshNow(string layerName)
         {
+            lock (resources)
             foreach (Resource res in resources)
             {
                 if (res.Name == layerName)
@@ -210,7 +215,9 @@ namespace BrameRo.Net
         {
             // Iterates over a copy because completion and status handlers can remove DownloadOnce
             // resources from the list while this pass runs.
-            List<Resource> tmp = new List<Resource>(resources);
+            List<Resource> tmp;
+            lock (resources)
+                tmp = new List<Resource>(resources);
             int currentDownloads = 0;
 
             foreach (Resource res in tmp)
@@ -289,7 +296,8 @@ namespace BrameRo.Net
             {
                 if (resource.DownloadOnce)
                 {
-                    resources.Remove(resource);
+                    lock (resources)
+                        resources.Remove(resource);
                 }
             }
         }
@@ -305,7 +313,8 @@ namespace BrameRo.Net
             // DownloadOnce resources are removed only after listeners have been notified.
             if (resource.DownloadOnce)
             {
-                resources.Remove(resource);
+                lock (resources)
+                    resources.Remove(resource);
             }
 
         }
