@@ -53,8 +53,8 @@ namespace BrameRo.Utilities.Classes.Layers
             StringBuilder definition = new StringBuilder(string.Empty);
 
             definition.AppendLine("<layer>");
-            // Name, comments, path and the URL parts are escaped. Most other values are written
-            // raw, so text with markup characters would break the XML.
+            // The caption, comments, paths, field names and URL parts are escaped, so markup
+            // characters in them keep the XML well formed.
             definition.AppendFormat("<name>{0}</name>", System.Security.SecurityElement.Escape(layer.Caption));
             definition.AppendFormat("<comments>{0}</comments>", System.Security.SecurityElement.Escape(layer.Comments));
             definition.AppendFormat("<path>{0}</path>", System.Security.SecurityElement.Escape(layer.FilePath));
@@ -66,7 +66,7 @@ namespace BrameRo.Utilities.Classes.Layers
                 // does not matter.
                 definition.AppendFormat("<effect type=\"{1}\" mode=\"{0}\" >", layer.EffectSettings.Mode.ToString(), layer.EffectSettings.ShapefileType.ToString());
 
-                definition.AppendFormat("<field>{0}</field>", layer.EffectSettings.Field);
+                definition.AppendFormat("<field>{0}</field>", System.Security.SecurityElement.Escape(layer.EffectSettings.Field));
 
                 // Grid, range and symbol or contour details are only written for point layers or
                 // custom contour mode. Otherwise the effect element holds only its field.
@@ -89,13 +89,13 @@ namespace BrameRo.Utilities.Classes.Layers
 
                         if (layer.EffectSettings.SymbolSettings.Type == SymbolType.Font || layer.EffectSettings.SymbolSettings.Type == SymbolType.CGM)
                         {
-                            definition.AppendFormat("<path>{0}</path>", layer.EffectSettings.SymbolSettings.Path);
+                            definition.AppendFormat("<path>{0}</path>", System.Security.SecurityElement.Escape(layer.EffectSettings.SymbolSettings.Path));
                         }
 
                         // Numbers are formatted with the current culture. On a comma-decimal
                         // machine a value such as 1.5 is written as 1,5, so a file can only be
                         // read reliably under the same culture.
-                        definition.AppendFormat("<rotate field=\"{0}\">{1}</rotate>", layer.EffectSettings.SymbolSettings.RotateField, layer.EffectSettings.SymbolSettings.Rotate);
+                        definition.AppendFormat("<rotate field=\"{0}\">{1}</rotate>", System.Security.SecurityElement.Escape(layer.EffectSettings.SymbolSettings.RotateField), layer.EffectSettings.SymbolSettings.Rotate);
                         definition.AppendFormat("<size render=\"{0}\">{1}</size>", layer.EffectSettings.SymbolSettings.RenderSize, layer.EffectSettings.SymbolSettings.Size);
                         definition.AppendFormat("<color render=\"{0}\">{1}</color>", layer.EffectSettings.SymbolSettings.RenderColor, ColorTranslator.ToHtml(layer.EffectSettings.SymbolSettings.Color));
 
@@ -104,7 +104,7 @@ namespace BrameRo.Utilities.Classes.Layers
 
                         if (layer.EffectSettings.SymbolSettings.RenderSize || layer.EffectSettings.SymbolSettings.RenderColor)
                         {
-                            definition.AppendFormat("<render field=\"{0}\">", layer.EffectSettings.SymbolSettings.RenderField);
+                            definition.AppendFormat("<render field=\"{0}\">", System.Security.SecurityElement.Escape(layer.EffectSettings.SymbolSettings.RenderField));
 
                             // Each range band gets a 1-based numeric suffix, for example minValue1
                             // and minValue2. The reader only knows suffixes 1 and 2, so bands
@@ -152,7 +152,7 @@ namespace BrameRo.Utilities.Classes.Layers
 
                         // The palette is written inside the effect element, and the reader looks
                         // for it there. It is read back only when an effect element exists.
-                        definition.AppendFormat("<palette>{0}</palette>", layer.PalettePath);
+                        definition.AppendFormat("<palette>{0}</palette>", System.Security.SecurityElement.Escape(layer.PalettePath));
                     }
                 }
 
@@ -178,7 +178,7 @@ namespace BrameRo.Utilities.Classes.Layers
 
                 if (dyn.UpdateUrls.Count > 0)
                 {
-                    definition.AppendFormat("<download refreshInterval=\"{0}\">", dyn.UpdateInterval);
+                    definition.AppendFormat("<download refreshInterval=\"{0}\" refreshOnReposition=\"{1}\">", dyn.UpdateInterval, dyn.RefreshOnReposition);
 
                     foreach (DownloadUrl url in dyn.UpdateUrls)
                         definition.AppendFormat("<url username=\"{0}\" password=\"{1}\" renameto=\"{2}\">{3}</url>", System.Security.SecurityElement.Escape(url.UserName), System.Security.SecurityElement.Escape(url.Password), System.Security.SecurityElement.Escape(url.RenameTo), System.Security.SecurityElement.Escape(url.Uri.ToString()));
@@ -291,7 +291,7 @@ namespace BrameRo.Utilities.Classes.Layers
                     this.IsSeparator = true;
 
                 // Loop over each element in the definition
-                foreach (XmlElement element in definition.DocumentElement.ChildNodes)
+                foreach (XmlElement element in definition.DocumentElement.SelectNodes("*"))
                 {
                     // Each top-level element has its own catch, so one bad element is logged and
                     // skipped while the rest still load.
@@ -741,6 +741,9 @@ namespace BrameRo.Utilities.Classes.Layers
                         // list, so it is fetched with the regular updates as well.
                         foreach (DownloadUrl url in sourceUrls)
                         {
+                            for (int i = dynLayer.UpdateUrls.Count - 1; i >= 0; --i)
+                                if (dynLayer.UpdateUrls[i].Uri.ToString() == url.Uri.ToString())
+                                    dynLayer.UpdateUrls.RemoveAt(i);
                             dynLayer.UpdateUrls.Add(url);
                             dynLayer.SourceUrls.Add(url);
                         }
