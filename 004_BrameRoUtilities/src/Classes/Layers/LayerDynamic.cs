@@ -77,9 +77,10 @@ namespace BrameRo.Utilities.Classes.Layers {
                 // to layers built without an INI.
                 _updateInterval = project.ReadInteger("_UpdateInterval", 10);
                 _retryInterval = project.ReadInteger("_RetryInterval", 2);
-                // A missing timestamp parses as 1900, so the layer always looks overdue and
-                // updates on first run. The value is parsed in the current culture.
-                _lastUpdate = DateTime.Parse(project.ReadString("_LastUpdate", "1/1/1900 12:00 AM"));
+                // A missing timestamp is taken as 1900, so the layer always looks overdue and
+                // updates on first run. A stored value is parsed in the current culture.
+                string lastUpdate = project.ReadString("_LastUpdate", "");
+                _lastUpdate = lastUpdate == "" ? new DateTime(1900, 1, 1) : DateTime.Parse(lastUpdate);
                 _refreshOnReposition = project.ReadBoolean("_RefreshOnReposition", false);
             } catch (Exception ex) {
                 throw new Exception("Error loading dynamic layer. Check project INI settings.", ex);
