@@ -143,8 +143,8 @@ namespace BrameRo.Utilities.Classes.Layers {
             }
             layerPosition++;
             _layers[layerPosition] = layer;
-            // Returns one less than the index just written, so the first Add returns -1.
-            return layerPosition - 1;
+            // Returns the index just written.
+            return layerPosition;
         }
 
         bool IList.Contains(object layer) {
@@ -156,8 +156,8 @@ namespace BrameRo.Utilities.Classes.Layers {
         }
 
         public bool Contains(LayerBase layer) {
-            // Scans the whole array, including unfilled null slots, which throw on FilePath.
-            for (int i = 0; i < _layers.Length; i++) {
+            // Scans only the filled slots up to layerPosition.
+            for (int i = 0; i <= layerPosition; i++) {
                 // Matches by FilePath while IndexOf and Remove match by Name, so Contains and
                 // Remove may disagree.
                 if (_layers[i].FilePath == layer.FilePath) { // compare path, not name as this will compare layers
@@ -176,7 +176,7 @@ namespace BrameRo.Utilities.Classes.Layers {
         }
 
         public int IndexOf(LayerBase layer) {
-            for (int i = 0; i < _layers.Length; i++) {
+            for (int i = 0; i <= layerPosition; i++) {
                 if (_layers[i].Name == layer.Name) {
                     return i;
                 }
@@ -200,7 +200,7 @@ namespace BrameRo.Utilities.Classes.Layers {
             if (index < 0) {
                 index = 0;
             }
-            if (index > _layers.Length) {
+            if (index > layerPosition + 1) {
                 throw new IndexOutOfRangeException("index");
             }
             // Insert always grows the array by one and shifts later slots up, even when spare
@@ -272,11 +272,11 @@ namespace BrameRo.Utilities.Classes.Layers {
             else if (array.GetLowerBound(0) != 0 || array.Rank > 1) {
                 throw new ArgumentException("Only zero-based, single-dimensioned arrays permitted.");
             }
-            else if (index > array.Length || array.Length - index < _layers.Length) {
+            else if (index > array.Length || array.Length - index < Count) {
                 throw new ArgumentException();
             }
             else {
-                Array.Copy(_layers, 0, array, index, _layers.Length);
+                Array.Copy(_layers, 0, array, index, Count);
             }
         }
 
@@ -295,11 +295,11 @@ namespace BrameRo.Utilities.Classes.Layers {
             else if (array.GetLowerBound(0) != 0 || array.Rank > 1) {
                 throw new ArgumentException("Only zero-based, single-dimensioned arrays permitted.");
             }
-            else if (index > array.Length || array.Length - index < _layers.Length) {
+            else if (index > array.Length || array.Length - index < Count) {
                 throw new ArgumentException();
             }
             else {
-                Array.Copy(_layers, 0, array, index, _layers.Length);
+                Array.Copy(_layers, 0, array, index, Count);
             }
         }
 
@@ -321,13 +321,14 @@ namespace BrameRo.Utilities.Classes.Layers {
         /// The number of layers in the group.
         /// </summary>
         public int Count {
-            // Counts array slots, not filled layers, so pre-sized unfilled slots are counted and
-            // enumerated as null.
-            get { return _layers.Length; }
+            // Counts filled layers only, not spare pre-sized slots.
+            get { return layerPosition + 1; }
         }
 
         public IEnumerator GetEnumerator() {
-            return _layers.GetEnumerator();
+            LayerBase[] filled = new LayerBase[layerPosition + 1];
+            Array.Copy(_layers, 0, filled, 0, layerPosition + 1);
+            return filled.GetEnumerator();
         }
         #endregion
 
