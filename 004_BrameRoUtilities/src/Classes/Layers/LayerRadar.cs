@@ -221,9 +221,9 @@ namespace BrameRo.Utilities.Classes.Layers {
         /// </summary>
         /// <param name="outputFile">The path to where the .INI file should be saved (including the shapefile extension)</param>
         public void GenerateRadarShapefileIni(string outputFile) {
-            // The levels step by 4 below zero and by 5 above it, except 65 to 75, which skips 70.
+            // The levels step by 4 below zero and by 5 above it.
             // The array is rebuilt on every call, replacing any values set through DbzValues.
-            _dbzValues = new double[] { -32, -28, -24, -20, -16, -12, -8, -4, 0, 5, 10, 15, 20, 25, 30, 35, 40, 45, 50, 55, 60, 65, 75 };
+            _dbzValues = new double[] { -32, -28, -24, -20, -16, -12, -8, -4, 0, 5, 10, 15, 20, 25, 30, 35, 40, 45, 50, 55, 60, 65, 70, 75 };
             // The palette is reloaded from PalettePath each time, so palette edits on disk show up
             // in the generated INI.
             Palette = new ContourPalette(this.PalettePath);
