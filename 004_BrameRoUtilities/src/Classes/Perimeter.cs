@@ -189,7 +189,11 @@ namespace BrameRo.Utilities.Classes
             {  // if there are any conditions, default to OR all other layers
                 pc.Conjunction=ConditionConjunction.Or;
             }
-            // Throws when the conditions list is null, even though the check above allows for it.
+            // Creates the conditions list when it was never set, as after the parameterless constructor.
+            if (_conditions == null)
+            {
+                _conditions = new List<PerimeterCondition>();
+            }
             _conditions.Add(pc);   
         }
 
