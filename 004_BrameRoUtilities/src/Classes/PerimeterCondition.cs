@@ -253,33 +253,33 @@ namespace BrameRo.Utilities.Classes {
             if (!_isNumeric) {
                 switch (_operator) {
                     case ConditionOperator.Equals:
-                        // The '*' wildcard checks look at the shape's field value, not at the
-                        // condition value, and are case-sensitive; only the final equality check
+                        // The '*' wildcard checks look at the condition value, not at the
+                        // shape's field value, and are case-sensitive; only the final equality check
                         // ignores case.
-                        if (fieldVal.StartsWith("*") && fieldVal.EndsWith("*") && fieldVal.Contains(_value)) {
+                        if (_value.StartsWith("*") && _value.EndsWith("*") && fieldVal.Contains(_value.Trim('*'))) {
                             return true;
                         }
-                        if (fieldVal.StartsWith("*") && fieldVal.EndsWith(_value)) {
+                        if (_value.StartsWith("*") && fieldVal.EndsWith(_value.Substring(1))) {
                             return true;
                         }
-                        if (fieldVal.EndsWith("*") && fieldVal.StartsWith(_value)) {
+                        if (_value.EndsWith("*") && fieldVal.StartsWith(_value.Substring(0, _value.Length - 1))) {
                             return true;
                         }
                         if (fieldVal.ToLower() == _value.ToLower()) {
                             return true;
                         }
                         break;
-                    // Any single true check returns true, so an unwildcarded field differing in
+                    // A wildcard value decides alone; otherwise a field differing in
                     // case-insensitive text matches.
                     case ConditionOperator.NotEqualTo:
-                        if (fieldVal.StartsWith("*") && fieldVal.EndsWith("*") && !fieldVal.Contains(_value)) {
-                            return true;
+                        if (_value.StartsWith("*") && _value.EndsWith("*")) {
+                            return !fieldVal.Contains(_value.Trim('*'));
                         }
-                        if (fieldVal.StartsWith("*") && !fieldVal.EndsWith(_value)) {
-                            return true;
+                        if (_value.StartsWith("*")) {
+                            return !fieldVal.EndsWith(_value.Substring(1));
                         }
-                        if (fieldVal.EndsWith("*") && !fieldVal.StartsWith(_value)) {
-                            return true;
+                        if (_value.EndsWith("*")) {
+                            return !fieldVal.StartsWith(_value.Substring(0, _value.Length - 1));
                         }
                         if (fieldVal.ToLower() != _value.ToLower()) {
                             return true;
