@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using BrameRo.Utilities.Classes;
 
@@ -399,7 +400,7 @@ namespace BrameRo.Utilities
             sw.WriteLine("; Last Modified: " + DateTime.Now.ToUniversalTime().ToLongDateString() + " UTC");
             foreach (ValueColor vc in this.ColorArray)
             {
-                sw.WriteLine(vc.Value + "," + ColorTranslator.ToHtml(vc.Color));
+                sw.WriteLine(vc.Value.ToString(CultureInfo.InvariantCulture) + "," + ColorTranslator.ToHtml(vc.Color));
             }
             // Filter is written with '<' rather than '=', which matches the "filter<" key in the
             // loader.

@@ -23,9 +23,9 @@ namespace BrameRo.Utilities.Classes
         public ValueColor(string value, string htmlColor)
             : this()
         {
-            // Parsed with the current culture, so a decimal separator that does not match it fails
-            // or misreads; null or non-numeric text throws.
-            _value = Double.Parse(value);
+            // Parsed with a dot as the decimal mark, as SavePalette writes it; null or non-numeric
+            // text throws.
+            _value = Double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
             // Accepts "#RRGGBB" style or named colours; an unrecognised string throws.
             _color = ColorTranslator.FromHtml(htmlColor);
         }
