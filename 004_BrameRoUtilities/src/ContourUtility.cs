@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.IO;
+using System.Globalization;
 using BrameRo.Utilities.Classes;
 
 namespace BrameRo.Utilities
@@ -208,8 +209,8 @@ namespace BrameRo.Utilities
         private double _maxValue = double.MaxValue;
 
         /// <summary>
-        /// Static, so one contour run at a time across all instances; it is read and changed
-        /// without a lock.
+        /// Static, so one contour run at a time across all instances; a run claims it with an
+        /// atomic compare-exchange and releases it by decrementing.
         /// </summary>
         private static int _filesBeingContoured;
 
@@ -462,12 +463,12 @@ namespace BrameRo.Utilities
 
                         try
                         {
-                            // TryParse uses the current culture, so in cultures with a decimal
-                            // comma, values like "1.5" do not parse and are dropped.
+                            // TryParse uses the invariant culture, so values are read with a dot
+                            // as the decimal mark whatever the current culture is.
                             if (
-                                double.TryParse(words[0], out lon) && 
-                                double.TryParse(words[1], out lat) && 
-                                double.TryParse(words[valueColumn], out val) &&
+                                double.TryParse(words[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out lon) && 
+                                double.TryParse(words[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out lat) && 
+                                double.TryParse(words[valueColumn], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val) &&
                                 val > _minValue && val < _maxValue)
                             {
                                 GlardX[ln] = lon;
@@ -727,11 +728,15 @@ namespace BrameRo.Utilities
 
             // Every failure path below decrements this before rethrowing, so the counter stays
             // balanced.
-            _filesBeingContoured++;
+            while (System.Threading.Interlocked.CompareExchange(ref _filesBeingContoured, 1, 0) != 0)
+            {
+                System.Threading.Thread.Sleep(1);
+            }
 
             // A comma-separated DataField gives one pass per field. With more than one field,
             // field n is read from column 2 + n, not looked up by header.
             string[] fields = DataField.Split(',');
+            GriddingValues.Clear();
             for (int FieldCounter = 0; FieldCounter < fields.Length; FieldCounter++ )
             {
                 try
@@ -756,6 +761,8 @@ namespace BrameRo.Utilities
                 try
                 {
                     // Init gridding
+                    if (FieldCounter > 0)
+                        ContourPolygonsDelete(GlnObjectHandle);
                     InitGridding();
                     if (ReportProgress != null)
                     {
@@ -857,18 +864,24 @@ namespace BrameRo.Utilities
                             {
                                 GlnPoints = ContourPolygonsGetOpenLineParameter(GlnObjectHandle, i,
                                     out verticesCount, out lineValue);
-                                ContourPolygonsGetOpenContourVertices(GlnObjectHandle, i, out verticesCount,
-                                    out GldLineCoordX[0], out GldLineCoordY[0]);
+                                if (verticesCount < 10000)
+                                    ContourPolygonsGetOpenContourVertices(GlnObjectHandle, i, out verticesCount,
+                                        out GldLineCoordX[0], out GldLineCoordY[0]);
                             }
                             else
                             {
                                 GlnPoints = ContourPolygonsGetLineParameter(GlnObjectHandle, i,
                                     out verticesCount, out lineValue);
-                                ContourPolygonsGetContourVertices(GlnObjectHandle, i, out verticesCount,
-                                    out GldLineCoordX[0], out GldLineCoordY[0]);
+                                if (verticesCount < 10000)
+                                    ContourPolygonsGetContourVertices(GlnObjectHandle, i, out verticesCount,
+                                        out GldLineCoordX[0], out GldLineCoordY[0]);
                             }
                         }
-                        ContourPolygonsSaveContoursAsShapefile(GlnObjectHandle, outputFilename, GlnShapeFileType);
+                        int saveRes = ContourPolygonsSaveContoursAsShapefile(GlnObjectHandle, outputFilename, GlnShapeFileType);
+                        if (saveRes == TRIANGULATION_RC_ERROR || saveRes == TRIANGULATION_RC_NO_MEMORY)
+                        {
+                            throw new Exception("Error saving contours.");
+                        }
                     }
                     else
                     {
@@ -903,11 +916,15 @@ namespace BrameRo.Utilities
                         }
                         if (GlnShapeFileType == SHAPEFILE_TYPE_POLYGON)
                         {
-                            ContourPolygonsSaveSplinesAsShapefile(GlnObjectHandle, outputFilename, SHAPEFILE_TYPE_POLYGON);
+                            Res = ContourPolygonsSaveSplinesAsShapefile(GlnObjectHandle, outputFilename, SHAPEFILE_TYPE_POLYGON);
                         }
                         else
                         {
-                            ContourPolygonsSaveSplinesAsShapefile(GlnObjectHandle, outputFilename, SHAPEFILE_TYPE_POLYLINE);
+                            Res = ContourPolygonsSaveSplinesAsShapefile(GlnObjectHandle, outputFilename, SHAPEFILE_TYPE_POLYLINE);
+                        }
+                        if (Res == TRIANGULATION_RC_ERROR || Res == TRIANGULATION_RC_NO_MEMORY)
+                        {
+                            throw new Exception("Error saving splines.");
                         }
                     }
                 }
