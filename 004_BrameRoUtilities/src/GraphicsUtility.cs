@@ -80,10 +80,10 @@ namespace BrameRo.Utilities
 			g.DrawPath(borderPen, bubblePath);
 
 
-			string strTitle = message.Substring(0, message.IndexOf('\n'));
+			string strTitle = message.IndexOf('\n') < 0 ? message : message.Substring(0, message.IndexOf('\n'));
 			// strText still begins with the newline, so the body is pushed one line down and falls
 			// below the bold title, even though both are drawn into the same textRect.
-			string strText = message.Substring(message.IndexOf('\n'));
+			string strText = message.IndexOf('\n') < 0 ? string.Empty : message.Substring(message.IndexOf('\n'));
 			Font titleFont = new Font(font, FontStyle.Bold);
 			SolidBrush titleBrush = new SolidBrush(Color.Black);
 			g.DrawString(strTitle, titleFont, titleBrush, textRect);
