@@ -697,6 +697,7 @@ namespace BrameRo.PaletteEditor
                 i++;
             }
             PalettesListBox.SelectedIndex = -1;
+            _previousIndex = -1;
             PaletteNameEditTextBox.Text = string.Format("New Palette {0}", i);
             PaletteNameEditTextBox.Focus();
             PaletteNameEditTextBox.SelectAll();
@@ -766,6 +767,7 @@ namespace BrameRo.PaletteEditor
                 {
                     File.Delete(_palettePath);
                     _palettePath = "";
+                    _previousIndex = -1;
                     PopulatePalettesListBox();
                 }
             }
