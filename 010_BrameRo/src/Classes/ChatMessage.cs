@@ -47,7 +47,7 @@ namespace BrameRo.Classes
             // Only the resource part of the sender's address is kept, and IsMe compares against
             // that.
             _from = msg.From.Resource;
-            _message = msg.Body;
+            _message = msg.Body ?? "";
             // This records the time the object is built, not any timestamp carried by the message.
             _sentTime = DateTime.Now;
             // Fields not set in this constructor keep their defaults unless a parser sets them:
