@@ -95,10 +95,11 @@ namespace BrameRo.Classes
 			// Blocks waiters again when an instance is reused.
 			_doneEvent.Reset();
 
+			Stream httpInputStream = null;
+			FileStream outputFileStream = null;
+			HttpWebResponse response = null;
 			try
 			{
-				Stream httpInputStream = null;
-				FileStream outputFileStream = null;
 				bool success = false;
 
 				string filename = _uri.Segments[_uri.Segments.Length - 1].ToString();
@@ -106,7 +107,7 @@ namespace BrameRo.Classes
 				request.Credentials = CredentialCache.DefaultCredentials;
 				request.Proxy.Credentials = CredentialCache.DefaultNetworkCredentials;
 
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+				response = (HttpWebResponse)request.GetResponse();
 				long size = response.ContentLength;
 
 				if (response.StatusCode != HttpStatusCode.OK)
@@ -157,6 +158,22 @@ namespace BrameRo.Classes
 			{
 				// Handlers of DownloadError read this through ExceptionMessage.
 				_exceptionMessage = ex.Message + "\nStack:" + ex.StackTrace;
+				try
+				{
+					if (httpInputStream != null) httpInputStream.Close();
+					if (response != null) response.Close();
+				}
+				catch (Exception) { }
+				try
+				{
+					if (outputFileStream != null) outputFileStream.Close();
+				}
+				catch (Exception) { }
+				try
+				{
+					if (_deleteAfterDownload) File.Delete(_outputFullPath);
+				}
+				catch (Exception) { }
 				if (DownloadError != null)
 					DownloadError(this, System.EventArgs.Empty);
 			}
