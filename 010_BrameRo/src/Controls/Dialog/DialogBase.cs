@@ -117,6 +117,10 @@ namespace BrameRo.Controls.Dialog
         private int _controlBoxOpacity;
         private int _borderOpacityBonus;
 
+        private int _fadeInHoverOpacity;
+        private int _fadeInBorderOpacityBonus;
+        private int _fadeInControlBoxOpacity;
+
         private bool _paintNothing;
         private bool _keepVisible;
 
@@ -242,9 +246,8 @@ namespace BrameRo.Controls.Dialog
                     c.MouseEnter += new EventHandler(DialogBase_MouseEnter);
                     c.MouseLeave += new EventHandler(DialogBase_MouseLeave);
 
-                    // The foreach cast requires every child of a DialogChildBase to be a
-                    // DialogChildBase; any other control type throws InvalidCastException here.
-                    foreach (DialogChildBase cc in c.Controls)
+                    // Every child of a DialogChildBase is hooked, whatever its control type.
+                    foreach (Control cc in c.Controls)
                     {
                         cc.MouseEnter += new EventHandler(DialogBase_MouseEnter);
                         cc.MouseLeave += new EventHandler(DialogBase_MouseLeave);
@@ -1305,6 +1308,9 @@ namespace BrameRo.Controls.Dialog
                 this._animEvent = AnimationEvent.ControlBoxFadeIn;
                 this._animStep = 0;
                 this._closingOpacityF = 0;
+                this._fadeInHoverOpacity = this._hoverOpacity;
+                this._fadeInBorderOpacityBonus = this._borderOpacityBonus;
+                this._fadeInControlBoxOpacity = this._controlBoxOpacity;
                 this.timerAnim.Start();
             }
             else
@@ -1734,13 +1740,16 @@ namespace BrameRo.Controls.Dialog
                     // and the clamp to 1 absorb float rounding.
                     this._closingOpacityF = this._closingOpacityF + 0.2F;
 
-                    this._hoverOpacity = (int)(this._hoverOpacity * this._closingOpacityF);
-                    this._borderOpacityBonus = (int)(this._borderOpacityBonus * this._closingOpacityF);
-                    this._controlBoxOpacity = (int)(this._controlBoxOpacity * this._closingOpacityF);
+                    this._hoverOpacity = (int)(this._fadeInHoverOpacity * this._closingOpacityF);
+                    this._borderOpacityBonus = (int)(this._fadeInBorderOpacityBonus * this._closingOpacityF);
+                    this._controlBoxOpacity = (int)(this._fadeInControlBoxOpacity * this._closingOpacityF);
 
                     if (this._closingOpacityF >= 1)
                     {
                         this._closingOpacityF = 1F;
+                        this._hoverOpacity = this._fadeInHoverOpacity;
+                        this._borderOpacityBonus = this._fadeInBorderOpacityBonus;
+                        this._controlBoxOpacity = this._fadeInControlBoxOpacity;
                         this.timerAnim.Stop();
                     }
                     break;
