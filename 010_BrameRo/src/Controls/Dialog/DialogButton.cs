@@ -199,9 +199,8 @@ namespace BrameRo.Controls.Dialog
 				}
 				else
 				{
-					// The unchecked look reuses the click opacity: 255 before any click, 0 after a
-					// finished fade.
-					int opacity = _clickOpacity;
+					// The unchecked look uses the DefaultOpacity setting.
+					int opacity = _defaultOpacity;
 					if (IsDialogClosing == true)
 						opacity = (int)((float)opacity * (DialogCloseOpacityF));
 					DrawUncheckedButton(g, opacity);
