@@ -617,10 +617,10 @@ namespace BrameRo.Controls
 								this._dragAfterLayer = null;
 								return;
 							}
-							// A lower-half hit sets only _dragAfterLayer; _dragBeforeLayer keeps
-							// whatever value it last had.
+							// A lower-half hit sets _dragAfterLayer and clears _dragBeforeLayer.
 							if (rectangle2.IntersectsWith(this._dragSourceRect))
 							{
+								this._dragBeforeLayer = null;
 								this._dragAfterLayer = layerButton.Layer;
 								return;
 							}
