@@ -99,7 +99,7 @@ namespace BrameRo.Controls {
 									#region Combine Conditions as a Path!!!!!
 									// Search for AND Condition of the End of the Condition List and Add these Layers to the list
 
-									bool canAdd = false;
+									bool canAdd = true;
 
 									List<string> LayersAND = new List<string>();
 									// Collects only the unbroken run of And conditions right after
@@ -120,6 +120,7 @@ namespace BrameRo.Controls {
 										TatukGIS_DK.IXGIS_LayerVector ANDLayer = GIS.Get(layerID) as TatukGIS_DK.IXGIS_LayerVector;
 										if (ANDLayer == null)
 											continue;
+										canAdd = false;
 
 										TatukGIS_DK.IXGIS_Shape ANDShape = ANDLayer.FindFirst(Perimeter.Extent, "", Perimeter, Query, true);
 										while (!ANDLayer.Eof()) {
@@ -139,11 +140,11 @@ namespace BrameRo.Controls {
 											ANDShape = ANDLayer.FindNext();
 										}
 
-										// Returning here ends the whole scan, not just this
-										// perimeter. Later perimeters and layers are not checked
-										// in this call.
+										// Breaking here skips the alert for this perimeter only.
+										// Later perimeters and layers are still checked in this
+										// call.
 										if (!canAdd)
-											return;
+											break;
 									}
 
 									#endregion
@@ -152,12 +153,12 @@ namespace BrameRo.Controls {
 									// the last alert 10 minutes ago, no alert is raised; at 10.5
 									// minutes one is.
 									TimeSpan ts = DateTime.Now - perimeter.LastAlertTime;
-									if (ts.TotalMinutes > perimeter.MinDelay) {
+									if (canAdd && ts.TotalMinutes > perimeter.MinDelay) {
 										perimeter.InitiateAction(shpDebug, MinPoint, lv.Caption);
 										// LastAlert is looked up by Uid on "_AlertPerimeters",
 										// whichever layer this perimeter was read from.
 										Perimeter_UpdateLastAlertTime(perimeter);
-									} else {
+									} else if (canAdd) {
 										BrameRo.Utilities.ErrorUtility.LogMessage("Minimum re-alert delay (" + perimeter.MinDelay + " minutes) not reached.");
 									}
 
