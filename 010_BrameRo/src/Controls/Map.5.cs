@@ -60,6 +60,7 @@ namespace BrameRo.Controls
                 b.Dispose();
                 Pn.Dispose();
                 Pn2.Dispose();
+                G.Dispose();
                 return;
             }
             else if (_GISModeAlertPerimeter == true)
@@ -120,6 +121,7 @@ namespace BrameRo.Controls
                 b2.Dispose();
                 Pn.Dispose();
                 Pn2.Dispose();
+                G.Dispose();
                 return;
             }
             else if (_GISModeDrawLine == true)
@@ -138,6 +140,7 @@ namespace BrameRo.Controls
 
                 Pn.Dispose();
                 Pn2.Dispose();
+                G.Dispose();
                 return;
             }
             else if (_drawRangeRings == true)
@@ -191,6 +194,7 @@ namespace BrameRo.Controls
                 }
                 Pn.Dispose();
                 Pn2.Dispose();
+                G.Dispose();
             }
 
             // Only reached when no measure, perimeter or draw-line overlay is active, because
@@ -805,7 +809,7 @@ namespace BrameRo.Controls
                     {
                         try
                         {
-                            ngis = GisUtils.GisCreateLayer(resource.Name, file);
+                            ngis = GisUtils.GisCreateLayer(name, file);
                             ngis.ParamsList.Assign_(ogis.ParamsList);
 
                             int z = ogis.ZOrder;
