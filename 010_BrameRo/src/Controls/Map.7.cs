@@ -124,7 +124,7 @@ namespace BrameRo.Controls
                                 break;
                             case "TOPRIGHT":
                                 point = GIS.MapToScreen(GisUtils.GisPoint(shape.BoundingBox.XMax, shape.BoundingBox.YMax));
-                                location = new Point(point.X, point.Y - icon.Height);
+                                location = new Point(point.X - icon.Width, point.Y);
                                 break;
                             case "CENTERLEFT":
                                 point = GIS.MapToScreen(GisUtils.GisPoint(shape.BoundingBox.XMin, shape.Centroid().Y));
@@ -305,7 +305,7 @@ namespace BrameRo.Controls
         /// <param name="smartIcon"></param>
         void transparentControl1_SmartIcon_HoverOut(SmartIcon smartIcon)
         {
-            if (smartIcon.IconRef == "Home")
+            if ((smartIcon.IconRef == "Home") || (smartIcon.IconRef == "Beacon"))
             {
                 _drawRangeRings = false;
                 this.GIS.Invalidate();
@@ -550,73 +550,79 @@ namespace BrameRo.Controls
                 // once after the loop.
                 GIS.Lock();
                 int added = 0;
-                foreach (string f in files)
+                try
                 {
-                    ErrorUtility.LogMessage("Adding layer from disk '" + f + "'...");
-                    if (System.IO.Directory.Exists(f))
+                    foreach (string f in files)
                     {
-                        // The group is named after the last folder segment and made unique. Only
-                        // files directly in the folder are added, not files in subfolders.
-                        string group = GetFreeGroupName(f.Substring(f.LastIndexOf("\\") + 1));
-                        string[] fileNames = System.IO.Directory.GetFiles(f);
-                        foreach (string filename in fileNames)
+                        ErrorUtility.LogMessage("Adding layer from disk '" + f + "'...");
+                        if (System.IO.Directory.Exists(f))
                         {
-                            added += AddSingleLayer(filename, group);
-                        }
-                    }
-                    else if(File.GetAttributes(f) == FileAttributes.Compressed)
-                    {
-                        ErrorUtility.LogMessage("Archived package...");
-                        string pkgName = f.Substring(f.LastIndexOf("\\") + 1);
-                        string[] zipFiles = new string[] { };
-                        string unPacked = IOUtility.GetGISFolderRoot();
-                        if (f.ToUpper().EndsWith(".ZIP"))
-                        {
-                            zipFiles = ZipUtility.Unzip(f);
-                            // The package folder is named after the archive, for example
-                            // Storms.zip becomes STORMS_ZIP\ under the GIS folder root.
-                            unPacked = unPacked + pkgName.ToUpper().Replace(".ZIP","_ZIP\\");
-                        }
-
-                        if (zipFiles.Length > 0)
-                        {
-                            if (!Directory.Exists(unPacked))
-                                Directory.CreateDirectory(unPacked);
-                            string group = GetFreeGroupName(pkgName);
-                            // zipFiles[0] is treated as the extraction folder and later entries as
-                            // extracted files, so the loop starts at 1. Each file is copied into
-                            // the package folder, added as a layer and then deleted.
-                            for (int i = 1; i < zipFiles.Length; i++)
+                            // The group is named after the last folder segment and made unique. Only
+                            // files directly in the folder are added, not files in subfolders.
+                            string group = GetFreeGroupName(f.Substring(f.LastIndexOf("\\") + 1));
+                            string[] fileNames = System.IO.Directory.GetFiles(f);
+                            foreach (string filename in fileNames)
                             {
-                                string zipFile = zipFiles[i].Substring(zipFiles[i].LastIndexOf("\\") + 1);
-                                File.Copy(zipFiles[i], unPacked + zipFile, true);
-                                added += AddSingleLayer(unPacked + zipFile, group);
-                                File.Delete(zipFiles[i]);
+                                added += AddSingleLayer(filename, group);
                             }
-                            // Directory.Delete without the recursive flag only succeeds on an
-                            // empty folder. It therefore has to run after every extracted file has
-                            // been deleted in the loop above.
-                            Directory.Delete(zipFiles[0]);
+                        }
+                        else if(f.ToUpper().EndsWith(".ZIP"))
+                        {
+                            ErrorUtility.LogMessage("Archived package...");
+                            string pkgName = f.Substring(f.LastIndexOf("\\") + 1);
+                            string[] zipFiles = new string[] { };
+                            string unPacked = IOUtility.GetGISFolderRoot();
+                            if (f.ToUpper().EndsWith(".ZIP"))
+                            {
+                                zipFiles = ZipUtility.Unzip(f);
+                                // The package folder is named after the archive, for example
+                                // Storms.zip becomes STORMS_ZIP\ under the GIS folder root.
+                                unPacked = unPacked + pkgName.ToUpper().Replace(".ZIP","_ZIP\\");
+                            }
+
+                            if (zipFiles.Length > 0)
+                            {
+                                if (!Directory.Exists(unPacked))
+                                    Directory.CreateDirectory(unPacked);
+                                string group = GetFreeGroupName(pkgName);
+                                // zipFiles[0] is treated as the extraction folder and later entries as
+                                // extracted files, so the loop starts at 1. Each file is copied into
+                                // the package folder, added as a layer and then deleted.
+                                for (int i = 1; i < zipFiles.Length; i++)
+                                {
+                                    string zipFile = zipFiles[i].Substring(zipFiles[i].LastIndexOf("\\") + 1);
+                                    File.Copy(zipFiles[i], unPacked + zipFile, true);
+                                    added += AddSingleLayer(unPacked + zipFile, group);
+                                    File.Delete(zipFiles[i]);
+                                }
+                                // Directory.Delete without the recursive flag only succeeds on an
+                                // empty folder. It therefore has to run after every extracted file has
+                                // been deleted in the loop above.
+                                Directory.Delete(zipFiles[0]);
+                            }
+                        }
+                        else if (RadarUtility.IsRadarFile(f))
+                        {
+                            ErrorUtility.LogMessage("Radar file...");
+                            RadarProcessor rgen = new RadarProcessor(f, "Radar");
+                            rgen.RadarProcessed += new RadarEventHandler(RadarGenerator_RadarProcessed);
+                            // Radar files are processed on a thread pool thread and added later by
+                            // RadarGenerator_RadarProcessed. They count as added straight away, so a
+                            // later processing failure does not produce the message below.
+                            ThreadPool.QueueUserWorkItem(rgen.GenerateShapefilePolygon);
+                            added++;
+                        }
+                        else
+                        {
+                            added += AddSingleLayer(f, "Ungrouped");
                         }
                     }
-                    else if (RadarUtility.IsRadarFile(f))
-                    {
-                        ErrorUtility.LogMessage("Radar file...");
-                        RadarProcessor rgen = new RadarProcessor(f, "Radar");
-                        rgen.RadarProcessed += new RadarEventHandler(RadarGenerator_RadarProcessed);
-                        // Radar files are processed on a thread pool thread and added later by
-                        // RadarGenerator_RadarProcessed. They count as added straight away, so a
-                        // later processing failure does not produce the message below.
-                        ThreadPool.QueueUserWorkItem(rgen.GenerateShapefilePolygon);
-                        added++;
-                    }
-                    else
-                    {
-                        added += AddSingleLayer(f, "Ungrouped");
-                    }
+                    ErrorUtility.LogMessage(added.ToString() + " layer(s) added.");
                 }
-                ErrorUtility.LogMessage(added.ToString() + " layer(s) added.");
-                GIS.Unlock();
+                finally
+                {
+                    GIS.Unlock();
+                }
 
                 // The message lists every dropped path, not only the ones that failed.
                 if (added == 0)
