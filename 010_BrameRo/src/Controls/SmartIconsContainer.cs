@@ -257,6 +257,7 @@ namespace BrameRo.Controls
 
         private void timerHideMenu_Tick(object sender, EventArgs e)
         {
+            timerHideMenu.Stop();
             menuPerimeter.ClosePopup();
         }
 
