@@ -292,10 +292,15 @@ namespace BrameRo.Controls
 			if (e.X > textRect.Width)
 				_caretPos = _text.Length;
 			else
-				_caretPos = 1;
+			{
+				_caretPos = 0;
+				while (_caretPos < _text.Length && g.MeasureString(_text.Substring(0, _caretPos + 1), Font, PointF.Empty, format).Width <= e.X)
+					_caretPos++;
+			}
 
 			format.Dispose();
 			g.Dispose();
+			_Parent.Invalidate();
 		}
 	}
 }
