@@ -127,6 +127,8 @@ namespace BrameRo.Forms
 			Owner.SizeChanged += new EventHandler(Owner_SizeChanged);
 			(owner as Main).ClientAreaSizeChanged +=
 				new EmptyEventHandler(DialogForm_ClientAreaSizeChanged);
+			mainOrigLeft = (owner as Main).ClientLeft;
+			mainOrigTop = (owner as Main).ClientTop;
 		}
 
 		private void DialogForm_ClientAreaSizeChanged()
@@ -518,18 +520,18 @@ namespace BrameRo.Forms
 			}
 			else if (mouseDown && sizeDialog == SizeDirection.SizeNWSE)
 			{
-				// Short-circuit: SnapRight runs only when SnapLeft did not snap, and the width
-				// changes only when neither snapped.
-				if (!SnapLeft(e) && !SnapRight(e))
+				// The width changes only when the right edge did not snap, and the height only
+				// when the bottom edge did not snap.
+				if (!SnapRightWhileSizing(e))
 					Width = origWidth + (e.X - origX);
-				if (!SnapTop(e) && !SnapBottom(e))
+				if (!SnapBottomWhileResizing(e))
 					Height = origHeight + (e.Y - origY);
 			}
 			else if (mouseDown && sizeDialog == SizeDirection.SizeSWNE)
 			{
-				if (!SnapLeft(e) && !SnapRight(e))
+				if (!SnapRightWhileSizing(e))
 					Width = origWidth + (e.X - origX);
-				if (!SnapTop(e) && !SnapBottom(e))
+				if (!SnapTopWhileResizing(e))
 				{
 					Top = Top + (e.Y - origY);
 					Height = Height - (e.Y - origY);
@@ -537,22 +539,22 @@ namespace BrameRo.Forms
 			}
 			else if (mouseDown && sizeDialog == SizeDirection.SizeNESW)
 			{
-				if (!SnapLeft(e) && !SnapRight(e))
+				if (!SnapLeftWhileSizing(e))
 				{
 					Left = Left + (e.X - origX);
 					Width = Width - (e.X - origX);
 				}
-				if (!SnapTop(e) && !SnapBottom(e))
+				if (!SnapBottomWhileResizing(e))
 					Height = origHeight + (e.Y - origY);
 			}
 			else if (mouseDown && sizeDialog == SizeDirection.SizeSENW)
 			{
-				if (!SnapLeft(e) && !SnapRight(e))
+				if (!SnapLeftWhileSizing(e))
 				{
 					Left = Left + (e.X - origX);
 					Width = Width - (e.X - origX);
 				}
-				if (!SnapTop(e) && !SnapBottom(e))
+				if (!SnapTopWhileResizing(e))
 				{
 					Top = Top + (e.Y - origY);
 					Height = Height - (e.Y - origY);
@@ -797,7 +799,8 @@ namespace BrameRo.Forms
 		{
 			//don't close it, because we don't want it to lose the
 			//delegates that we assigned to it
-			e.Cancel = true;
+			if (e.CloseReason == CloseReason.UserClosing)
+				e.Cancel = true;
 		}
 
 		#endregion
