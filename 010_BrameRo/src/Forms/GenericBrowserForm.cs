@@ -253,6 +253,8 @@ namespace BrameRo.Forms
         private void webBrowser1_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)
         {
             // Example: 512 of 1024 gives 50 on the progress bar.
+            if (e.MaximumProgress == 0)
+                return;
             progressBarItem1.Value = (int)Math.Round(100.0 * (e.CurrentProgress / (double)e.MaximumProgress), 0);
         }
 
