@@ -424,7 +424,7 @@ namespace BrameRo.Forms
 		private void DeleteActionButton_Click(object sender, EventArgs e)
 		{
 			// Only Yes deletes; No and Cancel both leave the list unchanged.
-			if (MessageBox.Show("Are you sure you want to delete this action?", "Please Confirm", MessageBoxButtons.YesNoCancel) == DialogResult.Yes)
+			if (ActionListBox.SelectedItem != null && MessageBox.Show("Are you sure you want to delete this action?", "Please Confirm", MessageBoxButtons.YesNoCancel) == DialogResult.Yes)
 			{
 				int custIndex = -1;
 				custIndex = 0;
