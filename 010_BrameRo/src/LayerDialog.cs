@@ -814,7 +814,7 @@ namespace BrameRo
 		public void SetDragOverGroup(Point p)
 		{
 			_dragOverGroupName = "Ungrouped";
-			Point dialog = this.PointToScreen(this.Location);
+			Point dialog = this.PointToScreen(Point.Empty);
 			Point dialogOffset = new Point(p.X - dialog.X, p.Y - dialog.Y);
             foreach (LayerPanel lp in _layerGroups)
 			{
