@@ -276,6 +276,7 @@ namespace BrameRo
             // Each window element is restored inside its own try, so a missing or unparsable
             // attribute skips only the rest of that window. Names are matched lowercased, and
             // unknown names are ignored.
+            if (doc.DocumentElement != null)
             foreach (System.Xml.XmlElement frmElement in doc.DocumentElement.ChildNodes)
             {
                 try
