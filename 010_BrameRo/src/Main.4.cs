@@ -636,6 +636,10 @@ namespace BrameRo
         /// </summary>
         private void startSaveAsButton_Click(object sender, EventArgs e)
         {
+            if (ActiveMap == null)
+            {
+                return;
+            }
             saveSaveMapProjectsDialog.InitialDirectory = BrameRo.Utilities.IOUtility.GetProjectFolderRoot();
             saveSaveMapProjectsDialog.Filter = "Map Project (*.map)|*.map|Other type (*.*)|*.*";
             saveSaveMapProjectsDialog.FileName = ActiveMap.MapTitle;
