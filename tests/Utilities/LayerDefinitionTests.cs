@@ -45,6 +45,27 @@ namespace BrameRo.Tests.Utilities
         }
 
         [Fact]
+        public void MarkupInPathsAndFieldsTheRepositionFlagAndSourceUrlsSurviveRepeatedSaves()
+        {
+            LayerDynamic layer = Warnings("Storm Warnings");
+            layer.RefreshOnReposition = true;
+            layer.EffectSettings = new EffectsSettings(ContourMode.Custom);
+            layer.EffectSettings.Field = "HAIL<1";
+            layer.PalettePath = "Storms & Hail.pal";
+            layer.SourceUrls.Add(new DownloadUrl("http://127.0.0.1:8765/warnings/counties.zip"));
+
+            // Saved, read back, saved again and read back once more.
+            LayerDynamic read = (LayerDynamic)new LayerDefinition(new LayerDefinition(layer, "Alerts").Definition).Layer;
+            read = (LayerDynamic)new LayerDefinition(new LayerDefinition(read, "Alerts").Definition).Layer;
+
+            Assert.True(read.RefreshOnReposition);
+            Assert.Equal("HAIL<1", read.EffectSettings.Field);
+            Assert.Equal("Storms & Hail.pal", read.PalettePath);
+            Assert.Equal(new[] { "current.zip", "counties.zip" }, read.UpdateUrls.Select(u => u.Uri.Segments.Last()));
+            Assert.True(read.SourceUrls.Single().DownloadOnce);
+        }
+
+        [Fact]
         public void RecentLayersKeepTwentyWithTheNewestFirstAndNoRepeats()
         {
             LayerDefinitionCollection recent = new LayerDefinitionCollection();

@@ -1,6 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
 using Xunit;
@@ -37,6 +40,25 @@ namespace BrameRo.Tests.Utilities
             Assert.Equal(60, again.Transparency);
             Assert.Equal(2, again.OutlineWidth);
             Assert.True(FormatUtility.IsValidPaletteFile(copy));
+        }
+
+        [Fact]
+        public void FractionalStopsAreWrittenAndReadWithADotUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                ContourPalette palette = new ContourPalette(WritePalette("0,#0000FF", "2.5,#FF0000"));
+                string copy = Path.ChangeExtension(palette.PaletteFile, ".copy.pal");
+                palette.SavePalette(copy);
+
+                Assert.Equal(new[] { 0, 2.5 }, new ContourPalette(copy).ColorArray.Select(c => c.Value));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

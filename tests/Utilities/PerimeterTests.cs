@@ -76,6 +76,11 @@ namespace BrameRo.Tests.Utilities
             Assert.False(perimeter.EvaluateConditions(weak, out index));
             Assert.True(perimeter.EvaluateConditions(tornado, out index));
             Assert.Equal(1, index);
+
+            // A star in a condition's value stands for any text at that end of the field.
+            Assert.True(new PerimeterCondition("Warnings:TYPE = \"tornado*\"").Evaluate(tornado));
+            Assert.True(new PerimeterCondition("Warnings:TYPE = \"*warn*\"").Evaluate(tornado));
+            Assert.False(new PerimeterCondition("Warnings:TYPE != \"*warning\"").Evaluate(tornado));
         }
 
         [Fact]
