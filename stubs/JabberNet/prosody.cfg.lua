@@ -17,7 +17,7 @@ allow_unencrypted_plain_auth = true
 allow_registration = true
 authentication = "internal_plain"
 
--- The host names are the defaults of 010's settings ChatServer and ChatConferenceServer.
+-- The host names are the defaults of BrameRo's settings ChatServer and ChatConferenceServer.
 VirtualHost "127.0.0.1"
 
 -- Rooms are public so that the conference host lists them.

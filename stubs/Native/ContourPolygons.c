@@ -1,4 +1,4 @@
-/* Stand-in for ContourPolygons.dll, the Windows contouring library 004's ContourUtility calls:
+/* Stand-in for ContourPolygons.dll, the Windows contouring library BrameRo.Utilities' ContourUtility calls:
    grids scattered points, contours the grid and saves shapefiles, handing the work to GDAL/OGR. */
 #include <stdlib.h>
 #include <string.h>

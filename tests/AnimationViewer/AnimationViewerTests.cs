@@ -13,7 +13,7 @@ using Viewer = AnimationViewer.Main;
 namespace BrameRo.Tests.Animation
 {
     /// <summary>
-    /// Runs 001's viewer window on a thread of its own with a clip written the way the recorder
+    /// Runs AnimationViewer's window on a thread of its own with a clip written the way the recorder
     /// writes one (AddVideoStream, AddFrame); each step is polled on the window's thread until it
     /// answers true.
     /// </summary>

@@ -19,7 +19,7 @@ using Xunit;
 namespace BrameRo.Tests.Forms
 {
     /// <summary>
-    /// 010's capture, animation and address jobs through its own classes, on a map control that is
+    /// BrameRo's capture, animation and address jobs through its own classes, on a map control that is
     /// not shown; settings are changed in memory only and put back, and the servers are started
     /// by the tests on 127.0.0.1.
     /// </summary>
@@ -197,7 +197,7 @@ namespace BrameRo.Tests.Forms
             }
             Assert.Equal(3, completed);
 
-            // Read back the way 001's viewer plays it.
+            // Read back the way AnimationViewer plays it.
             var avi = new AviManager(file, true);
             VideoStream stream = avi.GetVideoStream();
             Assert.Equal(3, stream.CountFrames);

@@ -390,7 +390,7 @@ namespace BrameRo.Tests.MainWindow
             return Enumerable.Repeat(new byte[] { first, 0x16, 0x17, 0x18, 0x19, 0x1A, 0x1B, 0x1C }, 36).ToArray();
         }
 
-        /// <summary>The shapefile 009 writes from a radar product, under the given name.</summary>
+        /// <summary>The shapefile BrameRo.RadarDecoding.ShapeFileFormatters writes from a radar product, under the given name.</summary>
         string Scan(string name, byte level)
         {
             string path = Path.Combine(_folder, name);

@@ -13,7 +13,7 @@ using Editor = BrameRo.PaletteEditor.Main;
 namespace BrameRo.Tests.PaletteEditor
 {
     /// <summary>
-    /// Runs 006's editor on a thread of its own; each step is polled on the window's thread until
+    /// Runs the palette editor on a thread of its own; each step is polled on the window's thread until
     /// it answers true. Dialogs are opened with Later and answered by a later step.
     /// </summary>
     public class PaletteEditorTests
