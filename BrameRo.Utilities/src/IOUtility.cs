@@ -170,7 +170,7 @@ namespace BrameRo.Utilities
         }
 
         /// <summary>The perimeters folder, with the display template new perimeter layers copy.</summary>
-        public static string GetAlerPerimetersPath()
+        public static string GetAlertPerimetersPath()
         {
             string folder = Folder(GetApplicationDataFolderRoot(), "Perimeters");
             Shipped(folder, "Perimeters.ini");

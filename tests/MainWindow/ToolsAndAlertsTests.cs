@@ -141,7 +141,7 @@ namespace BrameRo.Tests.MainWindow
         /// </summary>
         static void Run(string title, string url, Dictionary<string, object> settings, params Func<Main, bool>[] steps)
         {
-            foreach (string file in Directory.GetFiles(IOUtility.GetAlerPerimetersPath(), title + "_*")) File.Delete(file);
+            foreach (string file in Directory.GetFiles(IOUtility.GetAlertPerimetersPath(), title + "_*")) File.Delete(file);
             string map = Path.Combine(Dir, title + ".map");
             File.Copy(Path.Combine(IOUtility.GetApplicationRoot(), "Data", "Starter.map"), map, true);
             settings["CommunityGetProfileUrl"] = url + "profile?user={0}";

@@ -46,7 +46,7 @@ namespace BrameRo.RadarDecoding.ShapeFileFormatters.Elements
             {
                 // 44 bytes cover the type and the bounding box, plus two counts at 4 bytes each.
                 // For example, one ring of 5 points gives 44 + 4 + 80 = 128.
-                return 44 + (4 * points.Count) + (16 * LinqExtensors.Agreggate(points, 0, (int a, List<Point2D> l) => a + l.Count));
+                return 44 + (4 * points.Count) + (16 * LinqExtensions.Aggregate(points, 0, (int a, List<Point2D> l) => a + l.Count));
             }
         }
 

@@ -260,14 +260,14 @@ namespace BrameRo.Controls {
 		}
 
 		private void Perimeter_UpdateLastAlertTime(Utilities.Classes.Perimeter p) {
-			TatukGIS_DK.IXGIS_LayerVector Layerp = GIS.Get("_AlertPerimeters") as TatukGIS_DK.IXGIS_LayerVector;
+			TatukGIS_DK.IXGIS_LayerVector perimetersLayer = GIS.Get("_AlertPerimeters") as TatukGIS_DK.IXGIS_LayerVector;
 
-			if (Layerp != null) {
-				TatukGIS_DK.IXGIS_Shape Shapep = Layerp.GetShape(p.Shape.Uid);
-				if (Shapep != null) {
+			if (perimetersLayer != null) {
+				TatukGIS_DK.IXGIS_Shape perimeterShape = perimetersLayer.GetShape(p.Shape.Uid);
+				if (perimeterShape != null) {
 					try {
-						Shapep.SetField("LastAlert", DateTime.Now);
-						Layerp.SaveAll();
+						perimeterShape.SetField("LastAlert", DateTime.Now);
+						perimetersLayer.SaveAll();
 					} catch (Exception ex) {
 						Utilities.ErrorUtility.LogError(new Exception("Error setting Last Alert field in Perimeter settings:", ex));
 					}

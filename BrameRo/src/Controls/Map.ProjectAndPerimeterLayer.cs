@@ -156,7 +156,7 @@ namespace BrameRo.Controls
                 // perimeters.
                 lyrAP.SaveAll();
                 string[] filesAP = System.IO.Directory.GetFiles(
-                    IOUtility.GetAlerPerimetersPath(), 
+                    IOUtility.GetAlertPerimetersPath(), 
                     System.IO.Path.GetFileNameWithoutExtension(lyrAP.Path) + ".*"
                 );
                 foreach (string file in filesAP)
@@ -519,7 +519,7 @@ namespace BrameRo.Controls
             IXGIS_LayerGML lyr = GIS.Get("_AlertPerimeters") as IXGIS_LayerGML;
 
             //The GML Path...
-            string pathGML = System.IO.Path.Combine(IOUtility.GetAlerPerimetersPath(), MapTitle + "_Perimeters.gml");
+            string pathGML = System.IO.Path.Combine(IOUtility.GetAlertPerimetersPath(), MapTitle + "_Perimeters.gml");
 
             if (lyr != null)
             {
@@ -561,7 +561,7 @@ namespace BrameRo.Controls
                     {
                         // The ini sits beside the GML as "<title>_Perimeters.gml.ini". If the copy
                         // fails, it is logged and the layer is still created.
-                        System.IO.File.Copy(System.IO.Path.Combine(IOUtility.GetAlerPerimetersPath(), "Perimeters.ini"), pathGML + ".ini", true);
+                        System.IO.File.Copy(System.IO.Path.Combine(IOUtility.GetAlertPerimetersPath(), "Perimeters.ini"), pathGML + ".ini", true);
                     }
                     catch (Exception e) {
                         ErrorUtility.LogError(e);

@@ -17,7 +17,7 @@ namespace BrameRo.Controls.Dialog
         const int HTTRANSPARENT = -1;
 
         private CornerAdjust _cornerType;
-        private int _corderWidth;
+        private int _cornerWidth;
 
         public CornerAdjust CornerType
         {
@@ -27,8 +27,8 @@ namespace BrameRo.Controls.Dialog
 
         public int CornerWidth
         {
-            get { return _corderWidth; }
-            set { _corderWidth = value; }
+            get { return _cornerWidth; }
+            set { _cornerWidth = value; }
         }
 
         protected override void WndProc(ref Message m)
@@ -55,15 +55,15 @@ namespace BrameRo.Controls.Dialog
         {
             // Use a solid brush to paint on the panel.
 
-            SolidBrush backgroudSolidBrush = new SolidBrush(this.BackColor);
+            SolidBrush backgroundBrush = new SolidBrush(this.BackColor);
 
             Rectangle fillRect = new Rectangle(0,0,this.Width,this.Height);
-            e.Graphics.FillRectangle(backgroudSolidBrush,fillRect );
+            e.Graphics.FillRectangle(backgroundBrush,fillRect );
 
             // This runs after the BackColor fill, so the rounded shape is drawn on top of it.
-            GraphicsUtility.FillRoundedRectangle(e.Graphics, fillRect, Color.Black, Color.Black, 0f, _corderWidth, _cornerType);
+            GraphicsUtility.FillRoundedRectangle(e.Graphics, fillRect, Color.Black, Color.Black, 0f, _cornerWidth, _cornerType);
             
-            backgroudSolidBrush.Dispose();
+            backgroundBrush.Dispose();
 
         }
 

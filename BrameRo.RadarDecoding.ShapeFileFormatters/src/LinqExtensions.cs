@@ -3,13 +3,13 @@ using System.Collections.Generic;
 
 namespace BrameRo.RadarDecoding.ShapeFileFormatters
 {
-    public static class LinqExtensors
+    public static class LinqExtensions
     {
         /// <summary>
         /// This folds the sequence from left to right, starting at seed. An empty sequence returns
         /// seed.
         /// </summary>
-        public static R Agreggate<T,R>(IEnumerable<T> e,R seed, Func<R,T,R> acc) 
+        public static R Aggregate<T,R>(IEnumerable<T> e,R seed, Func<R,T,R> acc) 
         {
             R val = seed;
             foreach(T t in e) 
