@@ -311,7 +311,7 @@ namespace BrameRo.Controls
             //drag map
             else if (_mouseLb == true && GIS.Mode == XGIS_ViewerMode.gisDrag)
             {
-                // Paired with the 2048 value set back on left release.
+                // Paired with OpenHandCursor, set back on left release.
                 GIS.CursorForDrag = 2049;
             }
 
@@ -380,7 +380,7 @@ namespace BrameRo.Controls
             //drag map
             if (e.button == XMouseButton.mbLeft && GIS.Mode == XGIS_ViewerMode.gisDrag)
             {
-                GIS.CursorForDrag = 2048;
+                GIS.CursorForDrag = OpenHandCursor;
             }
 
             //zoom in

@@ -17,14 +17,14 @@ namespace BrameRo.Controls
     public partial class Map : UserControl
     {
         /// <summary>
-        /// Drag cursor while hovering a selectable icon
+        /// Drag cursor while hovering a selectable icon (details.cur)
         /// </summary>
-        private const short HandDragCursor = 2057;
+        private const short DetailsCursor = 2057;
 
         /// <summary>
-        /// Default drag cursor
+        /// Default drag cursor (openhand.cur)
         /// </summary>
-        private const short SizeAllDragCursor = 2048;
+        private const short OpenHandCursor = 2048;
 
         #region Main Form Events
 
@@ -230,11 +230,11 @@ namespace BrameRo.Controls
                             transparentControl1.SetMousePosition(Cursor.Position);
                             if (transparentControl1.HoveringIcon != null && transparentControl1.HoveringIcon.Selectable)
                             {
-                                GIS.CursorForDrag = HandDragCursor;
+                                GIS.CursorForDrag = DetailsCursor;
                             }
                             else
                             {
-                                GIS.CursorForDrag = SizeAllDragCursor;
+                                GIS.CursorForDrag = OpenHandCursor;
                             }
                         }
                     }

@@ -424,8 +424,8 @@ namespace BrameRo.Controls
             GIS.CursorPrepare(2056, GraphicsUtility.LoadCursor("pen.cur"));
             GIS.CursorPrepare(2057, GraphicsUtility.LoadCursor("details.cur"));
             GIS.CursorPrepare(2058, GraphicsUtility.LoadCursor("eraser.cur"));
-            // Panning shows the open hand registered as 2048.
-            GIS.CursorForDrag = 2048;
+            // Panning shows the open hand.
+            GIS.CursorForDrag = OpenHandCursor;
         }
     }
 }

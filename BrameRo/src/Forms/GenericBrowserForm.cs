@@ -91,7 +91,7 @@ namespace BrameRo.Forms
             this.NavigateBackButton.ImagePaddingHorizontal = 8;
             this.NavigateBackButton.Name = "NavigateBackButton";
             this.NavigateBackButton.Text = "NavigateBackButton";
-            this.NavigateBackButton.Click += new System.EventHandler(this.buttonX4_Click);
+            this.NavigateBackButton.Click += new System.EventHandler(this.NavigateBackButton_Click);
             // 
             // NavigateForwardButton
             // 
@@ -99,7 +99,7 @@ namespace BrameRo.Forms
             this.NavigateForwardButton.ImagePaddingHorizontal = 8;
             this.NavigateForwardButton.Name = "NavigateForwardButton";
             this.NavigateForwardButton.Text = "NavigateForwardButton";
-            this.NavigateForwardButton.Click += new System.EventHandler(this.buttonX5_Click);
+            this.NavigateForwardButton.Click += new System.EventHandler(this.NavigateForwardButton_Click);
             // 
             // bar2
             // 
@@ -198,12 +198,12 @@ namespace BrameRo.Forms
             webBrowser1.Navigate(_url);
         }
 
-        private void buttonX4_Click(object sender, EventArgs e)
+        private void NavigateBackButton_Click(object sender, EventArgs e)
         {
             webBrowser1.GoBack();
         }
 
-        private void buttonX5_Click(object sender, EventArgs e)
+        private void NavigateForwardButton_Click(object sender, EventArgs e)
         {
             webBrowser1.GoForward();
         }

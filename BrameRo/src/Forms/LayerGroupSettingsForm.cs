@@ -12,17 +12,17 @@ namespace BrameRo.Forms
 			this.GroupNameTextBox.Text = groupName;
 		}
 
-		private void InputBoxForm_Load(object sender, System.EventArgs e)
+		private void LayerGroupSettingsForm_Load(object sender, System.EventArgs e)
 		{
 		}
 
-		private void button2_Click(object sender, System.EventArgs e)
+		private void CancelBtn_Click(object sender, System.EventArgs e)
 		{
 			this.DialogResult = DialogResult.Cancel;
 			this.Close();
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void OKButton_Click(object sender, System.EventArgs e)
 		{
 			this.DialogResult = DialogResult.OK;
 			this.Close();
