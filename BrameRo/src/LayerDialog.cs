@@ -313,15 +313,15 @@ namespace BrameRo
 					// An expanded panel is a 20-pixel title, 2 pixels of padding and 46 pixels per
 					// layer. Three layers give 20 + 2 + 138 = 160. A collapsed panel is the
 					// 20-pixel title only.
-					_layerGroups[j]._collapsingRectMax = new Rectangle(ChildControlsRect.Left, top, ChildControlsRect.Width-25, 20 + 2 + group.Count * 46);
-					_layerGroups[j]._collapsingRectMin = new Rectangle(ChildControlsRect.Left, top, ChildControlsRect.Width - 25, 20);
+					_layerGroups[j]._collapsingRectMax = new Rectangle(ChildControlsRect.Left, top, ChildControlsRect.Width-25, LayerPanel.ButtonTop + group.Count * LayerPanel.ButtonPitch);
+					_layerGroups[j]._collapsingRectMin = new Rectangle(ChildControlsRect.Left, top, ChildControlsRect.Width - 25, LayerPanel.TitleHeight);
 					if (group.GroupState == BaseState.Collapsed)
 					{
-						_layerGroups[j].SetSize(new Size(ChildControlsRect.Width - vscrollW, 20));
+						_layerGroups[j].SetSize(new Size(ChildControlsRect.Width - vscrollW, LayerPanel.TitleHeight));
 					}
 					else
 					{
-						_layerGroups[j].SetSize(new Size(ChildControlsRect.Width - vscrollW, 20 + 2 + group.Count * 46));
+						_layerGroups[j].SetSize(new Size(ChildControlsRect.Width - vscrollW, LayerPanel.ButtonTop + group.Count * LayerPanel.ButtonPitch));
 					}
 					_layerGroups[j].TabIndex = 0;
 					_layerGroups[j].TitleText = group.Name;

@@ -162,7 +162,7 @@ namespace BrameRo.Controls
                     // Miles per degree of longitude at the center's latitude: 69.047 times the
                     // cosine of the latitude. At 40°N this is about 52.9, so the 25-mile ring
                     // moves the point by about 0.47 degrees.
-                    double miles = 69.047 * Math.Cos(GisUtility.DegreeToRadian(pt.Y));
+                    double miles = GisUtility.MilesPerDegree * Math.Cos(GisUtility.DegreeToRadian(pt.Y));
                     XGIS_Point ptx = new XGIS_PointClass();
                     ptx.X = pt.X - (radar / miles);
                     ptx.Y = pt.Y + (radar / miles);

@@ -264,7 +264,7 @@ namespace BrameRo.Controls
 
                 // Miles per degree shrink with the cosine of the end point's latitude: at 60
                 // degrees, cos is 0.5, so a 2-degree line gives 69.047 * 0.5 * 2, about 69 miles.
-                double mile = 69.047*Math.Cos(GisUtility.DegreeToRadian(GIS.ScreenToMap(p2).Y));
+                double mile = GisUtility.MilesPerDegree * Math.Cos(GisUtility.DegreeToRadian(GIS.ScreenToMap(p2).Y));
                 _measureDistance = Math.Round(mile*GisUtils.GisLineLength(GIS.ScreenToMap(p1), GIS.ScreenToMap(p2)), 0);
                 GIS.Invalidate();
                 e.translated = true;
@@ -281,7 +281,7 @@ namespace BrameRo.Controls
                 p2.X = _lineEnd.X;
                 p2.Y = _lineEnd.Y;
 
-                double mile = 69.047*Math.Cos(GisUtility.DegreeToRadian(GIS.ScreenToMap(p2).Y));
+                double mile = GisUtility.MilesPerDegree * Math.Cos(GisUtility.DegreeToRadian(GIS.ScreenToMap(p2).Y));
                 _measureDistance = Math.Round(mile*GisUtils.GisLineLength(GIS.ScreenToMap(p1), GIS.ScreenToMap(p2)), 0);
                 GIS.Invalidate();
             }
