@@ -174,8 +174,7 @@ namespace BrameRo.PaletteEditor
         {
             double height = Height - 10;
             double ypercent = 1 - _palette.GetPercent(value);
-            float result = (float)(Math.Round(height * ypercent, 0) + 5);
-            return result;
+            return (float)(Math.Round(height * ypercent, 0) + 5);
         }
 
         #endregion

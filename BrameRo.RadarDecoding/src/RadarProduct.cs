@@ -77,21 +77,20 @@ namespace BrameRo.RadarDecoding
         private bool fxTryGetCoordinates(Coordinates radar, float angAlpha, float arcC, out Coordinates coordinates)
         {
             coordinates = new Coordinates();
-            float fSinAlpha = (float)(MathF.Sin(angAlpha));
-            float fCosAlpha = (float)(MathF.Cos(angAlpha));
-            bool fxFwdVal = true;
+            float fSinAlpha = MathF.Sin(angAlpha);
+            float fCosAlpha = MathF.Cos(angAlpha);
 
-            float fCosC = (float)MathF.Cos(arcC);
-            float fSinC = (float)MathF.Sin(arcC);
+            float fCosC = MathF.Cos(arcC);
+            float fSinC = MathF.Sin(arcC);
 
             float a = (float)(fCosC * fCosB + fSinC * fSinB * fCosAlpha);
             a = (float)(MathF.Atan(-a / MathF.Sqrt(1 - a * a)) + Math.PI / 2.0f);
             coordinates.Latitude = radar.Latitude + (fArcB - a) * Rad2Deg;
 
             float sinA = (float)(fSinAlpha * fSinC / MathF.Sin(a));
-            sinA = (float)MathF.Atan(sinA / MathF.Sqrt(1 - sinA * sinA));
+            sinA = MathF.Atan(sinA / MathF.Sqrt(1 - sinA * sinA));
             coordinates.Longitude = radar.Longitude + sinA * Rad2Deg;
-            return fxFwdVal;
+            return true;
         }
         #endregion FxRadialRng
         #endregion
@@ -122,8 +121,8 @@ namespace BrameRo.RadarDecoding
 
             //FxRadialRng constants
             fArcB = (float)((90 - radarCoordinates.Latitude) * Deg2Rad);
-            fSinB = (float)MathF.Sin(fArcB);
-            fCosB = (float)MathF.Cos(fArcB);
+            fSinB = MathF.Sin(fArcB);
+            fCosB = MathF.Cos(fArcB);
             #endregion
 
 
@@ -328,7 +327,7 @@ namespace BrameRo.RadarDecoding
                 var value = level.Level;
                 var polygon = level.Polygon;
                 var center = Center(polygon);
-                csvFile.WriteData((float)center.Longitude, (float)center.Latitude, value);
+                csvFile.WriteData(center.Longitude, center.Latitude, value);
             }
         }
 

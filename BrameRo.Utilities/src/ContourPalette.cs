@@ -525,8 +525,7 @@ namespace BrameRo.Utilities
                 double b1 = deltaUnit * t1.Color.B;
                 // The blend builds an opaque color, and any alpha on the stops is dropped.
                 // Transparency is carried separately by the Transparency property.
-                System.Drawing.Color result = Color.FromArgb((int)Math.Round(r0 + r1, 0), (int)Math.Round(g0 + g1), (int)Math.Round(b0 + b1));
-                return result;
+                return Color.FromArgb((int)Math.Round(r0 + r1, 0), (int)Math.Round(g0 + g1), (int)Math.Round(b0 + b1));
             }
             else
             {

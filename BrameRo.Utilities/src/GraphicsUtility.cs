@@ -739,14 +739,12 @@ namespace BrameRo.Utilities
 
 		public static Color Brighten(Color color, double p)
 		{
-			Color c = Color.FromArgb(color.A, Math.Min(255, color.R + (int)(p * 255)), Math.Min(255, color.G + (int)(p * 255)), Math.Min(255, color.B + (int)(p * 255)));
-			return c;
+			return Color.FromArgb(color.A, Math.Min(255, color.R + (int)(p * 255)), Math.Min(255, color.G + (int)(p * 255)), Math.Min(255, color.B + (int)(p * 255)));
 		}
 
 		public static Color Darken(Color color, double p)
 		{
-			Color c = Color.FromArgb(color.A, Math.Max(0, color.R - (int)(p * 255)), Math.Max(0, color.G - (int)(p * 255)), Math.Max(0, color.B - (int)(p * 255)));
-			return c;
+			return Color.FromArgb(color.A, Math.Max(0, color.R - (int)(p * 255)), Math.Max(0, color.G - (int)(p * 255)), Math.Max(0, color.B - (int)(p * 255)));
 		}
 
 

@@ -57,10 +57,10 @@ namespace BrameRo.RadarDecoding.ShapeFileFormatters.Elements
 
         public override void Save(BinaryWriter writer)
         {
-            writer.Write((int)1);   //Point Type
+            writer.Write(1);   //Point Type
 
-            writer.Write((double)Point.X);
-            writer.Write((double)Point.Y);
+            writer.Write(Point.X);
+            writer.Write(Point.Y);
         }
     }
 }

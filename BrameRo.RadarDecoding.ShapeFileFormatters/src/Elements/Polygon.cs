@@ -52,13 +52,13 @@ namespace BrameRo.RadarDecoding.ShapeFileFormatters.Elements
 
         public override void Save(BinaryWriter writer)
         {
-            writer.Write((int)5);   //Polygon Type
+            writer.Write(5);   //Polygon Type
 
             // These are this polygon's own bounds, built up by Add.
-            writer.Write((double)min.X);
-            writer.Write((double)min.Y);
-            writer.Write((double)max.X);
-            writer.Write((double)max.Y);
+            writer.Write(min.X);
+            writer.Write(min.Y);
+            writer.Write(max.X);
+            writer.Write(max.Y);
 
             int pos = 0;
 
@@ -74,17 +74,17 @@ namespace BrameRo.RadarDecoding.ShapeFileFormatters.Elements
                 pos += ring.Count;
             }
 
-            writer.Write((int)pointPositions.Count);
-            writer.Write((int)outPoints.Count);
+            writer.Write(pointPositions.Count);
+            writer.Write(outPoints.Count);
 
             foreach (int pointPosition in pointPositions)
             {
-                writer.Write((int)pointPosition);
+                writer.Write(pointPosition);
             }
             foreach (Point2D p in outPoints)
             {
-                writer.Write((double)p.X);
-                writer.Write((double)p.Y);
+                writer.Write(p.X);
+                writer.Write(p.Y);
             }
         }
     }
