@@ -40,7 +40,7 @@ namespace BrameRo.Utilities
         Left,
         All,
         /// <summary>
-        /// These two sit after All, so code that treats the values as an ordered range must allow
+        /// These four sit after All, so code that treats the values as an ordered range must allow
         /// for them.
         /// </summary>
         TopNoBottom,
@@ -135,10 +135,6 @@ namespace BrameRo.Utilities.Classes
     public enum ConditionConjunction
     {
         None,
-        /// <summary>
-        /// Equals is pinned to 1, so the default value 0 is not a valid operator and marks an unset
-        /// condition.
-        /// </summary>
         And,
         Or,
         Nothing = None
@@ -146,6 +142,10 @@ namespace BrameRo.Utilities.Classes
 
     public enum ConditionOperator
     {
+        /// <summary>
+        /// Equals is pinned to 1, so the default value 0 is not a valid operator and marks an unset
+        /// condition.
+        /// </summary>
         Equals = 1,
         NotEqualTo,
         GreaterThan,

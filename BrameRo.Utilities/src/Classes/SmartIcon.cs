@@ -9,7 +9,7 @@ namespace BrameRo.Utilities.Classes
     /// </summary>
     public class SmartIcon
     {
-        #region Contructors
+        #region Constructors
 
         public SmartIcon()
         {

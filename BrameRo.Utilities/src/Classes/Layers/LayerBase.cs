@@ -174,7 +174,7 @@ namespace BrameRo.Utilities.Classes.Layers {
             add { _processProgress += value; }
             remove { _processProgress -= value; }
         }
-        #region Properies
+        #region Properties
         /// <summary>
         /// Sets or gets a flag that indicates if the layer is used for the perimeter option.
         /// </summary>

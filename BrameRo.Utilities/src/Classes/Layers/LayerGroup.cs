@@ -68,7 +68,7 @@ namespace BrameRo.Utilities.Classes.Layers {
         } 
         #endregion
 
-        #region IList & Dimp Support
+        #region IList & ICollection Support
         /// <summary>
         /// Get/Set layers in the group.
         /// </summary>
