@@ -554,7 +554,18 @@ namespace BrameRo.Tests.MainWindow
                         Call(main.ActiveMap, "ScanPerimeters", radar);
                         return true;
                     },
-                    main => Recorded(runs).Length == 4 && Recorded(runs).Count(r => r.Contains("/layer:KTLX_Reflectivity")) == 2);
+                    main => Recorded(runs).Length == 4 && Recorded(runs).Count(r => r.Contains("/layer:KTLX_Reflectivity")) == 2,
+                    main =>
+                    {
+                        // Every trailing AND layer must hold a match: home, set far away, has none in the perimeter.
+                        main.ActiveMap.UpdateHomePosition(new BrameRo.Utilities.Classes.Position(40, -90));
+                        shape.SetField("Conditions", "KTLX_Reflectivity:* = \"\" AND _AlertPerimeters:* = \"\" AND _HomePosition:* = \"\"");
+                        shape.SetField("LastAlert", DateTime.Now.AddHours(-1));
+                        Call(main.ActiveMap, "ScanPerimeters", main.ActiveMap.GISEngine.Get("KTLX_Reflectivity"));
+                        Thread.Sleep(1000);
+                        Assert.Equal(4, Recorded(runs).Length);
+                        return true;
+                    });
             }
             finally
             {
