@@ -253,9 +253,9 @@ namespace BrameRo.Utilities.Classes {
             if (!_isNumeric) {
                 switch (_operator) {
                     case ConditionOperator.Equals:
-                        // The '*' wildcard checks look at the condition value, not at the
-                        // shape's field value, and are case-sensitive; only the final equality check
-                        // ignores case.
+                        // A '*' at either end of the condition value stands for any text there.
+                        // These checks are case-sensitive; only the final equality check ignores
+                        // case.
                         if (_value.StartsWith("*") && _value.EndsWith("*") && fieldVal.Contains(_value.Trim('*'))) {
                             return true;
                         }
