@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -108,6 +109,37 @@ namespace BrameRo.Tests.Forms
                 Assert.Equal(new Size(200, 150), image.Size);
                 Assert.Equal(Color.SteelBlue.ToArgb(), image.GetPixel(100, 75).ToArgb());
             }
+        }
+
+        [Fact]
+        public void CaptureAgainUnderTheSameNameReplacesItsWorldFileAndOneThatCannotBeSavedEndsQuietly()
+        {
+            string folder = NewFolder("again");
+            for (int i = 0; i < 2; i++)
+            {
+                var capture = new ScreenCapture(NewMap(Color.SteelBlue));
+                capture.CaptureNowFilename = Path.Combine(folder, "storm.png");
+                capture.CaptureNowWidth = 200;
+                capture.CaptureNowHeight = 150;
+                capture.CaptureNowWorldFile = true;
+                capture.PerformCapture(null);
+            }
+            Assert.Equal(new[] { "storm.PGW", "storm.png" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+
+            // A timed capture into a folder removed since it was chosen is logged, and the capture ends.
+            var settings = new Dictionary<string, object>
+            {
+                { "CaptureFolder", Path.Combine(folder, "gone") }, { "CaptureFilename", "timed" }, { "CaptureFormat", "PNG" },
+                { "CaptureAffixTimestamp", false }, { "CaptureWidth", 160 }, { "CaptureHeight", 120 },
+                { "CaptureVisibleExtent", true }, { "CaptureGenerateWorldFile", false },
+                { "CaptureOverlayText", "" }, { "CaptureOverlayImagePath", "" }, { "CaptureFTPEnabled", false },
+            };
+            WithSettings(settings, delegate
+            {
+                var capture = new ScreenCapture(NewMap(Color.Olive));
+                capture.PerformCapture(null);
+                Assert.True(capture._doneEvent.WaitOne(0));
+            });
         }
 
         [Fact]

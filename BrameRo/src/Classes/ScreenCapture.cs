@@ -210,35 +210,48 @@ namespace BrameRo.Classes
 				case "TIF": imageFmt = ImageFormat.Tiff; break;
 			}
 
-			// Save the image capture to file
-			bm.Save(filename, imageFmt);
-			bm.Dispose();
-			g.Dispose();
-
-			// Copy world file
+			// A save or copy that fails (a missing folder, say) is logged; the bitmap is released
+			// and the capture still ends with the done event set.
 			String pathWorldFile = "";
-			if (worldFileEnabled)
+			try
 			{
-				// Picks up the world file the engine wrote beside the temporary PNG, such as
-				// ".PGW".
-				string[] worldFile = Directory.GetFiles(Path.GetDirectoryName(tempFilename), Path.GetFileNameWithoutExtension(tempFilename) + ".??W");
-				if (worldFile.Length > 0)
+				// Save the image capture to file
+				bm.Save(filename, imageFmt);
+
+				// Copy world file
+				if (worldFileEnabled)
 				{
-					// Renamed to the target's base name, then the extension letters follow the
-					// format; "radar.PGW" for JPG becomes "radar.JFW". Only the upper-case "PGW"
-					// is replaced.
-					pathWorldFile = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + Path.GetExtension(worldFile[0]));
-
-					switch (format.ToUpper())
+					// Picks up the world file the engine wrote beside the temporary PNG, such as
+					// ".PGW".
+					string[] worldFile = Directory.GetFiles(Path.GetDirectoryName(tempFilename), Path.GetFileNameWithoutExtension(tempFilename) + ".??W");
+					if (worldFile.Length > 0)
 					{
-						case "GIF": pathWorldFile = pathWorldFile.Replace("PGW", "GFW"); break;
-						case "BMP": pathWorldFile = pathWorldFile.Replace("PGW", "BFW"); break;
-						case "JPG": pathWorldFile = pathWorldFile.Replace("PGW", "JFW"); break;
-						case "TIF": pathWorldFile = pathWorldFile.Replace("PGW", "TFW"); break;
-					}
+						// Renamed to the target's base name, then the extension letters follow the
+						// format; "radar.PGW" for JPG becomes "radar.JFW". Only the upper-case "PGW"
+						// is replaced.
+						pathWorldFile = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + Path.GetExtension(worldFile[0]));
 
-					File.Copy(worldFile[0], pathWorldFile);
+						switch (format.ToUpper())
+						{
+							case "GIF": pathWorldFile = pathWorldFile.Replace("PGW", "GFW"); break;
+							case "BMP": pathWorldFile = pathWorldFile.Replace("PGW", "BFW"); break;
+							case "JPG": pathWorldFile = pathWorldFile.Replace("PGW", "JFW"); break;
+							case "TIF": pathWorldFile = pathWorldFile.Replace("PGW", "TFW"); break;
+						}
+
+						File.Copy(worldFile[0], pathWorldFile, true);
+					}
 				}
+			}
+			catch (Exception ex)
+			{
+				ErrorUtility.LogError(new Exception("Error while saving Screen Capture:", ex));
+				ErrorUtility.LogStatus("Unable to save Screen Capture to " + filename + ".");
+			}
+			finally
+			{
+				bm.Dispose();
+				g.Dispose();
 			}
 
 			// Clean up
