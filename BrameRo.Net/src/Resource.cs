@@ -580,12 +580,11 @@ namespace BrameRo.Net
 									}
 								}
 								_status = "Updating " +  ((localFileStream.Length * 100) / fileSize).ToString() + " %";
-								// When cancelled, the loop stops part way, but downloaded is still
-								// set to true. The partial temp file is then filed like a complete
-								// one.
+								// When cancelled, the loop stops part way and the partial temp
+								// file is not taken as a new file.
 								if (_cancel) break; // blank cancel! :)
 							}
-							downloaded = true;	// ... we have a new file
+							downloaded = !_cancel;	// ... we have a new file
 							resp.Close();
 							webStream.Close();
 							localFileStream.Close();
@@ -692,9 +691,9 @@ namespace BrameRo.Net
 									Thread.Sleep(1000);
 								}
 								// Text and octet-stream data detected as CSV or XML is given the
-								// matching extension. This happens on both _outputFile and the
-								// copied file, so the two stay in step.
-								_outputFile += ".csv";
+								// matching extension. The first address's _outputFile takes it too,
+								// so the two stay in step; later addresses keep their own names.
+								if (duIndex == 0) _outputFile += ".csv";
 								File.Copy(tmpFile, localFile + ".csv", true);
 								File.Delete(tmpFile);
 							}
@@ -705,7 +704,7 @@ namespace BrameRo.Net
 									ErrorUtility.LogMessage("Resource.Update(xml): Waiting for capture to complete...");
 									Thread.Sleep(1000);
 								}
-								_outputFile += ".xml";
+								if (duIndex == 0) _outputFile += ".xml";
 								File.Copy(tmpFile, localFile + ".xml", true);
 								File.Delete(tmpFile);
 							}
@@ -733,7 +732,7 @@ namespace BrameRo.Net
 							}
 							else 
 							{
-								_outputFile += ".xml";
+								if (duIndex == 0) _outputFile += ".xml";
 								File.Copy(tmpFile, localFile + ".xml", true);
 							}
 							File.Delete(tmpFile);
@@ -829,6 +828,7 @@ namespace BrameRo.Net
 					{
 						if (this._cancel)
 						{
+							_cancel = false;
 							if (ReportStatusEv != null)
 							{
 								ReportStatusEv(this, "Cancelled");

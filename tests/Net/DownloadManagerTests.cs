@@ -24,6 +24,7 @@ namespace BrameRo.Tests.Net
         readonly string _url;
         readonly DownloadManager _dlm = new DownloadManager();
         readonly BlockingCollection<string> _events = new BlockingCollection<string>();
+        readonly ManualResetEvent _cancelled = new ManualResetEvent(false);
 
         /// <summary>
         /// Serves on 127.0.0.1 a radar product (octet-stream) and a warnings list (text/xml),
@@ -67,6 +68,24 @@ namespace BrameRo.Tests.Net
                         body = Encoding.UTF8.GetBytes("NAME,X,Y\nNorman,-97.44,35.22\n");
                         context.Response.ContentType = "text/csv";
                         break;
+                    case "/data/towns.txt":
+                        body = Encoding.UTF8.GetBytes("NAME,X,Y\nNorman,-97.44,35.22\n");
+                        context.Response.ContentType = "text/plain";
+                        break;
+                    case "/data/slow":
+                        // Half is sent, the rest once the download has been cancelled.
+                        body = new byte[16384];
+                        context.Response.ContentType = "text/plain";
+                        context.Response.Headers.Set("Last-Modified", Modified.ToString("R"));
+                        context.Response.ContentLength64 = body.Length;
+                        context.Response.OutputStream.Write(body, 0, body.Length / 2);
+                        context.Response.OutputStream.Flush();
+                        _cancelled.WaitOne(30000);
+                        try { context.Response.OutputStream.Write(body, 0, body.Length / 2); }
+                        catch (Exception) { }
+                        try { context.Response.Close(); }
+                        catch (Exception) { }
+                        continue;
                     case "/data/towns.zip":
                         body = Zipped("towns.shp", "towns.shx", "towns.dbf");
                         context.Response.ContentType = "application/zip";
@@ -89,6 +108,7 @@ namespace BrameRo.Tests.Net
         public void Dispose()
         {
             _dlm.Stop();
+            _cancelled.Set();
             _listener.Close();
             // The downloads are filed under a folder named after this server's port.
             Directory.Delete(IOUtility.GetGISFolderFromUrl(new Uri(_url)), true);
@@ -162,6 +182,38 @@ namespace BrameRo.Tests.Net
             resource = Download("data/towns.zip");
             Assert.EndsWith("towns.shp", resource.OutputFolderFile);
             Assert.Equal("towns.dbf", File.ReadAllText(Path.ChangeExtension(resource.OutputFolderFile, ".dbf")));
+
+            // A later address's CSV text is filed under its own name; the layer keeps the first one's.
+            LayerStatic both = new LayerStatic("both", "");
+            both.SourceUrls.Add(new DownloadUrl(_url + "data/warnings"));
+            both.SourceUrls.Add(new DownloadUrl(_url + "data/towns.txt"));
+            resource = new Resource(both);
+            _dlm.AddResource(resource);
+            _dlm.Start();
+            Assert.Equal("complete", Next());
+            Assert.EndsWith("warnings.xml", resource.OutputFolderFile);
+            Assert.True(File.Exists(resource.OutputFolderFile));
+            Assert.True(File.Exists(Path.Combine(resource.OutputFolder, "towns.txt.csv")));
+        }
+
+        [Fact]
+        public void ADownloadCancelledPartWayIsReportedAndNotFiled()
+        {
+            LayerStatic layer = new LayerStatic("slow", "");
+            layer.SourceUrls.Add(new DownloadUrl(_url + "data/slow"));
+            Resource resource = new Resource(layer);
+            // The layer is removed once the first part has arrived.
+            _dlm.UpdateProgress += delegate(Resource r, float percent)
+            {
+                if (percent <= 0) return;
+                _dlm.RemoveResource(r);
+                _cancelled.Set();
+            };
+            _dlm.AddResource(resource);
+            _dlm.Start();
+
+            Assert.Equal("Cancelled", Next());
+            Assert.False(File.Exists(Path.Combine(IOUtility.GetGISFolderFromUrl(new Uri(_url + "data/slow")), "slow")));
         }
 
         [Fact]
