@@ -52,7 +52,7 @@ namespace BrameRo.Utilities
         {
             try
             {
-                using (FileStream fs = new FileStream(filename, FileMode.Open))
+                using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
                 {
                     RadarProduct.Information info = RadarDecoder.DecodeInformation(fs);
                     if ((info.Type == ProductType.P19) || (info.Type == ProductType.P94))
@@ -95,7 +95,7 @@ namespace BrameRo.Utilities
         {
             RadarProduct.Information info;
 
-            using (FileStream fs = new FileStream(this._inputFile, FileMode.Open))
+            using (FileStream fs = new FileStream(this._inputFile, FileMode.Open, FileAccess.Read))
             {
                 info = RadarDecoder.DecodeInformation(fs);
             }
@@ -126,17 +126,17 @@ namespace BrameRo.Utilities
 
             RadarProduct product;
 
-            // The handler is added to a static event and never removed. Each call adds another
-            // subscription, so one processor can report progress more than once, and the event
-            // keeps this instance alive.
+            // The decoder's event is static, so the handler is removed again once this decode
+            // is done; otherwise later decodes would report to this processor too.
             RadarDecoder.ReportProgress += new EventHandler(this.RadarDecoder_ReportProgress);
 
-            using (FileStream fs = new FileStream(this._inputFile, FileMode.Open))
+            using (FileStream fs = new FileStream(this._inputFile, FileMode.Open, FileAccess.Read))
             {
                 // 230 is passed to the decoder as is. The shapefile and CSV paths use the same
                 // value.
                 product = RadarDecoder.DecodeAndSave(fs, this._inputFile, OutputType.ShapeFile, 230);
             }
+            RadarDecoder.ReportProgress -= new EventHandler(this.RadarDecoder_ReportProgress);
 
             this.LoadHeader(product.Info);
 
@@ -162,10 +162,11 @@ namespace BrameRo.Utilities
 
             RadarDecoder.ReportProgress += new EventHandler(this.RadarDecoder_ReportProgress);
 
-            using (FileStream fs = new FileStream(this._inputFile, FileMode.Open))
+            using (FileStream fs = new FileStream(this._inputFile, FileMode.Open, FileAccess.Read))
             {
                 product = RadarDecoder.DecodeAndSave(fs, this._inputFile, OutputType.Csv, 230);
             }
+            RadarDecoder.ReportProgress -= new EventHandler(this.RadarDecoder_ReportProgress);
 
             this.LoadHeader(product.Info);
 
