@@ -44,8 +44,14 @@ namespace BrameRo.Utilities
                     {
                         continue;
                     }
-                    // The report also lists entries with an empty name and folder entries, so
-                    // callers get lines that are not files.
+                    // A folder entry is neither reported nor written; the folders a file's path
+                    // names are created below when that file is extracted.
+                    if (theEntry.IsDirectory)
+                    {
+                        continue;
+                    }
+                    // The report also lists entries with an empty name, so callers can get a line
+                    // that is not a file.
                     report.AppendFormat("{0}{1}{2}", '\n', extractionDir, theEntry.Name);
                     if (theEntry.Name != String.Empty)
                     {
@@ -63,8 +69,6 @@ namespace BrameRo.Utilities
                             }
                         }
 
-                        // An entry name ending in "/" names a folder, not a file, so this call
-                        // would be given a folder path.
                         using (FileStream streamWriter = File.Create(extractionDir + theEntry.Name))
                         {
                             int size = 2048;

@@ -38,6 +38,24 @@ namespace BrameRo.Tests.Utilities
         }
 
         [Fact]
+        public void APackageWithAFolderEntryIsUnpackedFileByFile()
+        {
+            string folder = TempFolder();
+            string zip = Path.Combine(folder, "storms.zip");
+            using (ZipOutputStream s = new ZipOutputStream(File.Create(zip)))
+            {
+                s.PutNextEntry(new ZipEntry("storms/"));
+                s.PutNextEntry(new ZipEntry("storms/storms.shp"));
+                s.Write(new byte[] { 65 }, 0, 1);
+            }
+
+            string[] report = ZipUtility.Unzip(zip);
+
+            Assert.Equal(new[] { Path.Combine(folder, "storms_zip", "storms", "storms.shp") }, report.Skip(1));
+            Assert.Equal("A", File.ReadAllText(report[1]));
+        }
+
+        [Fact]
         public void EntriesReachingOutsideTheFolderAreSkipped()
         {
             string folder = TempFolder();
