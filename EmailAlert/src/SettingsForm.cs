@@ -19,12 +19,6 @@ namespace EmailAlert
 
         private void OKButton_Click( object sender, EventArgs e )
         {
-            // Save settings
-            Properties.Settings.Default.SettingsEntered = true;
-            // Settings are saved before any required-field check, so incomplete values are stored
-            // too.
-            Properties.Settings.Default.Save();
-
             // Check for required fields
             if ( Properties.Settings.Default.EmailFrom == "" )
             {
@@ -58,7 +52,11 @@ namespace EmailAlert
                 errorProvider1.SetError( SMTPPortTextBox, "Specify the outgoing mail server port" );
                 return;
             }
-            
+
+            // Save settings
+            Properties.Settings.Default.SettingsEntered = true;
+            Properties.Settings.Default.Save();
+
             Close();
         }
 

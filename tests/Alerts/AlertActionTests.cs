@@ -122,6 +122,7 @@ namespace BrameRo.Tests.Alerts
         public void EmailSettingsRefuseAnEmptyFrom()
         {
             EmailAlert.Properties.Settings.Default.EmailFrom = "";
+            EmailAlert.Properties.Settings.Default.SettingsEntered = false;
             using (var form = new EmailAlert.SettingsForm())
             {
                 var ok = (Button)form.Controls.Find("OKButton", true)[0];
@@ -131,6 +132,8 @@ namespace BrameRo.Tests.Alerts
                 form.Show();
                 ok.PerformClick();
                 Assert.Equal("Please specify the 'From' email address", errors.GetError(from));
+                // Not taken as entered, so the next alert opens the settings again.
+                Assert.False(EmailAlert.Properties.Settings.Default.SettingsEntered);
             }
         }
     }
