@@ -18,6 +18,9 @@ namespace BrameRo.Utilities
         public static extern IntPtr GetWindowDC(IntPtr hWnd);
 
         [DllImport("user32.dll")]
+        public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+        [DllImport("user32.dll")]
         public static extern bool FlashWindow(IntPtr hWnd, bool invert);
     }
 }

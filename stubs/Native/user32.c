@@ -68,3 +68,9 @@ void *GetWindowDC(void *window)
 {
     return NULL;
 }
+
+/* int ReleaseDC(HWND, HDC): there is nothing to release; 1 says it was released. */
+int ReleaseDC(void *window, void *dc)
+{
+    return 1;
+}

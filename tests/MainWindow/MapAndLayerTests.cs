@@ -277,6 +277,10 @@ namespace BrameRo.Tests.MainWindow
                     LayerGroup storms = map.Layers.Get("Storms");
                     map.Layers_LayerOrderChanged(low, null, null, storms);
                     Assert.Same(storms, map.Layers.GetGroupFromLayer("low"));
+                    // A layer not downloaded yet is listed but has no GIS layer.
+                    map.Layers.AddLayer(new LayerStatic("pending", ""), "Ungrouped");
+                    map.Layers_LayerOrderChanged(map.Layers.GetLayer("pending"), null, null, storms);
+                    Assert.Same(storms, map.Layers.GetGroupFromLayer("pending"));
 
                     Answer("Save", exported);
                     map.Layers_ExportLayer(low);
@@ -287,6 +291,35 @@ namespace BrameRo.Tests.MainWindow
                     Assert.Null(map.Layers.Get("Storms"));
                     Assert.NotNull(Gis(m, "high"));
 
+                    return true;
+                });
+        }
+
+        [Fact]
+        public void AnEffectTheMapCannotAttachLeavesItsLayersAndTheMapUnlocked()
+        {
+            MainRunner.Run(MapCopy(),
+                m => m.ActiveMap != null,
+                m =>
+                {
+                    Map map = m.ActiveMap;
+                    // Contoured while its GIS layer is missing: the error is shown, no nameless layer is added.
+                    LayerStatic pending = new LayerStatic("pending", "");
+                    map.Layers.AddLayer(pending, "Ungrouped");
+                    pending.EffectSettings = new EffectsSettings(ContourMode.Low);
+                    Answer("OK");
+                    Call(map, "layerSettingsForm_ApplyChanges", new BrameRo.Forms.LayerSettingsForm(pending, null) { ProcessEffect = true }, EventArgs.Empty);
+                    Assert.Equal("Effect Error", _answered);
+                    Assert.Null(Gis(m, ""));
+
+                    // Effect taken off a layer whose source the map cannot open.
+                    map.AddSingleLayer(Scan("low", 0x35), "Ungrouped");
+                    LayerBase low = map.Layers.GetLayer("low");
+                    var settings = new BrameRo.Forms.LayerSettingsForm(low, Gis(m, "low")) { ProcessEffect = true };
+                    low.OriginalFile = Path.Combine(_folder, "readings.txt");
+                    File.WriteAllText(low.OriginalFile, "-97.5,35.2,10\n");
+                    Call(map, "layerSettingsForm_ApplyChanges", settings, EventArgs.Empty);
+                    Assert.Equal(0, Field<int>(map.GISEngine, "_lockCount"));
                     return true;
                 });
         }

@@ -446,8 +446,9 @@ namespace BrameRo.Controls
                 _layers.ReorderLayers();
 
                 // ReorderLayers runs first, so sourceLayer.ZOrder already holds its new value when
-                // it is copied.
-                lyrSource.ZOrder = sourceLayer.ZOrder;
+                // it is copied. A layer not downloaded yet has no GIS layer to copy it to.
+                if (lyrSource != null)
+                    lyrSource.ZOrder = sourceLayer.ZOrder;
 
                 GIS.Unlock();
                 GIS.Update();
@@ -640,7 +641,7 @@ namespace BrameRo.Controls
                 ErrorUtility.LogMessage("Resetting defaults to layer '" + layer.Name + "'...");
 
                 TatukGIS_DK.IXGIS_LayerAbstract origLayer = GIS.Get(settings.Layer.Name);
-                int z = origLayer.ZOrder;
+                int z = origLayer != null ? origLayer.ZOrder : settings.Layer.ZOrder;
 
                 GIS.Lock();
                 if (origLayer != null)
@@ -672,8 +673,8 @@ namespace BrameRo.Controls
                 ErrorUtility.LogMessage("Processing effects on layer '" + layer.Name + "'...");
 
                 TatukGIS_DK.IXGIS_LayerAbstract origLayer = GIS.Get(layer.Name);
-                // The LayerBase's ZOrder is only a fallback; the GIS layer's value replaces it
-                // inside the try.
+                // The GIS layer's z-order and name are read inside the try. When there is no GIS
+                // layer or it cannot be deleted, the error is shown and the map keeps its layers.
                 int z = layer.ZOrder;
                 string layerName = "";
                 string shpFile = "";
@@ -726,17 +727,22 @@ namespace BrameRo.Controls
                 {
                     ErrorUtility.LogError(new Exception("Error while processing effect:", ex));
                     MessageBox.Show("Error while processing effect.", "Effect Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    GIS.Unlock();
+                    return;
                 }
 
                 // The new layer takes the deleted layer's name and z-order, so lookups by name
                 // still find it.
                 TatukGIS_DK.IXGIS_LayerAbstract newLayer = this.GisUtils.GisCreateLayer(layerName, shpFile);
-                newLayer.StoreParamsInProject = layer.UseProjectParams;
 
                 layer.IsDirty = true;
-                GIS.Add(newLayer);
-                newLayer.Active = true;
-                newLayer.ZOrder = z;
+                if (newLayer != null)
+                {
+                    newLayer.StoreParamsInProject = layer.UseProjectParams;
+                    GIS.Add(newLayer);
+                    newLayer.Active = true;
+                    newLayer.ZOrder = z;
+                }
 
                 GIS.Unlock();
 
@@ -815,7 +821,7 @@ namespace BrameRo.Controls
             // The HDC has to be released before the Graphics object is disposed or the bitmap is
             // used.
             g.ReleaseHdc(hMemoryDC);
-            InteropUtility.DeleteObject(hMapControlDC);
+            InteropUtility.ReleaseDC(ctl.Handle, hMapControlDC);
             InteropUtility.DeleteObject(hMemoryDC);
             g.Dispose();
 
