@@ -564,6 +564,21 @@ namespace BrameRo.Tests.MainWindow
                         Call(main.ActiveMap, "ScanPerimeters", main.ActiveMap.GISEngine.Get("KTLX_Reflectivity"));
                         Thread.Sleep(1000);
                         Assert.Equal(4, Recorded(runs).Length);
+
+                        // A copy on a layer of the user's, marked as a perimeter layer, alerts and keeps its own last alert time.
+                        var perimeters = (IXGIS_LayerVector)main.ActiveMap.GISEngine.Get("_AlertPerimeters");
+                        perimeters.SaveAll();
+                        string zones = Path.Combine(Dir, "zones.gml");
+                        foreach (string ext in new[] { ".gml", ".xsd" })
+                            File.Copy(Path.ChangeExtension(perimeters.Path, ext), Path.ChangeExtension(zones, ext), true);
+                        main.ActiveMap.AddSingleLayer(zones, "Ungrouped");
+                        main.ActiveMap.Layers.GetLayer("zones").IsPerimeter = true;
+                        IXGIS_Shape zone = ((IXGIS_LayerVector)main.ActiveMap.GISEngine.Get("zones")).GetShape(shape.Uid);
+                        zone.SetField("Conditions", "KTLX_Reflectivity:* = \"\"");
+                        zone.SetField("LastAlert", DateTime.Now.AddHours(-1));
+                        Call(main.ActiveMap, "ScanPerimeters", main.ActiveMap.GISEngine.Get("KTLX_Reflectivity"));
+                        Assert.InRange(GisUtility.GetDateField(zone, "LastAlert", DateTime.MinValue), DateTime.Now.AddMinutes(-5), DateTime.Now);
+                        Assert.InRange(GisUtility.GetDateField(shape, "LastAlert", DateTime.MinValue), DateTime.MinValue, DateTime.Now.AddMinutes(-30));
                         return true;
                     });
             }

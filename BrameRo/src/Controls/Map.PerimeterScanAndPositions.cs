@@ -155,8 +155,8 @@ namespace BrameRo.Controls {
 									TimeSpan ts = DateTime.Now - perimeter.LastAlertTime;
 									if (canAdd && ts.TotalMinutes > perimeter.MinDelay) {
 										perimeter.InitiateAction(shpDebug, MinPoint, lv.Caption);
-										// LastAlert is looked up by Uid on "_AlertPerimeters",
-										// whichever layer this perimeter was read from.
+										// LastAlert is written on the layer this perimeter was
+										// read from.
 										Perimeter_UpdateLastAlertTime(perimeter);
 									} else if (canAdd) {
 										BrameRo.Utilities.ErrorUtility.LogMessage("Minimum re-alert delay (" + perimeter.MinDelay + " minutes) not reached.");
@@ -260,7 +260,7 @@ namespace BrameRo.Controls {
 		}
 
 		private void Perimeter_UpdateLastAlertTime(Utilities.Classes.Perimeter p) {
-			TatukGIS_DK.IXGIS_LayerVector perimetersLayer = GIS.Get("_AlertPerimeters") as TatukGIS_DK.IXGIS_LayerVector;
+			TatukGIS_DK.IXGIS_LayerVector perimetersLayer = p.Shape.Layer;
 
 			if (perimetersLayer != null) {
 				TatukGIS_DK.IXGIS_Shape perimeterShape = perimetersLayer.GetShape(p.Shape.Uid);
