@@ -972,11 +972,11 @@ namespace BrameRo.Utilities
                 {
                     for (int c = 0; c < GlnColumnCount; c++)
                     {
-                        swContours.Write("{0},{1}", GldColumnCoord[c], GldRowCoord[r]);
+                        swContours.Write(string.Format(CultureInfo.InvariantCulture, "{0},{1}", GldColumnCoord[c], GldRowCoord[r]));
                         for (int d = 0; d < GriddingValues.Count; d++)
                         {
                             double value = GriddingValues[d][GlnColumnCount * r + c];
-                            swContours.Write(",{0}", value);
+                            swContours.Write(string.Format(CultureInfo.InvariantCulture, ",{0}", value));
                         }
                         swContours.WriteLine();
                     }

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using BrameRo.Utilities;
 using BrameRo.Utilities.Classes;
 using BrameRo.Utilities.Classes.Layers;
@@ -179,6 +180,46 @@ namespace BrameRo.Tests.Utilities
                 Assert.Equal(Plane(p[0], p[1]), p[2], 6);
             }
             Assert.True(File.Exists(gridded + ".ini"));
+        }
+
+        [Fact]
+        public void PointsOfAVectorLayerAreGriddedFromItsSettingsUnderACommaCulture()
+        {
+            string folder, csv;
+            LayerBase layer = Layer(ShapefileType.Point, false, out folder, out csv);
+            var text = new StringBuilder("X,Y,value\n");
+            for (int i = 0; i <= 20; i++)
+            {
+                for (int j = 0; j <= 10; j++)
+                {
+                    double lon = -98 + i * 0.1, lat = 35 + j * 0.2;
+                    text.AppendFormat(CultureInfo.InvariantCulture, "{0},{1},{2}\n", lon, lat, 195 + i + j);
+                }
+            }
+            string points = Path.Combine(folder, "points.csv");
+            File.WriteAllText(points, text.ToString());
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                using (var form = new BrameRo.Forms.LayerSettingsForm(layer, new TatukGIS_DK.XGIS_Utils().GisCreateLayer("points", points)))
+                {
+                    form.ProcessContourEffect();
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            string[] lines = File.ReadAllLines(Path.Combine(folder, "plane_gridded.csv"));
+            Assert.Equal(1 + 50 * 50, lines.Length);
+            foreach (string line in lines.Skip(1))
+            {
+                double[] p = line.Split(',').Select(t => double.Parse(t, CultureInfo.InvariantCulture)).ToArray();
+                Assert.True(InsideReadings(new[] { Math.Round(p[0], 9), Math.Round(p[1], 9) }));
+                Assert.Equal(Plane(p[0], p[1]), p[2], 6);
+            }
         }
 
         [Fact]

@@ -1000,7 +1000,7 @@ namespace BrameRo.Forms
                                     TatukGIS_DK.XGIS_Point pt = (TatukGIS_DK.XGIS_Point)shp.GetPoint(i, j);
                                     latitude = pt.Y;
                                     longitude = pt.X;
-                                    sw.WriteLine(string.Format("{0},{1},{2}", longitude, latitude, value));
+                                    sw.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2}", longitude, latitude, value));
                                 }
                             }
                         }
